@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GardenRainRate : MonoBehaviour
+{
+    public float rate = 0.02f;
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+using System.IO;
+
+public static class HoverUI {
+
+    public static string GetText(int subIndex)
+    {
+        string currentSubLocalised = string.Empty;
+        string[] data = new string[GlobalReferences.numberOfLanguages + 1];
+
+        StreamReader reader = new StreamReader(Path.Combine(Application.streamingAssetsPath, "BIF-HoverUI - Data.csv"));
+
+        while ((currentSubLocalised = reader.ReadLine()) != null)
+        {
+            data = CSVParser.FormatCSV(currentSubLocalised).Split(';');
+            if (data[0] == subIndex.ToString()) // compare to the correct index
+            {
+                currentSubLocalised = data[GlobalReferences.language];
+                currentSubLocalised = currentSubLocalised.TrimStart('"');
+                currentSubLocalised = currentSubLocalised.TrimEnd('"');
+                break;
+            }
+        }
+        return currentSubLocalised;
+    }
+}

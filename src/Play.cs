@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Play : MonoBehaviour {
+
+    public void PlayAudio() {
+        GetComponent<FMODUnity.StudioEventEmitter>().Play();
+    }
+}
