@@ -40,7 +40,7 @@ public class AudioAnimCurveWriter : MonoBehaviour
             try
             {
                 spectrum = AudioManager.instance.SetSpectrumThresholds(AudioManager.instance.GetSpectrumData(AudioAnimation.EventName,
-                    out fft,
+                    ref fft,
                     2048,
                     FMOD.DSP_FFT_WINDOW.HANNING),
                     AudioManager.instance.GetThresholdArray(AudioAnimation.EventName));

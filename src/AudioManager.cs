@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using FMOD.Studio;
-using Rewired.Utils;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityStandardAssets.Characters.FirstPerson;
@@ -1234,7 +1233,7 @@ public class AudioManager : MonoBehaviour
     /// <param name="eventName">Which Event to stop</param>
     /// <param name="stopMode">Whether instance should stop immediately or if it allows for natural fadeout as defined in fmod</param>
     /// <param name="releaseEvent">Whether we destroy the additional EventInstance or hold it for later</param>
-    public FMOD.RESULT StopEventInstance(Events eventName, FMOD.Studio.STOP_MODE stopMode, bool releaseEvent)
+    public FMOD.RESULT StopEventInstance(Events eventName, FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.ALLOWFADEOUT, bool releaseEvent = false)
     {
         if (CheckEventInstanceExists(eventName))
         {
@@ -1244,7 +1243,7 @@ public class AudioManager : MonoBehaviour
         return FMOD.RESULT.ERR_EVENT_NOTFOUND;
     }
 
-    public FMOD.RESULT StopEventInstance(EventInstance eventInstance, FMOD.Studio.STOP_MODE stopMode, bool releaseEvent)
+    public FMOD.RESULT StopEventInstance(EventInstance eventInstance, FMOD.Studio.STOP_MODE stopMode = FMOD.Studio.STOP_MODE.ALLOWFADEOUT, bool releaseEvent = false)
     {
         if (IsEventPlaying(eventInstance))
         {

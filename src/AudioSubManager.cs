@@ -34,7 +34,7 @@ public class AudioSubManager : MonoBehaviour
     public bool subtitleBox0Showing = false;
     public bool subtitleBox1Showing = false;
 
-    public void showAudioSub(int subtitleBox, List<int> subIndex, List<int> waitSeconds, bool waitUntilCondition, string condition)
+    public void showAudioSub(int subtitleBox, List<int> subIndex, List<int> waitSeconds, bool waitUntilCondition = false, string condition = "")
     {
         if (audioSubsOn)
         {

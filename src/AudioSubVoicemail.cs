@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.Characters.FirstPerson;
-using MovementEffects;
 
 public class AudioSubVoicemail : MonoBehaviour
 {

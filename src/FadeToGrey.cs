@@ -88,7 +88,7 @@ public class FadeToGrey : MonoBehaviour {
 
         if(audioAnimation != null)
         {
-            if(audioAnimation.EventName != AudioManager_EventNames.None)
+            if(audioAnimation.EventName != AudioManager.Events.None)
             {
                 audioFrequenciesCurve = audioAnimation.frequenciesCurve;
             }

@@ -95,7 +95,7 @@ public class UIHints : MonoBehaviour
     /// <param name="interlude"></param>
     /// <param name="controls"></param>
     /// <param name="fade"></param>
-    public void FadeOutHints(bool canReturn, bool subtitle, bool rotate, bool interlude, bool controls, bool fade)
+    public void FadeOutHints(bool canReturn, bool subtitle, bool rotate, bool interlude, bool controls, bool fade = true)
     {
         //set to false until done, so we know not to fade in hints
         hintsFullyFadedOut = false;

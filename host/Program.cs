@@ -1,0 +1,191 @@
+// The host: does the engine's part. Registers the scene builders, loads "Loading", then reads one command
+// a line from standard input, runs frames and prints what a player would see and hear.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Rewired;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UnityStandardAssets.Characters.FirstPerson;
+
+public static class Program
+{
+    static bool quit;
+
+    public static int Main(string[] args)
+    {
+        int prefsAt = Array.IndexOf(args, "--prefs");
+        if (prefsAt >= 0 && prefsAt + 1 < args.Length) Application.persistentDataPath = Path.GetFullPath(args[prefsAt + 1]);
+        Engine.Output = Console.WriteLine;
+        Application.quitting += () => { quit = true; Console.WriteLine("[quit]"); };
+        Scenes.Register();
+        SceneManager.LoadScene("Loading");
+        Frames(3);
+
+        string line;
+        while (!quit && (line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) continue;
+            Console.WriteLine("> " + line);
+            try { Run(line); }
+            catch (Exception e) { Console.WriteLine("! " + e.Message); }
+        }
+        return 0;
+    }
+
+    static Player Input { get { return ReInput.players.GetPlayer(0); } }
+
+    static void Frames(int count)
+    {
+        for (int i = 0; i < count && !quit; i++)
+        {
+            Engine.Step();
+            Input.EndFrame();
+        }
+    }
+
+    static void Run(string line)
+    {
+        string[] words = line.Split(' ');
+        string verb = words[0], rest = line.Substring(verb.Length).Trim();
+        switch (verb)
+        {
+            case "press": Input.Press(rest); Frames(1); break;
+            case "axis":
+                int cut = rest.LastIndexOf(' ');
+                Input.SetAxis(rest.Substring(0, cut), Number(rest.Substring(cut + 1)));
+                break;
+            case "key": UnityEngine.Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), rest)); Frames(1); break;
+            case "click":
+                Button button = Active<Button>(rest);
+                if (!button.interactable) throw new Exception(rest + " is not interactable");
+                button.onClick.Invoke();
+                Frames(1);
+                break;
+            case "set":
+                cut = rest.LastIndexOf(' ');
+                string name = rest.Substring(0, cut), value = rest.Substring(cut + 1);
+                if (value == "on" || value == "off") Active<Toggle>(name).isOn = value == "on";
+                else Active<Slider>(name).value = Number(value);
+                Frames(1);
+                break;
+            case "look": Look(Find(rest).transform.position); Frames(1); break;
+            case "goto": PlayerObject().transform.position = Find(rest).transform.position; Frames(2); break;
+            case "wait": Frames(Mathf.CeilToInt(Number(rest) / Time.captureDeltaTime)); break;
+            case "state": Console.Write(State()); break;
+            case "names": Console.Write(Names()); break;
+            case "prefs": foreach (var p in PlayerPrefs.All) Console.WriteLine(p.Key + " = " + p.Value); break;
+            case "audio": Console.Write(Audio()); break;
+            default: throw new Exception("unknown command: " + verb);
+        }
+    }
+
+    static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+    static GameObject Find(string name)
+    {
+        GameObject go = Engine.AllObjects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+        if (go == null) throw new Exception("no active object named " + name);
+        return go;
+    }
+
+    static T Active<T>(string name) where T : Component
+    {
+        T found = Engine.AllObjects.Where(o => o.name == name && o.activeInHierarchy).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
+        if (found == null) throw new Exception("no active " + typeof(T).Name + " named " + name);
+        return found;
+    }
+
+    static GameObject PlayerObject()
+    {
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        if (player == null) throw new Exception("no player in this scene");
+        return player;
+    }
+
+    static void Look(Vector3 target)
+    {
+        FirstPersonController fpc = PlayerObject().GetComponent<FirstPersonController>();
+        Transform camera = fpc.GetComponentInChildren<Camera>().transform;
+        Vector3 d = target - camera.position;
+        float yaw = (float)Math.Atan2(d.x, d.z) * Mathf.Rad2Deg;
+        float pitch = -(float)Math.Atan2(d.y, Math.Sqrt(d.x * d.x + d.z * d.z)) * Mathf.Rad2Deg;
+        fpc.m_MouseLook.ManualRotationUpdate(fpc.transform, camera, pitch, yaw);
+    }
+
+    static string State()
+    {
+        StringBuilder s = new StringBuilder();
+        s.AppendLine("scene: " + SceneManager.GetActiveScene().name);
+        var active = Engine.AllObjects.Where(o => o.activeInHierarchy).ToArray();
+        s.AppendLine("panels: " + string.Join(", ", active.Where(o => o.GetComponent<Canvas>() != null || o.name.EndsWith("Menu") || o.name.EndsWith("Panel")).Select(o => o.name)));
+        foreach (GameObject o in active)
+        {
+            TMP_Text tmp = o.GetComponent<TMP_Text>();
+            Text text = o.GetComponent<Text>();
+            string shown = tmp != null && tmp.enabled ? tmp.text : text != null && text.enabled ? text.text : null;
+            if (!string.IsNullOrEmpty(shown)) s.AppendLine("text " + o.name + ": " + shown);
+        }
+        foreach (CursorHoverAnim cursor in UnityEngine.Object.FindObjectsOfType<CursorHoverAnim>())
+            s.AppendLine("cursor: " + (cursor.image != null && cursor.image.sprite != null ? cursor.image.sprite.name : "none") + " scale " + cursor.transform.localScale.x.ToString("0.00", CultureInfo.InvariantCulture));
+        GameObject selected = EventSystem.current == null ? null : EventSystem.current.currentSelectedGameObject;
+        s.AppendLine("selected: " + (selected == null ? "none" : selected.name));
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        if (player != null)
+        {
+            FirstPersonController fpc = player.GetComponent<FirstPersonController>();
+            Camera camera = player.GetComponentInChildren<Camera>();
+            s.AppendLine(string.Format(CultureInfo.InvariantCulture, "player: {0} yaw {1:0.0} pitch {2:0.0} walk {3:0.00}",
+                player.transform.position, player.transform.eulerAngles.y, Pitch(camera), fpc.m_WalkSpeed));
+            s.AppendLine(string.Format("flags: canMove {0} canRotate {1} canInteract {2} paused {3} canPause {4}",
+                fpc.canMove, fpc.canRotate, fpc.canInteract, fpc.pauseMenu != null && fpc.pauseMenu.paused, fpc.pauseMenu != null && fpc.pauseMenu.canPause));
+        }
+        s.AppendLine("quality: " + QualitySettings.GetQualityLevel() + " fullscreen: " + Screen.fullScreen + " cursor: " + Cursor.lockState);
+        return s.ToString();
+    }
+
+    static float Pitch(Camera camera)
+    {
+        if (camera == null) return 0;
+        float x = camera.transform.localEulerAngles.x;
+        return x > 180 ? x - 360 : x;
+    }
+
+    static string Names()
+    {
+        StringBuilder s = new StringBuilder();
+        var active = Engine.AllObjects.Where(o => o.activeInHierarchy).ToArray();
+        s.AppendLine("buttons: " + string.Join(", ", active.Where(o => o.GetComponent<Button>() != null).Select(o => o.name)));
+        s.AppendLine("sliders: " + string.Join(", ", active.Where(o => o.GetComponent<Slider>() != null).Select(o => o.name)));
+        s.AppendLine("toggles: " + string.Join(", ", active.Where(o => o.GetComponent<Toggle>() != null).Select(o => o.name)));
+        s.AppendLine("interactables: " + string.Join(", ", active.Where(o => o.GetComponent<InteractableObject>() != null).Select(o => o.name)));
+        s.AppendLine("triggers: " + string.Join(", ", active.Where(o => o.GetComponents<Collider>().Any(c => c.isTrigger && c.enabled)).Select(o => o.name)));
+        return s.ToString();
+    }
+
+    static string Audio()
+    {
+        StringBuilder s = new StringBuilder();
+        foreach (FMOD.Studio.EventInstance instance in FMODUnity.RuntimeManager.PlayingInstances) s.AppendLine("playing " + instance);
+        foreach (FMOD.Studio.Bus bus in FMODUnity.RuntimeManager.Buses)
+        {
+            bool paused;
+            bus.getPaused(out paused);
+            if (paused) s.AppendLine("paused bus " + bus.Path);
+        }
+        foreach (FMOD.Studio.VCA vca in FMODUnity.RuntimeManager.VCAs)
+        {
+            float volume;
+            vca.getVolume(out volume);
+            s.AppendLine("vca " + vca.Path + " " + volume.ToString("0.00", CultureInfo.InvariantCulture));
+        }
+        s.AppendLine("listener volume " + AudioListener.volume.ToString("0.00", CultureInfo.InvariantCulture));
+        return s.ToString();
+    }
+}

@@ -1,0 +1,60 @@
+// The scenes the game loads by name, built from the game's components as the Inspector wires them.
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+static partial class Scenes
+{
+    public static void Register()
+    {
+        Engine.RegisterScene("Loading", Loading);
+    }
+
+    /// <summary>Kept across scenes (DontDestroyOnLoad): a second one made by a later scene destroys itself.</summary>
+    static void AudioManagerObject()
+    {
+        GameObject go = Build.Obj("AudioManager").Tagged("TAGAudioManager");
+        AudioManager audio = go.Add<AudioManager>();
+        audio.PartyAmbienceTransform = Build.Obj("PartyAmbience", go, false).transform;
+        audio.radioObjects = new[] { Build.Obj("RadioObjectKitchen", go).transform, Build.Obj("RadioObjectHallway", go).transform };
+        Build.Obj<MenuAudio>("MenuAudio");
+        Build.Obj<EventSystem>("EventSystem");
+    }
+
+    static void Loading()
+    {
+        AudioManagerObject();
+        GameObject camera = Build.Obj("MainCamera").Tagged("MainCamera");
+        camera.Add<Camera>();
+        Build.Obj<GlobalReferencesSceneSetup>("GlobalReferences");
+        SceneTransitions transitions = Build.Obj<SceneTransitions>("SceneTransitions");
+
+        MenuParts parts = MenuCanvas(false);
+        Menu menu = parts.menu;
+
+        LoadingStartupSettings startup = Build.Obj<LoadingStartupSettings>("LoadingStartupSettings");
+        startup.continueButton = menu.continueButton;
+        startup.newGameButton = menu.newGameButton;
+        startup.menu = menu;
+        startup.sceneTransitions = transitions;
+
+        // the loading screen, with Begin once Main is ready
+        GameObject loading = Build.Obj("LoadingCanvas", null, false);
+        menu.LoadingCanvas = loading.Add<Canvas>();
+        Build.MenuText("loadingText", loading, (int)MenuText.Loading);
+        menu.ellipsis = Build.Text("ellipsis", loading, "...");
+        menu.beginButton = MenuButton("beginButton", loading, menu.BeginButton, MenuText.Begin, false);
+
+        // developer commentary toggle on the main menu
+        Menu_DevCommentary commentary = menu.gameObject.Add<Menu_DevCommentary>();
+        commentary.allowDevCommentary = true;
+        commentary.developerCommentary = Build.Obj("developerCommentary", menu.mainMenu);
+        Build.MenuText("developerCommentaryText", commentary.developerCommentary, (int)MenuText.DeveloperCommentary);
+        menu.developerCommentary = commentary.developerCommentaryToggle = Build.Toggle("developerCommentaryToggle", commentary.developerCommentary, false, on => menu.DeveloperCommenary());
+
+        // photos of finished memories
+        MenuPhotos photos = Build.Obj<MenuPhotos>("MenuPhotos", menu.mainMenu);
+        for (int i = 0; i < 5; i++) photos.photos.Add(Build.Obj("photo" + i, photos.gameObject, false));
+    }
+}

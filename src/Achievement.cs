@@ -1,0 +1,5 @@
+public enum Achievement
+{
+    SHEETMUSIC = 0,
+    ACHIEVEMENT_TWO = 1
+}

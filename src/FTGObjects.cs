@@ -1,0 +1,25 @@
+public enum FTGObjects
+{
+    None,
+    GlassesFTG,
+    ConcertProgrammeFTG,
+    PhoneFTG,
+    ChessboardFTG,
+    ChairFTG,
+    ComputerFTG,
+    KitchenWindowFTG,
+    DinnerPlateFTG,
+    CushionFTG,
+    StarmapFTG,
+    TelescopeFTG,
+    TeacupFTG,
+    UmbrellaFTG,
+    PlaneTicketFTG,
+    RingFTG,
+    RadioFTG,
+    ChristmasTreeFTG,
+    RecordPlayerFTG,
+    RemembranceCardFTG,
+    SheetMusicFTG,
+    NewspaperFTG
+}

@@ -1,0 +1,8 @@
+public enum HallwaySection
+{
+    PartOne,
+    PartTwo,
+    PartThree,
+    PartFour,
+    PartFive
+}

@@ -1,0 +1,7 @@
+public enum RainSceneSnippet
+{
+    ONE,
+    TWO,
+    THREE,
+    BREAKFAST
+}

@@ -1,0 +1,7 @@
+public enum SurfaceMaterial
+{
+    Wood,
+    Carpet,
+    Tile,
+    Grass
+}
