@@ -31,10 +31,11 @@ static partial class Scenes
         return Build.Button(name, parent, onClick, (int)label, active);
     }
 
+    /// <summary>The option handlers sit on the canvas itself, so the game's FindObjectOfType finds them while the panels are closed.</summary>
     static MenuParts MenuCanvas(bool inGame)
     {
         MenuParts parts = new MenuParts();
-        GameObject canvas = Build.Obj("UICanvasMainMenu", null, !inGame);
+        GameObject canvas = Build.Obj("UICanvasMainMenu");
         canvas.Add<Canvas>();
         Menu menu = parts.menu = canvas.Add<Menu>();
         menu.UICanvasMainMenu = canvas.GetComponent<Canvas>();
@@ -82,9 +83,9 @@ static partial class Scenes
         reset.menu = prefs;
 
         // audio: volume and audio subtitles
-        SetVCA vca = menu.audioMenu.Add<SetVCA>();
-        Volume volume = menu.audioMenu.Add<Volume>();
-        AudioSubtitles subtitles = parts.audioSubtitles = menu.audioMenu.Add<AudioSubtitles>();
+        SetVCA vca = canvas.Add<SetVCA>();
+        Volume volume = canvas.Add<Volume>();
+        AudioSubtitles subtitles = parts.audioSubtitles = canvas.Add<AudioSubtitles>();
         Build.MenuText("volumeText", menu.audioMenu, (int)MenuText.Volume);
         prefs.audioVolume = vca.slider = volume.vol = Build.Slider("audioVolume", menu.audioMenu, 0, 1, 1, v => { vca.SetVCAVolume(); volume.AdjustVolume(); });
         Build.MenuText("audioSubtitlesText", menu.audioMenu, (int)MenuText.AudioSubtitles);
@@ -94,9 +95,9 @@ static partial class Scenes
         menu.audioBack = BackToOptions("audioBack", menu.audioMenu, menu, reset);
 
         // graphics: quality, full screen, text size, contrast and speed
-        GraphicsQuality quality = menu.graphicsMenu.Add<GraphicsQuality>();
-        FullScreen fullScreen = menu.graphicsMenu.Add<FullScreen>();
-        TextSizeAndContrast text = parts.text = menu.graphicsMenu.Add<TextSizeAndContrast>();
+        GraphicsQuality quality = canvas.Add<GraphicsQuality>();
+        FullScreen fullScreen = canvas.Add<FullScreen>();
+        TextSizeAndContrast text = parts.text = canvas.Add<TextSizeAndContrast>();
         Build.MenuText("qualityText", menu.graphicsMenu, (int)MenuText.Quality);
         prefs.graphicsQuality = quality.slider = Build.Slider("graphicsQuality", menu.graphicsMenu, 0, QualitySettings.names.Length - 1, 3, v => quality.ChangeGQ());
         Build.MenuText("fullScreenText", menu.graphicsMenu, (int)MenuText.FullScreen);
@@ -106,7 +107,7 @@ static partial class Scenes
         Build.MenuText("highContrastText", menu.graphicsMenu, (int)MenuText.HighContrast);
         prefs.highContrast = text.highContrastToggle = Build.Toggle("highContrast", menu.graphicsMenu, false, on => text.ChangeTextContrast());
         text.textSizeExample = Build.MenuText("textSizeExample", menu.graphicsMenu, (int)MenuText.TextExample);
-        TextSpeed speed = parts.textSpeed = menu.graphicsMenu.Add<TextSpeed>();
+        TextSpeed speed = parts.textSpeed = canvas.Add<TextSpeed>();
         Build.MenuText("textSpeedText", menu.graphicsMenu, (int)MenuText.TextSpeed);
         speed.slider = Build.Slider("textSpeed", menu.graphicsMenu, 8, 32, 16, v => speed.ChangeTextSpeed());
         speed.text = text.textSizeExample.gameObject;
@@ -115,8 +116,8 @@ static partial class Scenes
         menu.graphicsBack = BackToOptions("graphicsBack", menu.graphicsMenu, menu, reset);
 
         // controls: sensitivity and inverted look
-        Sensitivity sensitivity = parts.sensitivity = menu.controlsMenu.Add<Sensitivity>();
-        MenuControls controls = parts.controls = menu.controlsMenu.Add<MenuControls>();
+        Sensitivity sensitivity = parts.sensitivity = canvas.Add<Sensitivity>();
+        MenuControls controls = parts.controls = canvas.Add<MenuControls>();
         Build.MenuText("sensitivityText", menu.controlsMenu, (int)MenuText.Sensitivity);
         prefs.sensitivity = sensitivity.sens = Build.Slider("sensitivity", menu.controlsMenu, 0.5f, 5, 2, v => sensitivity.ChangeSensitivity());
         Build.MenuText("invertXText", menu.controlsMenu, (int)MenuText.InvertX);

@@ -161,7 +161,7 @@ public static class Program
     {
         StringBuilder s = new StringBuilder();
         var active = Engine.AllObjects.Where(o => o.activeInHierarchy).ToArray();
-        s.AppendLine("buttons: " + string.Join(", ", active.Where(o => o.GetComponent<Button>() != null).Select(o => o.name)));
+        s.AppendLine("buttons: " + string.Join(", ", active.Where(o => o.GetComponent<Button>() != null).Select(o => o.name + (o.GetComponent<Button>().interactable ? "" : "(off)"))));
         s.AppendLine("sliders: " + string.Join(", ", active.Where(o => o.GetComponent<Slider>() != null).Select(o => o.name)));
         s.AppendLine("toggles: " + string.Join(", ", active.Where(o => o.GetComponent<Toggle>() != null).Select(o => o.name)));
         s.AppendLine("interactables: " + string.Join(", ", active.Where(o => o.GetComponent<InteractableObject>() != null).Select(o => o.name)));

@@ -9,6 +9,19 @@ static partial class Scenes
     public static void Register()
     {
         Engine.RegisterScene("Loading", Loading);
+        Engine.RegisterScene("Main", MainHouse);
+        Engine.RegisterScene("Garden", Garden);
+        Controller("Player", new AnimatorState { name = "Idle" });
+        foreach (string font in new[] { "SunitaRainFont", "DylanRainFont" }) Resources.Register(font, Build.Blank(typeof(TMP_FontAsset), font));
+    }
+
+    /// <summary>Registers an animator controller under its Resources name.</summary>
+    static RuntimeAnimatorController Controller(string name, params AnimatorState[] states)
+    {
+        RuntimeAnimatorController controller = new RuntimeAnimatorController { name = name };
+        controller.states.AddRange(states);
+        Resources.Register(name, controller);
+        return controller;
     }
 
     /// <summary>Kept across scenes (DontDestroyOnLoad): a second one made by a later scene destroys itself.</summary>

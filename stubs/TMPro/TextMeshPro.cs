@@ -7,9 +7,9 @@ using UnityEngine.UI;
 namespace TMPro
 {
     [Flags]
-    public enum FontStyles { Normal = 0, Bold = 1, Italic = 2 }
+    public enum FontStyles { Normal = 0, Italic = 2 }
 
-    public enum TextAlignmentOptions { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+    public enum TextAlignmentOptions { TopLeft, TopRight, Left, Right, BottomLeft, BottomRight }
 
     public class TMP_FontAsset : ScriptableObject { }
 

@@ -157,14 +157,12 @@ namespace UnityEngine
             timers.RemoveAll(t => t.owner == c);
         }
 
-        static IEnumerable<Behaviour> Live() { return live.Where(b => b && b.isActiveAndEnabled).ToArray(); }
-
         static void RunStarts()
         {
             Behaviour[] toStart;
-            while ((toStart = Live().Where(b => !started.Contains(b)).ToArray()).Length > 0)
+            while ((toStart = OrderedLive().Where(b => b.isActiveAndEnabled && !started.Contains(b)).ToArray()).Length > 0)
                 foreach (Behaviour b in toStart)
-                    if (started.Add(b) && b) Send(b, "Start");
+                    if (b && b.isActiveAndEnabled && started.Add(b)) Send(b, "Start");
         }
 
         internal static void Broadcast(string message)
@@ -318,8 +316,16 @@ namespace UnityEngine
             foreach (Object o in map.Values)
                 foreach (FieldInfo f in FieldsOf(o.GetType()))
                 {
-                    Object v = f.GetValue(o) as Object;
-                    if (!ReferenceEquals(v, null) && map.ContainsKey(v)) f.SetValue(o, map[v]);
+                    object v = f.GetValue(o);
+                    if (v is Object && map.ContainsKey((Object)v)) f.SetValue(o, map[(Object)v]);
+                    else if (v is IList && !(v is Array && ((Array)v).Rank > 1))
+                    {
+                        // serialized lists and arrays are copied for each clone, their references remapped
+                        IList list = v is Array ? (IList)((Array)v).Clone() : (IList)Activator.CreateInstance(v.GetType(), v);
+                        for (int i = 0; i < list.Count; i++)
+                            if (list[i] is Object && map.ContainsKey((Object)list[i])) list[i] = map[(Object)list[i]];
+                        f.SetValue(o, list);
+                    }
                 }
             copy.transform.SetParent(parent, false);
             Activated(copy);
@@ -352,7 +358,7 @@ namespace UnityEngine
         {
             for (Type t = type; t != null && t != typeof(Object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(AllInstance | BindingFlags.DeclaredOnly))
-                    if (typeof(Object).IsAssignableFrom(f.FieldType)) yield return f;
+                    if (typeof(Object).IsAssignableFrom(f.FieldType) || typeof(IList).IsAssignableFrom(f.FieldType)) yield return f;
         }
     }
 }

@@ -75,10 +75,14 @@ namespace UnityEngine
         Material shared;
         Material own;
         public bool enabled = true;
-        public Material sharedMaterial { get { return own ?? shared; } set { shared = value; own = null; } }
+        public Material sharedMaterial
+        {
+            get { return own ?? shared ?? (shared = new Material((Shader)null) { name = "Default-Material" }); }
+            set { shared = value; own = null; }
+        }
         public Material material
         {
-            get { if (own == null) own = new Material(shared ?? new Material((Shader)null)); return own; }
+            get { if (own == null) own = new Material(sharedMaterial); return own; }
             set { own = value; }
         }
         public Material[] materials { get { return new[] { material }; } set { if (value.Length > 0) material = value[0]; } }

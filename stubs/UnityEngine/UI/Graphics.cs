@@ -15,11 +15,9 @@ namespace UnityEngine.UI
         // (Unity would share its default UI material instead).
         public virtual Material material
         {
-            get { return ownMaterial ?? (ownMaterial = NewMaterial()); }
+            get { return ownMaterial ?? (ownMaterial = new Material((Shader)null)); }
             set { ownMaterial = value; }
         }
-
-        internal static Material NewMaterial() { return new Material((Shader)null); }
     }
 
     public abstract class MaskableGraphic : Graphic { }
