@@ -27,6 +27,8 @@ static partial class Scenes
         gardenSetup.sceneTransitions = sceneTransitions;
         fpc.transform.position = new Vector3(0, 1, 0);
         GardenObjects();
+        foreach (System.Action link in links) link();
+        links.Clear();
     }
 
     static partial void GardenObjects();

@@ -53,6 +53,42 @@ static partial class Scenes
         pauseMenu.startupSettings = startup;
         sceneTransitions.mainScene = mainScene;
         sceneTransitions.mainSceneObjects.Add(mainScene);
+
+        // the story's objects, one builder an area
+        MainInteraction();
+        MainMemories();
+        MainDebug();
+        MainWakeUp();
+        MainInterludes();
+        MainStarGazing();
+        MainRain();
+        MainLounge();
+        MainEffects();
+        foreach (System.Action link in links) link();
+        links.Clear();
+    }
+
+    static partial void MainInteraction();
+    static partial void MainMemories();
+    static partial void MainDebug();
+    static partial void MainWakeUp();
+    static partial void MainInterludes();
+    static partial void MainStarGazing();
+    static partial void MainRain();
+    static partial void MainLounge();
+    static partial void MainEffects();
+
+    static readonly List<System.Action> links = new List<System.Action>();
+
+    /// <summary>Wires a reference to an object another builder makes, once every builder has run.</summary>
+    static void Link(System.Action link) { links.Add(link); }
+
+    /// <summary>A component on the object of that name in the scene being built (active or not), or null.</summary>
+    static T Named<T>(string name) where T : Component
+    {
+        foreach (GameObject go in Engine.AllObjects)
+            if (go.name == name && go.GetComponent<T>() != null) return go.GetComponent<T>();
+        return null;
     }
 
     /// <summary>The player, the game's canvas, the in-game menu and the managers, shared by Main and Garden.</summary>
