@@ -8,6 +8,8 @@ static partial class Scenes
     static void Garden()
     {
         AudioManagerObject();
+        // first: its Start applies the options while the in-game menu is still open
+        gardenSetup = Build.Obj<GardenSetup>("GardenSetup");
         // the in-game start-up without the house's: it closes the menu and sets the commentary
         StartupSettings startup = Build.Obj<StartupSettings>("StartupSettings");
         startup.ignoreStartupSettings = true;
@@ -18,18 +20,66 @@ static partial class Scenes
         startup.sceneTransitions = sceneTransitions;
         startup.developerCommentary = developerCommentary;
         pauseMenu.startupSettings = startup;
-        gardenSetup = Build.Obj<GardenSetup>("GardenSetup");
         gardenSetup.cam = playerCamera;
         gardenSetup.lc = lightingCycles;
         gardenSetup.fpc = fpc;
         gardenSetup.cloudVignette = cloudVignette;
         gardenSetup.displayMemories = displayMemories;
         gardenSetup.sceneTransitions = sceneTransitions;
-        fpc.transform.position = new Vector3(0, 1, 0);
-        GardenObjects();
-        foreach (System.Action link in links) link();
-        links.Clear();
-    }
+        fpc.transform.position = new Vector3(0, 5.5f, 0);
 
-    static partial void GardenObjects();
+        // the garden turning to colour in the rain
+        GardenRainRate rain = Build.Obj<GardenRainRate>("GardenRain");
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject plant = Build.Obj("GardenPlant" + i).At(i * 4 - 4, 5, 12);
+            plant.Add<MeshRenderer>();
+            FadeToGrey fade = plant.Add<FadeToGrey>();
+            fade.fadeOnStart = true;
+            fade.gardenRainRate = rain;
+        }
+
+        // footsteps and garden sounds stop on the lawn
+        StopGardenSFXTrigger lawn = Build.Obj<StopGardenSFXTrigger>("StopGardenSFXTrigger");
+        lawn.gameObject.At(0, 5.5f, 10).Box(10, 4, 2);
+        lawn.fpc = fpc;
+        lawn.hasEnterAction = lawn.hasExitAction = true;
+
+        // birds: a one-shot emitter with an animation, made every few seconds
+        GameObject bird = Build.Obj("BirdOneShot");
+        bird.Add<FMODUnity.StudioEventEmitter>().Event = "event:/Ambience/Garden/Bird";
+        bird.Add<Animation>();
+        Engine.MakeAsset(bird);
+        OutDoorAmbienceManager ambience = Build.Obj<OutDoorAmbienceManager>("OutDoorAmbience");
+        ambience.Prefabs = new[] { bird };
+        ambience.Animations = new[] { (AnimationClip)Build.Blank(typeof(AnimationClip), "BirdFlight") };
+
+        // the end: walking to Dylan rolls the credits, then New Game and Quit on the credits' own menu
+        GameObject credits = Build.Obj("credits", null, false);
+        Menu menu = credits.Add<Menu>();
+        menu.UICanvasMainMenu = credits.Add<Canvas>();
+        EndCreditsScroll scroll = credits.Add<EndCreditsScroll>();
+        scroll.creditsPanel = Build.Obj("creditsPanel", credits);
+        scroll.pauseMenu = pauseMenu;
+        scroll.endPosition = new Vector2(0, 2000);
+        scroll.speed = 0.1f;
+        EndGame end = Build.Obj<EndGame>("EndGameTrigger");
+        end.gameObject.At(0, 5.5f, 30).Box(6, 4, 2);
+        end.hasEnterAction = true;
+        end.fpc = fpc;
+        end.lookAtPos = Build.Obj("DylanLookAt").At(0, 5.5f, 40);
+        end.moveToPos = Build.Obj("DylanMoveTo").At(0, 5.5f, 36);
+        end.credits = credits;
+        end.blurScript = playerCamera.GetComponent<UnityStandardAssets.ImageEffects.BlurOptimized>();
+        end.endCreditscroll = scroll;
+        end.pauseMenu = pauseMenu;
+        end.sceneTransitions = sceneTransitions;
+        end.cursor = crosshair;
+        end.cloudVignette = cloudVignette;
+        end.creditsImages.Add(Build.Obj<UnityEngine.UI.Image>("FadedBackground", credits));
+        end.creditsTMPros.Add(Build.MenuText("creditsRollText", scroll.creditsPanel, (int)MenuText.CreditsText));
+        scroll.newGameButton = MenuButton("creditsNewGameButton", credits, menu.NewGameButton, MenuText.NewGame, false).gameObject;
+        scroll.quitButton = MenuButton("creditsQuitButton", credits, menu.QuitButton, MenuText.Quit, false).gameObject;
+        menu.beginButton = MenuButton("beginButton", credits, menu.BeginButton, MenuText.Begin, false);
+    }
 }
