@@ -206,7 +206,9 @@ namespace UnityEngine
 
         internal static void Report(Exception e)
         {
-            string trace = e.StackTrace == null ? "" : e.StackTrace.Split('\n').FirstOrDefault()?.Trim();
+            // the first frame with a source line: where the game's code failed
+            string[] frames = (e.StackTrace ?? "").Split('\n');
+            string trace = (frames.FirstOrDefault(f => f.Contains(" in ")) ?? frames[0]).Trim();
             Output(e.GetType().Name + ": " + e.Message + " " + trace);
         }
 

@@ -139,18 +139,23 @@ namespace UnityEngine
         public void Clear() { }
     }
 
-    public class AudioClip : Object { }
+    public class AudioClip : Object
+    {
+        public float length = 3f;
+    }
 
+    /// <summary>Plays its clip for the clip's length of game time (with no clip, until stopped).</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, time;
+        public float volume = 1f;
         public bool loop;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; time = 0; }
-        public void PlayOneShot(AudioClip clip) { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
+        bool playing;
+        float endsAt;
+        public bool isPlaying { get { return playing && (Time.time < endsAt || loop); } }
+        public void Play() { PlayOneShot(clip); }
+        public void PlayOneShot(AudioClip clip) { playing = true; endsAt = clip == null ? float.PositiveInfinity : Time.time + clip.length; }
+        public void Stop() { playing = false; }
     }
 
     public enum FFTWindow { Rectangular, Triangle, Hamming, Hanning, Blackman, BlackmanHarris }

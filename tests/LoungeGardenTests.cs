@@ -1,0 +1,41 @@
+using Xunit;
+
+public class LoungeGardenTests
+{
+    [Fact]
+    public void TheHallwayRadioDissolvesTheWallAndJumpCutsThroughToPartFive()
+    {
+        using (Host host = new Host())
+        {
+            host.Saved("saveExists=1", "climaxHallway=1");
+            string output = host.Run("click continueButton", "wait 1", "look HallwayRadio", "press INTERACT CONTINUE", "audio",
+                "wait 6", "state", "wait 40", "state", "prefs");
+
+            Assert.Contains("FinalHallwayScene/HallwayMusic", Host.After(output, "audio"));
+            Assert.DoesNotContain("event:/SFX/Non-Player/Radio", Host.After(output, "audio"));
+            // walked through where the wall stood, then cut to part five
+            Assert.Contains("player: (100.00, 5.50, 8.00)", output);
+            Assert.Contains("player: (100.00, 5.50, 100.00)", Host.After(output, "state"));
+            Assert.Contains("climaxHallway = 2", Host.After(output, "prefs"));
+            Assert.DoesNotContain("Exception", output);
+        }
+    }
+
+    [Fact]
+    public void LeavingTheLoungeLoadsTheGardenWhoseEndRollsTheCreditsToNewGameAndQuit()
+    {
+        using (Host host = new Host())
+        {
+            host.Saved("saveExists=1", "climaxHallway=2");
+            string output = host.Run("click continueButton", "wait 1", "goto ExitLoungeToGarden", "wait 8", "prefs",
+                "goto EndGameTrigger", "wait 17", "audio", "wait 17", "names", "click creditsQuitButton");
+
+            Assert.Contains("[scene] Garden", output);
+            Assert.Contains("garden = 1", Host.After(output, "prefs"));
+            Assert.Contains("event:/Music/Music2D/CreditsMusic PLAYING", Host.After(output, "audio"));
+            Assert.Contains("creditsNewGameButton, creditsQuitButton", Host.After(output, "names"));
+            Assert.Contains("[quit]", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+    }
+}
