@@ -132,6 +132,7 @@ public static class Program
             string shown = tmp != null && tmp.enabled ? tmp.text : text != null && text.enabled ? text.text : null;
             if (!string.IsNullOrEmpty(shown)) s.AppendLine("text " + o.name + ": " + shown);
         }
+        s.AppendLine("seen: " + string.Join(", ", Seen(active)));
         foreach (CursorHoverAnim cursor in UnityEngine.Object.FindObjectsOfType<CursorHoverAnim>())
             s.AppendLine("cursor: " + (cursor.image != null && cursor.image.sprite != null ? cursor.image.sprite.name : "none") + " scale " + cursor.transform.localScale.x.ToString("0.00", CultureInfo.InvariantCulture));
         GameObject selected = EventSystem.current == null ? null : EventSystem.current.currentSelectedGameObject;
@@ -148,6 +149,24 @@ public static class Program
         }
         s.AppendLine("quality: " + QualitySettings.GetQualityLevel() + " fullscreen: " + Screen.fullScreen + " cursor: " + Cursor.lockState);
         return s.ToString();
+    }
+
+    /// <summary>What shows besides texts: hints and icons, close-ups with their roll, colour spread, lamps, particles.</summary>
+    static System.Collections.Generic.IEnumerable<string> Seen(GameObject[] active)
+    {
+        foreach (GameObject o in active)
+        {
+            Image image = o.GetComponent<Image>();
+            if (image != null && image.enabled && image.color.a > 0 && (o.name.EndsWith("Hint") || o.name.EndsWith("Icon"))) yield return o.name;
+            MemoryObject memory = o.GetComponent<MemoryObject>();
+            Renderer closeUp = memory != null && memory.objectCamera != null ? memory.objectCamera.GetComponentInChildren<Renderer>() : null;
+            if (closeUp != null && closeUp.enabled) yield return "close-up " + o.name + " roll " + memory.objectCamera.transform.localEulerAngles.z.ToString("0", CultureInfo.InvariantCulture);
+            if (o.GetComponent<FadeToGrey>() != null && o.GetComponent<Renderer>().material.GetFloat("_Cutoff") > 0) yield return "colour " + o.name;
+            Light light = o.GetComponent<Light>();
+            if (light != null && light.enabled && light.type != LightType.Directional) yield return "light " + o.name;
+            ParticleSystem particles = o.GetComponent<ParticleSystem>();
+            if (particles != null && particles.isPlaying) yield return "particles " + o.name;
+        }
     }
 
     static float Pitch(Camera camera)

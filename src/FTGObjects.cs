@@ -21,5 +21,6 @@ public enum FTGObjects
     RecordPlayerFTG,
     RemembranceCardFTG,
     SheetMusicFTG,
-    NewspaperFTG
+    NewspaperFTG,
+    PhotoFrameFTG
 }

@@ -1,0 +1,188 @@
+// "Main": the memory objects (a photo frame and the concert programme with its study trigger), the memory
+// triggers the save reads, the audio-subtitle and sound triggers, and the menu photos the objects record.
+using FMODUnity;
+using UnityEngine;
+using UnityEngine.UI;
+
+static partial class Scenes
+{
+    static partial void MainMemories()
+    {
+        // hints stay hidden until a close-up fades them in
+        foreach (Image hint in new[] { uiHints.backImage, uiHints.subtitleImage, uiHints.rotateImage, uiHints.exitInterludeImage, uiHints.controlsImage }) hint.color = new Color(1, 1, 1, 0);
+
+        MenuPhotos photos = Build.Obj<MenuPhotos>("MenuPhotos");
+        for (int i = 0; i < 5; i++) photos.photos.Add(Build.Obj("photo" + i, photos.gameObject, false));
+        MemoryRain rain = Build.Obj<MemoryRain>("MemoryRain", mainScene);
+        rain.gameObject.At(-33, 8, 10).Add<ParticleSystem>();
+        rain.rend = rain.gameObject.Add<ParticleSystemRenderer>();
+
+        // the photo frame: turns on the study lamp
+        MemoryObject frame = Memory<MemoryObject>("PhotoFrame", 43, FTGObjects.PhotoFrameFTG, 0, photos, rain);
+        frame.gameObject.At(-36, 5.5f, 12);
+        frame.cursor = crosshair;
+        ColourGroup("PhotoAlbum", frame).At(-37, 5.5f, 13);
+        Lightswitch_Cord lamp = Build.Obj<Lightswitch_Cord>("StudyLampCord", mainScene);
+        lamp.gameObject.At(-36, 6.5f, 9).Box(0.2f, 0.2f, 0.2f, false);
+        lamp.cord = true;
+        lamp.hoverUIIndex = 44;
+        lamp.lamp = Build.Obj("StudyLamp", lamp.gameObject, false);
+        lamp.lamp.Add<Light>();
+        lamp.lightBulb = Build.Obj<MeshRenderer>("StudyLampBulb", lamp.gameObject);
+        lamp.shadowParent = Build.Obj("StudyShadows", lamp.gameObject);
+        frame.lightSwitch = lamp;
+
+        // the concert programme: its music, the programme's memory while it plays, and Dylan's theme
+        ConcertProgramme programme = Memory<ConcertProgramme>("ConcertProgramme", 41, FTGObjects.ConcertProgrammeFTG, 1, photos, rain);
+        programme.gameObject.At(-30, 5.5f, 12);
+        ColourGroup("ConcertPoster", programme).At(-31, 6.5f, 13);
+        programme.IsAudioTrigger = true;
+        programme.triggerTarget = Emitter("ConcertProgrammeAudio", "event:/Music/Music3D/Programme", programme.gameObject);
+        programme.audioTarget = Emitter("DylanThemeAudio", "event:/Music/Music3D/Programme", mainScene);
+        programme.concertProgrammeMemoryInt = 42;
+        programme.audioSubManager = audioSubTop;
+        programme.audioSubIndexProgramme.Add(41);
+        programme.audioSubWaitForSecondsProgramme.Add(3);
+        programme.audioSubIndex.Add(42);
+        programme.audioSubWaitForSeconds.Add(3);
+        Link(() =>
+        {
+            programme.door = Named<DoorAnimated>("Door-MBedroom") ?? MemoryDoor("Door-MBedroom", -28, 5.5f, 16);
+            programme.door.concertProgramme = programme;
+        });
+        StudyDylanThemeTrigger study = Build.Obj<StudyDylanThemeTrigger>("StudyDylanThemeTrigger", mainScene);
+        study.gameObject.At(-30, 5.5f, 9).Box(2, 2, 2);
+        study.hasExitAction = true;
+        study.concertProgramme = programme;
+        study.audioSubManager = audioSubTop;
+        study.audioSubIndex.Add(43);
+        study.audioSubWaitForSeconds.Add(3);
+
+        // memory triggers, named and tagged as the save reads them
+        MemoryTrigger whereAmI = MemoryTrigger("WhereAmITrigger", -50, 44, 44);
+        whereAmI.gameObject.Tagged("TAGWhereAmI");
+        MemoryTrigger areYouHere = MemoryTrigger("DylanAreYouHereTrigger", -46, 45, 0);
+        areYouHere.gameObject.Tagged("TAGAreYouHere");
+        areYouHere.dylanAreYouHere = true;
+        areYouHere.bathroomConfusionTrigger = startupSettings.bathroomTrigger;
+        MemoryTrigger voicemail = MemoryTrigger("VoicemailAudioSubTrigger", -42, 0, 45);
+        voicemail.condition = true;
+        voicemail.audioSubCondition = "phoneRinging";
+        MemoryTrigger("WhatWasIDoingTrigger", -38, 46, 0);
+
+        // the tap: its trigger starts the tap and wakes the trigger that stops it
+        GameObject tapAudio = Emitter("TapRunningAudio", "event:/SFX/TapRunning", mainScene);
+        MemoryTrigger tapOn = MemoryTrigger("TapRunningTrigger", -34, 0, 0);
+        tapOn.gameObject.SetActive(false);
+        Object.Destroy(startupSettings.tapRunningTrigger);
+        startupSettings.tapRunningTrigger = tapOn.gameObject;
+        MemoryTrigger tapOff = MemoryTrigger("TapRunningOffTrigger", -30, 0, 47);
+        tapOff.gameObject.SetActive(false);
+        tapOff.gameObject.Add<StopOnTrigger>().AudioEmitter = tapAudio;
+        tapOff.rainScene = rainScene;
+        tapOff.fpc = fpc;
+        tapOn.tapRunningAudio = tapAudio;
+        tapOn.tapRunningOffTrigger = tapOff.gameObject;
+        Link(() =>
+        {
+            tapOn.bathroomDoor = Named<DoorAnimated>("Door-Bathroom") ?? MemoryDoor("Door-Bathroom", -34, 5.5f, 34);
+            tapOn.pillbox = Named<MemoryObject>("Pillbox") ?? Build.Obj<MemoryObject>("Pillbox", mainScene);
+            tapOff.goBackTrigger = Named<GoBack>("GoBack") ? Named<GoBack>("GoBack").gameObject : Build.Obj("GoBack", mainScene, false);
+            tapOn.tapRunningHallucination = tapOff.tapRunningOff = true;
+        });
+        MemoryTrigger rugOff = MemoryTrigger("BlackHoleRugOffTrigger", -26, 0, 0);
+        rugOff.gameObject.Tagged("TAGBlackHoleRugOff");
+        Link(() =>
+        {
+            // the rug, its go-back zone and the lounge door are the rug's area; the trigger ends them when they are there
+            rugOff.bhr = Named<BlackHoleRug>("BlackHoleRug");
+            rugOff.goBack = rugOff.bhr ? Named<GoBack>("GoBack").gameObject : null;
+            rugOff.loungeDoor = Named<DoorSlidey>("Door-Lounge");
+            rugOff.blackHoleRug = rugOff.bhr && rugOff.goBack && rugOff.loungeDoor;
+        });
+
+        // a spoken line on entering the hallway, and the kitchen clock's chime
+        ShowAudioSub hallway = Build.Obj<ShowAudioSub>("HallwayAudioSubTrigger", mainScene);
+        hallway.gameObject.At(-50, 5.5f, 24).Box(2, 2, 2);
+        hallway.audioSubtitle = audioSubBottom;
+        hallway.audioSubIndex.Add(46);
+        hallway.audioSubWaitForSeconds.Add(3);
+        SendPlayTrigger chime = Build.Obj<SendPlayTrigger>("ClockChimeTrigger", mainScene);
+        chime.gameObject.At(-46, 5.5f, 24).Box(2, 2, 2);
+        chime.AudioEmitter = Emitter("ClockChimeAudio", "event:/SFX/ClockChime", chime.gameObject);
+    }
+
+    /// <summary>A memory object with its close-up, hover label, subtitle, colour key, photo and rain.</summary>
+    static T Memory<T>(string name, int index, FTGObjects colourKey, int photoID, MenuPhotos photos, MemoryRain rain) where T : MemoryObject
+    {
+        GameObject go = Build.Obj(name, mainScene).Tagged(name);
+        go.Box(0.3f, 0.3f, 0.3f, false);
+        go.Add<MeshRenderer>();
+        go.Add<FadeToGrey>().maxCutoff = 1;
+        T memory = go.Add<T>();
+        memory.objectMain = go;
+        memory.objectCamera = Build.Obj(name + "CloseUp", playerCamera.gameObject);
+        memory.objectCamera.transform.localPosition = new Vector3(0, 0, 0.5f);
+        memory.objectCamera.Add<MeshRenderer>().enabled = false;
+        memory.memoryIndex = index;
+        memory.hoverUIIndex = index;
+        memory.hasSubtitle = true;
+        memory.subtitleIndex = index;
+        memory.saveFTG = true;
+        memory.FTGobject = colourKey;
+        memory.menuPhotos = photos;
+        memory.saveMenuPhoto = true;
+        memory.photoID = photoID;
+        memory.memoryRain = rain;
+        return memory;
+    }
+
+    /// <summary>Another object of a memory object's colour group: it fades with it.</summary>
+    static GameObject ColourGroup(string name, MemoryObject memory)
+    {
+        GameObject go = Build.Obj(name, mainScene).Tagged(memory.tag);
+        go.Add<MeshRenderer>();
+        go.Add<FadeToGrey>().maxCutoff = 1;
+        return go;
+    }
+
+    /// <summary>A trigger that shows a memory and/or spoken lines on entry and is spent when the player leaves.</summary>
+    static MemoryTrigger MemoryTrigger(string name, float x, int memory, int audioSub)
+    {
+        MemoryTrigger trigger = Build.Obj<MemoryTrigger>(name, mainScene);
+        trigger.gameObject.At(x, 5.5f, 30).Box(2, 2, 2);
+        trigger.hasEnterAction = trigger.hasExitAction = true;
+        trigger.displayMemories = displayMemories;
+        trigger.memoryToDisplay = memory;
+        if (audioSub > 0)
+        {
+            trigger.audioSubtitle = audioSubTop;
+            trigger.audioSubIndex.Add(audioSub);
+            trigger.audioSubWaitForSeconds.Add(3);
+        }
+        return trigger;
+    }
+
+    static GameObject Emitter(string name, string path, GameObject parent)
+    {
+        GameObject go = Build.Obj(name, parent);
+        go.Add<StudioEventEmitter>().Event = path;
+        return go;
+    }
+
+    /// <summary>A door another area owns, made plainly when that area isn't in this build.</summary>
+    static DoorAnimated MemoryDoor(string name, float x, float y, float z)
+    {
+        GameObject go = Build.Obj(name, mainScene, false).At(x, y, z);
+        go.Box(1, 2, 0.1f, false);
+        DoorAnimated door = go.Add<DoorAnimated>();
+        door.door = go.Add<Animator>();
+        door.doorFrameTransform = door.doorTransform = go.transform;
+        door.playerTransform = player.transform;
+        door.displayMemories = displayMemories;
+        door.fpc = fpc;
+        door.sceneTransitions = sceneTransitions;
+        go.SetActive(true);
+        return door;
+    }
+}
