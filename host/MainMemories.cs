@@ -121,6 +121,7 @@ static partial class Scenes
         go.Add<FadeToGrey>().maxCutoff = 1;
         T memory = go.Add<T>();
         memory.objectMain = go;
+        memory.fpc = fpc;
         memory.objectCamera = Build.Obj(name + "CloseUp", playerCamera.gameObject);
         memory.objectCamera.transform.localPosition = new Vector3(0, 0, 0.5f);
         memory.objectCamera.Add<MeshRenderer>().enabled = false;
