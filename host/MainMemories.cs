@@ -83,12 +83,12 @@ static partial class Scenes
         tapOff.fpc = fpc;
         tapOn.tapRunningAudio = tapAudio;
         tapOn.tapRunningOffTrigger = tapOff.gameObject;
+        tapOn.tapRunningHallucination = tapOff.tapRunningOff = true;
         Link(() =>
         {
             tapOn.bathroomDoor = Named<DoorAnimated>("Door-Bathroom") ?? MemoryDoor("Door-Bathroom", -34, 5.5f, 34);
             tapOn.pillbox = Named<MemoryObject>("Pillbox") ?? Build.Obj<MemoryObject>("Pillbox", mainScene);
             tapOff.goBackTrigger = Named<GoBack>("GoBack") ? Named<GoBack>("GoBack").gameObject : Build.Obj("GoBack", mainScene, false);
-            tapOn.tapRunningHallucination = tapOff.tapRunningOff = true;
         });
         MemoryTrigger rugOff = MemoryTrigger("BlackHoleRugOffTrigger", -26, 0, 0);
         rugOff.gameObject.Tagged("TAGBlackHoleRugOff");
@@ -96,7 +96,7 @@ static partial class Scenes
         {
             // the rug, its go-back zone and the lounge door are the rug's area; the trigger ends them when they are there
             rugOff.bhr = Named<BlackHoleRug>("BlackHoleRug");
-            rugOff.goBack = rugOff.bhr ? Named<GoBack>("GoBack").gameObject : null;
+            rugOff.goBack = Named<GoBack>("GoBack") ? Named<GoBack>("GoBack").gameObject : null;
             rugOff.loungeDoor = Named<DoorSlidey>("Door-Lounge");
             rugOff.blackHoleRug = rugOff.bhr && rugOff.goBack && rugOff.loungeDoor;
         });
