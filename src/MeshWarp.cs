@@ -59,12 +59,12 @@ public class MeshWarp : InteractableObject
             while (i < 1.0f)
             {
                 i += Time.deltaTime * 0.2f;
-                for (int x = 0; x < oldVertices.Length - 1; x++)
+                for (int x = 0; x < oldVertices.Length; x++)
                 {
                     vertices[x] = Vector3.Lerp(oldVertices[x], newVertices[x], i);
                 }
 
-                for (int x = 0; x < oldUV.Length - 1; x++)
+                for (int x = 0; x < oldUV.Length; x++)
                 {
                     uv[x] = Vector3.Lerp(oldUV[x], newUV[x], i);
                 }
@@ -84,12 +84,12 @@ public class MeshWarp : InteractableObject
             while (i < 1.0f)
             {
                 i += Time.deltaTime * 0.2f;
-                for (int x = 0; x < oldVertices.Length - 1; x++)
+                for (int x = 0; x < oldVertices.Length; x++)
                 {
                     vertices[x] = Vector3.Lerp(newVertices[x], oldVertices[x], i);
                 }
 
-                for (int x = 0; x < oldUV.Length - 1; x++)
+                for (int x = 0; x < oldUV.Length; x++)
                 {
                     uv[x] = Vector3.Lerp(newUV[x], oldUV[x], i);
                 }

@@ -1,6 +1,7 @@
 // Stand-in for Unity's Animator: a RuntimeAnimatorController is data the host registers (states with a
-// length, transitions on a bool parameter or after the state's length, and animation events that call a
-// method by name on the animator's object); the Animator steps through it each frame.
+// length, transitions on a bool parameter or after the state's length, animation events that call a
+// method by name on the animator's object, and a rotation a state turns that object to); the Animator
+// steps through it each frame.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -10,6 +11,8 @@ namespace UnityEngine
     {
         public string name;
         public float length = 1f;
+        /// <summary>The local rotation (Euler angles) the state turns the animator's object to over its length, if any.</summary>
+        public Vector3? rotation;
         /// <summary>Animation events: the time in the state, and the method called on the animator's object.</summary>
         public List<KeyValuePair<float, string>> events = new List<KeyValuePair<float, string>>();
         public List<AnimatorTransition> transitions = new List<AnimatorTransition>();
@@ -42,6 +45,7 @@ namespace UnityEngine
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         AnimatorState current;
         float stateTime;
+        Quaternion startRotation;
 
         public RuntimeAnimatorController runtimeAnimatorController
         {
@@ -49,7 +53,7 @@ namespace UnityEngine
             set { controller = value; bools.Clear(); Enter(value == null ? null : value.states.FirstOrDefault()); }
         }
 
-        void Enter(AnimatorState state) { current = state; stateTime = 0f; }
+        void Enter(AnimatorState state) { current = state; stateTime = 0f; startRotation = transform.localRotation; }
 
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
@@ -66,6 +70,7 @@ namespace UnityEngine
             AnimatorState state = current;
             float before = stateTime;
             stateTime += Time.deltaTime;
+            if (state.rotation.HasValue) transform.localRotation = Quaternion.Lerp(startRotation, Quaternion.Euler(state.rotation.Value), stateTime / state.length);
             foreach (KeyValuePair<float, string> e in state.events)
                 if (e.Key > before && e.Key <= stateTime || before == 0 && e.Key == 0)
                     foreach (MonoBehaviour m in gameObject.GetComponents<MonoBehaviour>())
