@@ -38,6 +38,7 @@ static partial class Scenes
         glasses.walkSpeedScript = startupSettings;
         glasses.door = bedroomDoor.gameObject;
         glasses.dylanNote = Build.Obj("DylanNoteTrigger", bedroom).Box(1, 2, 1);
+        glasses.dylanNote.transform.localPosition = new Vector3(-2, 0, -2);
         glasses.dylanNote.enabled = false;
         Link(() => glasses.envelope = (Named<MemoryObject>("Envelope") ?? LockedMemoryObject("Envelope", bedroom, -1, -0.5f, 1.5f)).gameObject);
         Link(() => glasses.note = (Named<MemoryObject>("Note") ?? LockedMemoryObject("Note", bedroom, -1.5f, -0.5f, -1)).gameObject);
