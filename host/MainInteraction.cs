@@ -1,5 +1,4 @@
-// The house's things to look at and use: doors, cupboards, a drawer, light switches, the calendar, the sitar,
-// the piano, a warped painting, the Christmas tree, and the glasses, the first object.
+// The house's things to look at and use: doors, cupboards, drawer, switches, calendar, sitar, piano, painting, tree, glasses.
 using UnityEngine;
 using UnityStandardAssets.ImageEffects;
 

@@ -36,7 +36,7 @@ public class InteractionTests
                 "press INTERACT CONTINUE", "wait 0.1", "state", "wait 0.5", "state", "goto Hallway", "look Calendar", "state"), "state");
 
             Assert.Contains("text hoverTextHighlight: <mark=#000000>Look at tree", states[1]);
-            Assert.Matches("cursor: hoverCursor scale 1.(0[1-9]|[1-9])", states[1]);
+            Assert.Matches(@"cursor: hoverCursor scale 1\.(0[1-9]|[1-9])", states[1]);
             // used: its memory shows, and the cooldown hides label and hover cursor for a moment
             Assert.Contains("text memorySection1: Every year the tree goes up too early.", states[2]);
             Assert.DoesNotContain("hoverText", states[2]);
