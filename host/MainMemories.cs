@@ -25,7 +25,7 @@ static partial class Scenes
         Lightswitch_Cord lamp = Build.Obj<Lightswitch_Cord>("StudyLampCord", mainScene);
         lamp.gameObject.At(-36, 6.5f, 9).Box(0.2f, 0.2f, 0.2f, false);
         lamp.cord = true;
-        lamp.hoverUIIndex = 44;
+        lamp.hoverUIIndex = 144;
         lamp.lamp = Build.Obj("StudyLamp", lamp.gameObject, false);
         lamp.lamp.Add<Light>();
         lamp.lightBulb = Build.Obj<MeshRenderer>("StudyLampBulb", lamp.gameObject);
@@ -126,7 +126,7 @@ static partial class Scenes
         memory.objectCamera.transform.localPosition = new Vector3(0, 0, 0.5f);
         memory.objectCamera.Add<MeshRenderer>().enabled = false;
         memory.memoryIndex = index;
-        memory.hoverUIIndex = index;
+        memory.hoverUIIndex = 100 + index;
         memory.hasSubtitle = true;
         memory.subtitleIndex = index;
         memory.saveFTG = true;
