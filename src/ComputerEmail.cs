@@ -190,6 +190,7 @@ public class ComputerEmail : InteractableObject
 
     public void LogOut()
     {
+        canClickAgainAfterInteract = false;
         AudioManager.instance.PlayOneShot(AudioManager.Events.MouseClick);
         AudioManager.instance.PlayOneShotAttached(AudioManager.Events.LogOff, gameObject);
 

@@ -121,7 +121,9 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public Vector2 anchoredPosition, sizeDelta, offsetMin, offsetMax, anchorMin, anchorMax, pivot;
+        public Vector2 sizeDelta, offsetMin, offsetMax, anchorMin, anchorMax, pivot;
+        /// <summary>The local position in the plane, as with the anchors at the parent's centre.</summary>
+        public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
         public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
     }
 }
