@@ -1,6 +1,5 @@
 // "Main": the seated interludes (chessboard, chair, kitchen window, dinner plate, floor cushion), the computer's
 // emails and what tells the time of day (clocks, the computer's digital time, the calendar, sun and sky spin).
-using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -196,6 +195,7 @@ static partial class Scenes
         return interactable;
     }
 
+    /// <summary>The sound of the room while seated, which the interlude plays and stops.</summary>
     static void Ambience(GameObject interlude)
     {
         interlude.Add<FMODUnity.StudioEventEmitter>().Event = "event:/SFX/Non-Player/SeatedInterludes/" + interlude.name + "Ambience";
