@@ -115,8 +115,8 @@ static partial class Scenes
         Link(() => plate.teacup = Named<Transform>("Teacup") ? Named<Transform>("Teacup").gameObject : Build.Obj("Teacup", kitchen, false).Tagged("Teacup"));
         Link(() => sceneTransitions.postFlashbackObject = sceneTransitions.postFlashbackObject ?? Build.Obj("PostFlashback", mainScene, false));
 
-        // the calendar, whose page and environmental text follow the day
-        GameObject calendar = Build.Obj<MeshRenderer>("Calendar", kitchen).gameObject.At(10, 6.3f, 42);
+        // the kitchen calendar, whose page and environmental text follow the day
+        GameObject calendar = Build.Obj<MeshRenderer>("KitchenCalendar", kitchen).gameObject.At(10, 6.3f, 42);
         calendar.Box(1, 1, 0.1f, false);
         calendar.Add<HasEnvironmentalText>();
         CalenderDate date = calendar.Add<CalenderDate>();

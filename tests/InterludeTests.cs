@@ -85,7 +85,7 @@ public class InterludeTests
         {
             // the dinner's saved state, in German, where the calendar's day shows as text
             host.Saved("saveExists=1", "language=2", "dinnerInterlude=1", "timeHour=22", "timeMinute=48", "timeDay=15", "timeMonth=7", "timeYear=2001");
-            string output = host.Run("click continueButton", "wait 2", "look Calendar", "state", "goto ChairLookAt", "look Computer", "press INTERACT CONTINUE", "wait 1", "state");
+            string output = host.Run("click continueButton", "wait 2", "look KitchenCalendar", "state", "goto ChairLookAt", "look Computer", "press INTERACT CONTINUE", "wait 1", "state");
 
             Assert.Contains("player: (10.00, 5.50, 40.00)", output);
             Assert.Contains("text environmentalText: Sonntag 15. Juli", output);

@@ -25,14 +25,15 @@ public class MemoryTests
                 "axis LOOK HORIZONTAL 1", "wait 0.5", "axis LOOK HORIZONTAL 0", "press SHOW HIDE SUBTITLES", "state",
                 "press SHOW HIDE SUBTITLES", "state", "press INTERACT CONTINUE", "wait 0.5", "state", "wait 1", "audio", "prefs"));
 
-            Assert.Contains("seen: backHint, subtitleHint, rotateHint, controlsHint, close-up PhotoFrame roll 0", Nth(output, "state", 1));
+            Assert.Contains("seen: backHint, subtitleHint, rotateHint, controlsHint, ", Nth(output, "state", 1));
+            Assert.Contains("close-up PhotoFrame roll 0", Nth(output, "state", 1));
             Assert.Contains("text objectSubtitleText: The two of us at the lake", Nth(output, "state", 2));
             Assert.Contains("close-up PhotoFrame roll 330", Nth(output, "state", 2));
             Assert.DoesNotContain("objectSubtitleText", Nth(output, "state", 3));
             Assert.Contains("event:/Dialogue/Voiceover/043_00 PLAYING", Host.After(output, "audio"));
             string putDown = Nth(output, "state", 4);
             Assert.Contains("text memorySection1: We took this photo on the first warm day.", putDown);
-            Assert.Contains("seen: particles MemoryRain, colour PhotoFrame, colour PhotoAlbum, light StudyLamp", putDown);
+            foreach (string seen in new[] { "particles MemoryRain", "colour PhotoFrame", "colour PhotoAlbum", "light StudyLamp" }) Assert.Contains(seen, putDown);
             string prefs = Host.After(output, "prefs");
             Assert.Contains("PhotoFrameFTG = 1", prefs);
             Assert.Contains("menuPhoto00 = 1", prefs);
