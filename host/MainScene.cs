@@ -64,6 +64,7 @@ static partial class Scenes
         MainRain();
         MainLounge();
         MainEffects();
+        MainCommentary();
         foreach (System.Action link in links) link();
         links.Clear();
     }

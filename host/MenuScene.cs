@@ -58,6 +58,10 @@ static partial class Scenes
         menu.creditsButton = MenuButton("creditsButton", menu.mainMenu, menu.CreditsButton, MenuText.Credits);
         MenuButton("quitButton", menu.mainMenu, menu.QuitButton, MenuText.Quit);
 
+        // photos of finished memories: shown on the title menu, and in the house where memory objects show them
+        MenuPhotos photos = Build.Obj<MenuPhotos>("MenuPhotos", menu.mainMenu);
+        for (int i = 0; i < 5; i++) photos.photos.Add(Build.Obj("photo" + i, photos.gameObject, false));
+
         // are you sure (a new game over a save)
         menu.newGameAreYouSureMenu = Build.Obj("newGameAreYouSureMenu", canvas, false);
         Build.MenuText("areYouSureText", menu.newGameAreYouSureMenu, (int)MenuText.AreYouSure);
@@ -139,13 +143,12 @@ static partial class Scenes
         Engine.MakeAsset(backPrefab);
         if (!inGame)
         {
-            MenuLanguageSelection languages = Build.Obj<MenuLanguageSelection>("languageSelection", menu.languagesMenu, false);
+            // on the buttons' parent, so that each button's sibling index is its language
+            MenuLanguageSelection languages = languageButtons.Add<MenuLanguageSelection>();
             languages.languagesMenuButtons = languageButtons;
             languages.languageButton = languageButton;
             languages.backButton = backPrefab;
             languages.menu = menu;
-            languages.transform.SetParent(languageButtons.transform, false);
-            languages.gameObject.SetActive(true);
         }
 
         // credits, with special thanks and attributions over it

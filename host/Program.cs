@@ -147,6 +147,10 @@ public static class Program
                 fpc.canMove, fpc.canRotate, fpc.canInteract, fpc.pauseMenu != null && fpc.pauseMenu.paused, fpc.pauseMenu != null && fpc.pauseMenu.canPause));
         }
         s.AppendLine("quality: " + QualitySettings.GetQualityLevel() + " fullscreen: " + Screen.fullScreen + " cursor: " + Cursor.lockState);
+        TextSizeAndContrast options = Engine.AllObjects.Select(o => o.GetComponent<TextSizeAndContrast>()).FirstOrDefault(c => c != null);
+        if (options != null && options.displayMemories != null)
+            s.AppendLine(string.Format(CultureInfo.InvariantCulture, "text size: memory {0} hover {1} subtitles {2} contrast {3} speed {4}", options.tmpro_memoryThoughts[0].fontSize,
+                options.tmpro_detectAndInteract[0].fontSize, options.tmpro_AudioSubs[0].fontSize, options.displayMemories.highContrast, options.displayMemories.durationMultiplier));
         return s.ToString();
     }
 
@@ -185,6 +189,8 @@ public static class Program
             vca.getVolume(out volume);
             s.AppendLine("vca " + vca.Path + " " + volume.ToString("0.00", CultureInfo.InvariantCulture));
         }
+        foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>())
+            if (source.isPlaying) s.AppendLine("playing source " + source.name);
         s.AppendLine("listener volume " + AudioListener.volume.ToString("0.00", CultureInfo.InvariantCulture));
         return s.ToString();
     }

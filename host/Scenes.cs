@@ -65,9 +65,5 @@ static partial class Scenes
         commentary.developerCommentary = Build.Obj("developerCommentary", menu.mainMenu);
         Build.MenuText("developerCommentaryText", commentary.developerCommentary, (int)MenuText.DeveloperCommentary);
         menu.developerCommentary = commentary.developerCommentaryToggle = Build.Toggle("developerCommentaryToggle", commentary.developerCommentary, false, on => menu.DeveloperCommenary());
-
-        // photos of finished memories
-        MenuPhotos photos = Build.Obj<MenuPhotos>("MenuPhotos", menu.mainMenu);
-        for (int i = 0; i < 5; i++) photos.photos.Add(Build.Obj("photo" + i, photos.gameObject, false));
     }
 }

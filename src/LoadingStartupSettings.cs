@@ -21,6 +21,7 @@ public class LoadingStartupSettings : MonoBehaviour {
     private void Start() {
         sceneTransitions.SceneState = subSceneState.LOADING;
         sceneTransitions.UpdateSceneState(sceneTransitions.SceneState);
+        SaveManager.Load_MenuPhotos();
         if (PlayerPrefs.HasKey("saveExists")) {
             continueButton.Select();
             continueButton.OnSelect(null);

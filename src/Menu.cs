@@ -107,6 +107,11 @@ public class Menu : MonoBehaviour
                 controlsBack.onClick.Invoke();
                 return;
             }
+            else if (mainMenu.activeSelf == false && settingsMenu.activeSelf == false && creditsMenu.activeSelf == false && languagesMenu.activeSelf == true)
+            {
+                languagesBack.onClick.Invoke();
+                return;
+            }
             else if (mainMenu.activeSelf == false && settingsMenu.activeSelf == false && creditsMenu.activeSelf == true)
             {
                 if (specialThanksMenu.activeSelf == true)
@@ -147,7 +152,7 @@ public class Menu : MonoBehaviour
             AudioManager.instance.StopEventInstance(AudioManager.instance.MenuMusic, STOP_MODE.ALLOWFADEOUT, false);
         }
 
-        if (PlayerPrefs.HasKey("Garden"))
+        if (PlayerPrefs.HasKey("garden"))
         {
             SceneManager.LoadScene("Garden");
         }

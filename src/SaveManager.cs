@@ -797,7 +797,6 @@ public static class SaveManager
     public static void NewGameRefresh(bool debug)
     {
         //everything in the game
-        PlayerPrefs.DeleteKey("commentary");
         PlayerPrefs.DeleteKey("saveExists");
         PlayerPrefs.DeleteKey("playerPosX");
         PlayerPrefs.DeleteKey("playerPosY");
