@@ -31,7 +31,7 @@ static partial class Scenes
         return Build.Button(name, parent, onClick, (int)label, active);
     }
 
-    /// <summary>The option handlers sit on the canvas itself, so the game's FindObjectOfType finds them while the panels are closed.</summary>
+    /// <summary>The option handlers sit on an object of their own that stays active, so the game's FindObjectOfType finds them while the menu is closed.</summary>
     static MenuParts MenuCanvas(bool inGame)
     {
         MenuParts parts = new MenuParts();
@@ -39,6 +39,7 @@ static partial class Scenes
         canvas.Add<Canvas>();
         Menu menu = parts.menu = canvas.Add<Menu>();
         menu.UICanvasMainMenu = canvas.GetComponent<Canvas>();
+        GameObject options = Build.Obj("MenuOptions");
 
         // main menu
         menu.mainMenu = Build.Obj("mainMenu", canvas);
@@ -87,9 +88,9 @@ static partial class Scenes
         reset.menu = prefs;
 
         // audio: volume and audio subtitles
-        SetVCA vca = canvas.Add<SetVCA>();
-        Volume volume = canvas.Add<Volume>();
-        AudioSubtitles subtitles = parts.audioSubtitles = canvas.Add<AudioSubtitles>();
+        SetVCA vca = options.Add<SetVCA>();
+        Volume volume = options.Add<Volume>();
+        AudioSubtitles subtitles = parts.audioSubtitles = options.Add<AudioSubtitles>();
         Build.MenuText("volumeText", menu.audioMenu, (int)MenuText.Volume);
         prefs.audioVolume = vca.slider = volume.vol = Build.Slider("audioVolume", menu.audioMenu, 0, 1, 1, v => { vca.SetVCAVolume(); volume.AdjustVolume(); });
         Build.MenuText("audioSubtitlesText", menu.audioMenu, (int)MenuText.AudioSubtitles);
@@ -99,9 +100,9 @@ static partial class Scenes
         menu.audioBack = BackToOptions("audioBack", menu.audioMenu, menu, reset);
 
         // graphics: quality, full screen, text size, contrast and speed
-        GraphicsQuality quality = canvas.Add<GraphicsQuality>();
-        FullScreen fullScreen = canvas.Add<FullScreen>();
-        TextSizeAndContrast text = parts.text = canvas.Add<TextSizeAndContrast>();
+        GraphicsQuality quality = options.Add<GraphicsQuality>();
+        FullScreen fullScreen = options.Add<FullScreen>();
+        TextSizeAndContrast text = parts.text = options.Add<TextSizeAndContrast>();
         Build.MenuText("qualityText", menu.graphicsMenu, (int)MenuText.Quality);
         prefs.graphicsQuality = quality.slider = Build.Slider("graphicsQuality", menu.graphicsMenu, 0, QualitySettings.names.Length - 1, 3, v => quality.ChangeGQ());
         Build.MenuText("fullScreenText", menu.graphicsMenu, (int)MenuText.FullScreen);
@@ -120,8 +121,8 @@ static partial class Scenes
         menu.graphicsBack = BackToOptions("graphicsBack", menu.graphicsMenu, menu, reset);
 
         // controls: sensitivity and inverted look
-        Sensitivity sensitivity = parts.sensitivity = canvas.Add<Sensitivity>();
-        MenuControls controls = parts.controls = canvas.Add<MenuControls>();
+        Sensitivity sensitivity = parts.sensitivity = options.Add<Sensitivity>();
+        MenuControls controls = parts.controls = options.Add<MenuControls>();
         Build.MenuText("sensitivityText", menu.controlsMenu, (int)MenuText.Sensitivity);
         prefs.sensitivity = sensitivity.sens = Build.Slider("sensitivity", menu.controlsMenu, 0.5f, 5, 2, v => sensitivity.ChangeSensitivity());
         Build.MenuText("invertXText", menu.controlsMenu, (int)MenuText.InvertX);

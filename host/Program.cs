@@ -147,6 +147,8 @@ public static class Program
                 fpc.canMove, fpc.canRotate, fpc.canInteract, fpc.pauseMenu != null && fpc.pauseMenu.paused, fpc.pauseMenu != null && fpc.pauseMenu.canPause));
         }
         s.AppendLine("quality: " + QualitySettings.GetQualityLevel() + " fullscreen: " + Screen.fullScreen + " cursor: " + Cursor.lockState);
+        foreach (MenuPhotos photos in UnityEngine.Object.FindObjectsOfType<MenuPhotos>())
+            s.AppendLine("photos: " + string.Join(", ", photos.photos.Where(p => p.activeSelf).Select(p => p.name)));
         TextSizeAndContrast options = Engine.AllObjects.Select(o => o.GetComponent<TextSizeAndContrast>()).FirstOrDefault(c => c != null);
         if (options != null && options.displayMemories != null)
             s.AppendLine(string.Format(CultureInfo.InvariantCulture, "text size: memory {0} hover {1} subtitles {2} contrast {3} speed {4}", options.tmpro_memoryThoughts[0].fontSize,

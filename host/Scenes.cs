@@ -43,10 +43,11 @@ static partial class Scenes
         Build.Obj<GlobalReferencesSceneSetup>("GlobalReferences");
         SceneTransitions transitions = Build.Obj<SceneTransitions>("SceneTransitions");
 
+        // before the menu, so that the menu music it makes is the one the menu starts
+        LoadingStartupSettings startup = Build.Obj<LoadingStartupSettings>("LoadingStartupSettings");
         MenuParts parts = MenuCanvas(false);
         Menu menu = parts.menu;
 
-        LoadingStartupSettings startup = Build.Obj<LoadingStartupSettings>("LoadingStartupSettings");
         startup.continueButton = menu.continueButton;
         startup.newGameButton = menu.newGameButton;
         startup.menu = menu;

@@ -14,6 +14,6 @@ public class MenuAudio : MonoBehaviour {
             Destroy(gameObject);
         }
 
-        AudioListener.volume = PlayerPrefs.GetFloat("audioVolume"); 
+        AudioListener.volume = PlayerPrefs.GetFloat("audioVolume", 1f);
     }
 }

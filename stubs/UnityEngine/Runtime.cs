@@ -78,10 +78,10 @@ namespace UnityEngine
             string v; int i;
             return Values.TryGetValue(key, out v) && int.TryParse(v, out i) ? i : 0;
         }
-        public static float GetFloat(string key)
+        public static float GetFloat(string key, float defaultValue = 0f)
         {
             string v; float f;
-            return Values.TryGetValue(key, out v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out f) ? f : 0f;
+            return Values.TryGetValue(key, out v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out f) ? f : defaultValue;
         }
     }
 
