@@ -151,8 +151,8 @@ public static class Program
             s.AppendLine("photos: " + string.Join(", ", photos.photos.Where(p => p.activeSelf).Select(p => p.name)));
         TextSizeAndContrast options = Engine.AllObjects.Select(o => o.GetComponent<TextSizeAndContrast>()).FirstOrDefault(c => c != null);
         if (options != null && options.displayMemories != null)
-            s.AppendLine(string.Format(CultureInfo.InvariantCulture, "text size: memory {0} hover {1} subtitles {2} contrast {3} speed {4}", options.tmpro_memoryThoughts[0].fontSize,
-                options.tmpro_detectAndInteract[0].fontSize, options.tmpro_AudioSubs[0].fontSize, options.displayMemories.highContrast, options.displayMemories.durationMultiplier));
+            s.AppendLine(string.Format(CultureInfo.InvariantCulture, "text size: memory {0} hover {1} subtitles {2} contrast {3} speed {4} audio subtitles {5}", options.tmpro_memoryThoughts[0].fontSize,
+                options.tmpro_detectAndInteract[0].fontSize, options.tmpro_AudioSubs[0].fontSize, options.displayMemories.highContrast, options.displayMemories.durationMultiplier, options.displayMemories.audioSubtitle.audioSubsOn));
         return s.ToString();
     }
 
@@ -170,6 +170,8 @@ public static class Program
         s.AppendLine("buttons: " + string.Join(", ", active.Where(o => o.GetComponent<Button>() != null).Select(o => o.name + (o.GetComponent<Button>().interactable ? "" : "(off)"))));
         s.AppendLine("sliders: " + string.Join(", ", active.Where(o => o.GetComponent<Slider>() != null).Select(o => o.name)));
         s.AppendLine("toggles: " + string.Join(", ", active.Where(o => o.GetComponent<Toggle>() != null).Select(o => o.name)));
+        s.AppendLine("values: " + string.Join(", ", active.Where(o => o.GetComponent<Slider>() != null).Select(o => o.name + " " + o.GetComponent<Slider>().value.ToString(CultureInfo.InvariantCulture))
+            .Concat(active.Where(o => o.GetComponent<Toggle>() != null).Select(o => o.name + (o.GetComponent<Toggle>().isOn ? " on" : " off")))));
         s.AppendLine("interactables: " + string.Join(", ", active.Where(o => o.GetComponent<InteractableObject>() != null).Select(o => o.name)));
         s.AppendLine("triggers: " + string.Join(", ", active.Where(o => o.GetComponents<Collider>().Any(c => c.isTrigger && c.enabled)).Select(o => o.name)));
         return s.ToString();
