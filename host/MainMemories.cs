@@ -11,8 +11,7 @@ static partial class Scenes
         // hints stay hidden until a close-up fades them in
         foreach (Image hint in new[] { uiHints.backImage, uiHints.subtitleImage, uiHints.rotateImage, uiHints.exitInterludeImage, uiHints.controlsImage }) hint.color = new Color(1, 1, 1, 0);
 
-        MenuPhotos photos = Build.Obj<MenuPhotos>("MenuPhotos");
-        for (int i = 0; i < 5; i++) photos.photos.Add(Build.Obj("photo" + i, photos.gameObject, false));
+        MenuPhotos photos = menuParts.menu.GetComponentInChildren<MenuPhotos>();
         MemoryRain rain = Build.Obj<MemoryRain>("MemoryRain", mainScene);
         rain.gameObject.At(-33, 8, 10).Add<ParticleSystem>();
         rain.rend = rain.gameObject.Add<ParticleSystemRenderer>();

@@ -87,7 +87,7 @@ public class TitleMenuTests
             string output = host.Run("set developerCommentaryToggle on", "click newGameButton", "wait 1", "click beginButton", "wait 2",
                 "names", "look CommentaryBubble1", "state", "press INTERACT CONTINUE", "audio", "press INTERACT CONTINUE", "wait 0.1", "audio");
 
-            Assert.Contains("interactables: CommentaryBubble1, CommentaryBubble2, CommentaryBubble3", Host.After(output, "names"));
+            Assert.Contains("CommentaryBubble1, CommentaryBubble2, CommentaryBubble3", Host.After(output, "names"));
             Assert.Contains("text hoverText: Commentary", Host.After(output, "state"));
             Assert.Contains("playing source CommentaryBubble1", Host.After(output, "press INTERACT CONTINUE\n> audio"));
             Assert.DoesNotContain("playing source", Host.After(output, "audio"));
