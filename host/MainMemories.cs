@@ -11,8 +11,7 @@ static partial class Scenes
         // hints stay hidden until a close-up fades them in
         foreach (Image hint in new[] { uiHints.backImage, uiHints.subtitleImage, uiHints.rotateImage, uiHints.exitInterludeImage, uiHints.controlsImage }) hint.color = new Color(1, 1, 1, 0);
 
-        MenuPhotos photos = Build.Obj<MenuPhotos>("MenuPhotos");
-        for (int i = 0; i < 5; i++) photos.photos.Add(Build.Obj("photo" + i, photos.gameObject, false));
+        MenuPhotos photos = menuParts.menu.GetComponentInChildren<MenuPhotos>();
         MemoryRain rain = Build.Obj<MemoryRain>("MemoryRain", mainScene);
         rain.gameObject.At(-33, 8, 10).Add<ParticleSystem>();
         rain.rend = rain.gameObject.Add<ParticleSystemRenderer>();
@@ -25,7 +24,7 @@ static partial class Scenes
         Lightswitch_Cord lamp = Build.Obj<Lightswitch_Cord>("StudyLampCord", mainScene);
         lamp.gameObject.At(-36, 6.5f, 9).Box(0.2f, 0.2f, 0.2f, false);
         lamp.cord = true;
-        lamp.hoverUIIndex = 44;
+        lamp.hoverUIIndex = 144;
         lamp.lamp = Build.Obj("StudyLamp", lamp.gameObject, false);
         lamp.lamp.Add<Light>();
         lamp.lightBulb = Build.Obj<MeshRenderer>("StudyLampBulb", lamp.gameObject);
@@ -126,7 +125,7 @@ static partial class Scenes
         memory.objectCamera.transform.localPosition = new Vector3(0, 0, 0.5f);
         memory.objectCamera.Add<MeshRenderer>().enabled = false;
         memory.memoryIndex = index;
-        memory.hoverUIIndex = index;
+        memory.hoverUIIndex = 100 + index;
         memory.hasSubtitle = true;
         memory.subtitleIndex = index;
         memory.saveFTG = true;

@@ -43,10 +43,11 @@ static partial class Scenes
         Build.Obj<GlobalReferencesSceneSetup>("GlobalReferences");
         SceneTransitions transitions = Build.Obj<SceneTransitions>("SceneTransitions");
 
+        // before the menu, so that the menu music it makes is the one the menu starts
+        LoadingStartupSettings startup = Build.Obj<LoadingStartupSettings>("LoadingStartupSettings");
         MenuParts parts = MenuCanvas(false);
         Menu menu = parts.menu;
 
-        LoadingStartupSettings startup = Build.Obj<LoadingStartupSettings>("LoadingStartupSettings");
         startup.continueButton = menu.continueButton;
         startup.newGameButton = menu.newGameButton;
         startup.menu = menu;
@@ -65,9 +66,5 @@ static partial class Scenes
         commentary.developerCommentary = Build.Obj("developerCommentary", menu.mainMenu);
         Build.MenuText("developerCommentaryText", commentary.developerCommentary, (int)MenuText.DeveloperCommentary);
         menu.developerCommentary = commentary.developerCommentaryToggle = Build.Toggle("developerCommentaryToggle", commentary.developerCommentary, false, on => menu.DeveloperCommenary());
-
-        // photos of finished memories
-        MenuPhotos photos = Build.Obj<MenuPhotos>("MenuPhotos", menu.mainMenu);
-        for (int i = 0; i < 5; i++) photos.photos.Add(Build.Obj("photo" + i, photos.gameObject, false));
     }
 }
