@@ -7,7 +7,7 @@ static partial class Scenes
 {
     static partial void MainLounge()
     {
-        GameObject hallway = Build.Obj("Hallway", null, false);
+        GameObject hallway = Build.Obj("ClimaxHallway", null, false);
         sceneTransitions.hallwayObjects.Add(hallway);
         sceneTransitions.hallwayStartPosition = new Vector3(100, 5.5f, 0);
         Fisheye fisheye = playerCamera.GetComponent<Fisheye>();
@@ -58,7 +58,7 @@ static partial class Scenes
         HallwayDoorSlam slam = Build.Obj<HallwayDoorSlam>("HallwayDoorSlam", hallway);
         slam.gameObject.At(100, 5.5f, 0).Box(3, 4, 2);
         slam.hasExitAction = true;
-        slam.door = HingedDoor("HallwayDoor", hallway, 100, 5.5f, -2);
+        slam.door = Door("HallwayDoor", hallway, 100, 5.5f, -2, 0);
         slam.door.isOpen = true;
 
         HallwayLightMove lightMove = Build.Obj<HallwayLightMove>("HallwayLightMove", hallway);
@@ -77,31 +77,112 @@ static partial class Scenes
         goBack.goBackFOVCentre = Build.Obj("GoBackFOVCentre", hallway).At(100, 5.5f, 90);
         goBack.player = player.GetComponent<CharacterController>();
 
-        // the lounge, entered at the hallway's end, and its doors out to the garden
+        // the lounge, entered at the hallway's end: the argument, then the record player, the card and the
+        // sheet music bring its parts back, and the newspaper ends it and opens the doors to the garden
         GameObject lounge = Build.Obj("Lounge", hallway);
+        Lounge loungeParts = Build.Obj<Lounge>("LoungeParts", lounge);
+        loungeParts.pauseMenu = pauseMenu;
+        GameObject part2 = Build.Obj("LoungePartTwo", lounge, false);
+        GameObject part3 = Build.Obj("LoungePartThree", lounge, false);
+        loungeParts.loungePt2.Add(part2);
+        loungeParts.loungePt3.Add(part3);
+
+        RecordPlayer record = LoungeMemory<RecordPlayer>("RecordPlayer", 90, lounge, 116, 98);
+        record.lounge = loungeParts;
+        record.canInteractWith = false;
+        RecordSpin spin = Build.Obj<RecordSpin>("LoungeRecord", record.gameObject);
+        spin.axis = "y";
+        GameObject serviceCard = Build.Obj("ServiceCard", part2).Tagged("ServiceCard").At(118, 6.5f, 104);
+        serviceCard.Add<MeshRenderer>();
+        AudioAnimation animation = new AudioAnimation { EventName = AudioManager.Events.LoungeRecordPlayerMusic, frequenciesCurve = AnimationCurve.EaseInOut(0, 0, 1, 1) };
+        serviceCard.Add<FadeToGrey>().audioAnimation = animation;
+        RemembranceCard card = LoungeMemory<RemembranceCard>("RemembranceCard", 91, part2, 116, 102);
+        card.lounge = loungeParts;
+        SheetMusic sheet = LoungeMemory<SheetMusic>("SheetMusic", 92, part2, 114, 104);
+        sheet.lounge = loungeParts;
+        loungeParts.loungePt2Interactables.AddRange(new[] { card.gameObject, sheet.gameObject });
+
+        Newspaper newspaper = LoungeMemory<Newspaper>("Newspaper", 93, part3, 117, 100);
+        newspaper.audioSubtitle = audioSubTop;
+        newspaper.audioSubIndex.Add(65);
+        newspaper.audioSubWaitForSeconds.Add(3);
+        newspaper.recordSpin = spin;
+        newspaper.finalDoor1 = Door("Door-Garden1", lounge, 139, 5.5f, 102, 0);
+        newspaper.finalDoor2 = Door("Door-Garden2", lounge, 141, 5.5f, 102, 0);
+        newspaper.finalDoor1.locked = newspaper.finalDoor2.locked = true;
+        newspaper.finalDoor1Anim = newspaper.finalDoor1.door;
+        newspaper.finalDoor2Anim = newspaper.finalDoor2.door;
+        newspaper.gardenLight = Build.Obj<Light>("GardenLight", lounge);
+        newspaper.gardenLight.range = 0;
+        loungeParts.loungePt3Interactables.Add(newspaper.gameObject);
+
+        // the argument's end: after its clip, memory 16, then the final doors open in the rain
+        ArgumentEnd argumentEnd = LoungeMemory<ArgumentEnd>("ArgumentPhoto", 94, part3, 114, 96);
+        argumentEnd.audioSource = argumentEnd.gameObject.Add<AudioSource>();
+        argumentEnd.finalDoor1 = newspaper.finalDoor1;
+        argumentEnd.finalDoor2 = newspaper.finalDoor2;
+        argumentEnd.loungeDoor1 = Door("Door-Lounge1", lounge, 118, 5.5f, 96, 0);
+        argumentEnd.loungeDoor2 = Door("Door-Lounge2", lounge, 118, 5.5f, 94, 0);
+        argumentEnd.rainTex = Build.Obj<RainTexture>("LoungeRainTexture", lounge);
+        argumentEnd.particle = Build.Obj<ParticleSystem>("LoungeRain", lounge);
+        loungeParts.loungePt3Interactables.Add(argumentEnd.gameObject);
+
+        // two ways in: whichever the player takes starts the argument and retires the other
+        Lightswitch_Cord loungeLight = Build.Obj<Lightswitch_Cord>("LoungeLightCord", lounge);
+        loungeLight.gameObject.At(120, 8, 100).Box(0.2f, 0.2f, 0.2f, false);
+        loungeLight.cord = true;
+        loungeLight.lamp = Build.Obj("LoungeLamp", loungeLight.gameObject, false);
+        loungeLight.lamp.Add<Light>();
+        loungeLight.lightBulb = Build.Obj<MeshRenderer>("LoungeLampBulb", loungeLight.gameObject);
+        loungeLight.shadowParent = Build.Obj("LoungeShadows", loungeLight.gameObject);
+        FMODUnity.StudioEventEmitter argument = Build.Obj<FMODUnity.StudioEventEmitter>("ArgumentAudio", lounge);
+        argument.Event = "event:/Dialogue/Argument Part 1";
+        GameObject blockWall = Build.Obj("LoungeBlockWall", lounge, false), fire = Build.Obj("LoungeFire", lounge, false), preLounge = Build.Obj("PreLounge", hallway);
+        DoorSlidey loungeDoor = Build.Obj<DoorSlidey>("Door-Lounge", lounge);
+        loungeDoor.gameObject.At(110, 5.5f, 100).Box(0.2f, 4, 2, false);
+        loungeDoor.door = loungeDoor.gameObject.Add<Animator>();
+        loungeDoor.door.runtimeAnimatorController = (RuntimeAnimatorController)Resources.Load("DoorSlidey");
+        loungeDoor.isLoungeDoor = true;
+        loungeDoor.displayMemories = displayMemories;
+        Link(() => loungeDoor.bathroomConfusion = Named<BathroomConfusion>("BathroomConfusion"));
+        LoungeBegin begin = Build.Obj<LoungeBegin>("LoungeBegin", lounge);
+        begin.gameObject.At(112, 5.5f, 100).Box(3, 4, 3);
+        LoungeBegin side = Build.Obj<LoungeBegin>("LoungeBeginSide", lounge);
+        side.gameObject.At(120, 5.5f, 92).Box(3, 4, 3);
+        foreach (LoungeBegin way in new[] { begin, side })
+        {
+            LoungeBegin other = way == begin ? side : begin;
+            way.loungeTriggers.Add(other.gameObject);
+            way.loungeBegins.Add(other);
+            way.audioSubtitle = audioSubTop;
+            way.audioSubIndex.Add(61);
+            way.audioSubWaitForSeconds.Add(3);
+            way.loungeDoor = loungeDoor;
+            way.hallwayLights.Add(lightMove.lightObject);
+            way.loungeLight = loungeLight;
+            way.lc = lightingCycles;
+            way.hallwayRain.Add(rain);
+            way.blockWall = blockWall;
+            way.recordPlayer = record;
+            way.emitter = argument;
+            way.fire = fire;
+            way.preLounge = preLounge;
+        }
+
         ExitLoungeToGarden exit = Build.Obj<ExitLoungeToGarden>("ExitLoungeToGarden", lounge);
-        exit.gameObject.At(140, 5.5f, 100).Box(4, 4, 2);
+        exit.gameObject.At(140, 5.5f, 104).Box(4, 4, 2);
         exit.fpc = fpc;
         exit.cloudVignette = cloudVignette;
     }
 
-    /// <summary>A hinged door whose animator reports its open and closed states.</summary>
-    static DoorAnimated HingedDoor(string name, GameObject parent, float x, float y, float z)
+    /// <summary>A memory object of the lounge, in the lounge's colour group, usable once its part shows.</summary>
+    static T LoungeMemory<T>(string name, int index, GameObject parent, float x, float z) where T : MemoryObject
     {
-        if (Resources.Load("Door") == null)
-            Controller("Door",
-                new AnimatorState { name = "DoorClosed", transitions = { new AnimatorTransition { to = "DoorOpen", parameter = "wantsToOpen" } } },
-                new AnimatorState { name = "DoorOpen", transitions = { new AnimatorTransition { to = "DoorClosed", parameter = "wantsToClose" } } });
-        GameObject go = Build.Obj(name, parent).At(x, y, z);
-        go.Box(1, 4, 0.2f, false);
-        DoorAnimated door = go.Add<DoorAnimated>();
-        door.door = go.Add<Animator>();
-        door.door.runtimeAnimatorController = (RuntimeAnimatorController)Resources.Load("Door");
-        door.doorFrameTransform = door.doorTransform = go.transform;
-        door.playerTransform = player.transform;
-        door.fpc = fpc;
-        door.displayMemories = displayMemories;
-        door.sceneTransitions = sceneTransitions;
-        return door;
+        T memory = Memory<T>(name, index, FTGObjects.None, 0, null, null);
+        memory.transform.SetParent(parent.transform);
+        memory.gameObject.At(x, 5.5f, z).tag = "ServiceCard";
+        memory.saveFTG = memory.saveMenuPhoto = memory.hasSubtitle = false;
+        memory.GetComponent<Collider>().enabled = parent.name == "Lounge";
+        return memory;
     }
 }
