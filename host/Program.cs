@@ -82,6 +82,7 @@ public static class Program
             case "names": Console.Write(Names()); break;
             case "prefs": foreach (var p in PlayerPrefs.All) Console.WriteLine(p.Key + " = " + p.Value); break;
             case "audio": Console.Write(Audio()); break;
+            case "inspect": Console.Write(Inspect(rest)); break;
             default: throw new Exception("unknown command: " + verb);
         }
     }
@@ -166,6 +167,29 @@ public static class Program
         s.AppendLine("toggles: " + string.Join(", ", active.Where(o => o.GetComponent<Toggle>() != null).Select(o => o.name)));
         s.AppendLine("interactables: " + string.Join(", ", active.Where(o => o.GetComponent<InteractableObject>() != null).Select(o => o.name)));
         s.AppendLine("triggers: " + string.Join(", ", active.Where(o => o.GetComponents<Collider>().Any(c => c.isTrigger && c.enabled)).Select(o => o.name)));
+        return s.ToString();
+    }
+
+    /// <summary>What the scene effects change on an object: its transform, light, camera, material values and colliders.</summary>
+    static string Inspect(string name)
+    {
+        GameObject go = Engine.AllObjects.Where(o => o.name == name).OrderBy(o => !o.activeInHierarchy).FirstOrDefault();
+        if (go == null) throw new Exception("no object named " + name);
+        StringBuilder s = new StringBuilder();
+        s.AppendLine(string.Format(CultureInfo.InvariantCulture, "active {0} position {1} rotation {2}", go.activeInHierarchy, go.transform.position, go.transform.eulerAngles));
+        Light light = go.GetComponent<Light>();
+        if (light != null) s.AppendLine(string.Format(CultureInfo.InvariantCulture, "light intensity {0:0.000} range {1:0.000}", light.intensity, light.range));
+        Camera camera = go.GetComponent<Camera>();
+        if (camera != null) s.AppendLine(string.Format(CultureInfo.InvariantCulture, "camera fov {0:0.00}", camera.fieldOfView));
+        Renderer renderer = go.GetComponent<Renderer>();
+        if (renderer != null)
+            foreach (var value in renderer.sharedMaterial.Values)
+            {
+                Texture2D texture = value.Value as Texture2D;
+                s.AppendLine("material " + value.Key + " " + (texture == null ? string.Format(CultureInfo.InvariantCulture, "{0:0.000}", value.Value)
+                    : string.Format(CultureInfo.InvariantCulture, "mean {0:0.0000}", texture.GetPixels().Average(c => c.r))));
+            }
+        foreach (Collider collider in go.GetComponents<Collider>()) s.AppendLine("collider " + collider.GetType().Name + (collider.isTrigger ? " trigger" : "") + " enabled " + collider.enabled);
         return s.ToString();
     }
 

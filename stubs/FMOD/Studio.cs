@@ -1,8 +1,9 @@
 // Stand-in for FMOD Studio's C# API (namespace FMOD.Studio): events, snapshots ("snapshot:/..." paths; they play until stopped),
 // buses, VCAs and banks, all found by path (any non-empty path works, case-insensitively).
 // An instance plays for FMODUnity.RuntimeManager.EventLength seconds of game time (UnityEngine.Time.time) after
-// start(), unless stopped. State is worked out lazily whenever a handle is used: time is added only while neither
-// the instance nor a bus routing it is paused (pause changes settle the clocks first), so no per-frame update is needed.
+// start(), unless stopped; a timeline position set past that length wraps round, as in a looping event. State is
+// worked out lazily whenever a handle is used: time is added only while neither the instance nor a bus routing it is
+// paused (pause changes settle the clocks first), so no per-frame update is needed.
 // Bus routing: "bus:/" and single-segment buses ("bus:/Master") route every event; any other bus routes the events
 // whose path has a folder or name equal to the bus's last segment ("bus:/Master/Main/SFX" -> "event:/SFX/...").
 // Snapshots are on no bus.
@@ -159,7 +160,7 @@ namespace FMOD.Studio
         public RESULT set3DAttributes(ATTRIBUTES_3D attributes) { return Do(x => x.Attributes = attributes); }
         /// <summary>Position in ms = game time played since start (paused time not counted).</summary>
         public RESULT getTimelinePosition(out int position) { var x = Live(); position = x == null ? 0 : (int)(x.Elapsed * 1000f); return Registry.R(x != null); }
-        public RESULT setTimelinePosition(int position) { return Do(x => x.Elapsed = Math.Max(0, position) / 1000f); }
+        public RESULT setTimelinePosition(int position) { return Do(x => x.Elapsed = Math.Max(0, position) / 1000f % FMODUnity.RuntimeManager.EventLength); }
 
         // Host read-outs (not FMOD API).
         public string Path { get { return s == null ? null : s.Desc.Path; } }

@@ -30,6 +30,8 @@ namespace UnityEngine
         public void SetTextureOffset(string name, Vector2 value) { values[name + "_ST.offset"] = value; }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+        /// <summary>Host read-out (not Unity API): every value set, by property name.</summary>
+        public IEnumerable<KeyValuePair<string, object>> Values { get { return values; } }
     }
 
     public class Texture : Object
