@@ -3,6 +3,26 @@ using Xunit;
 public class LoungeGardenTests
 {
     [Fact]
+    public void TheArgumentThenRecordCardAndNewspaperBringTheLoungeBackToItsLastMemory()
+    {
+        using (Host host = new Host())
+        {
+            host.Saved("saveExists=1", "climaxHallway=2", "audioSubtitles=1");
+            string output = host.Run("click continueButton", "wait 1", "goto LoungeBegin", "wait 1", "state", "wait 4",
+                "look RecordPlayer", "press INTERACT CONTINUE", "wait 12", "look RemembranceCard", "press INTERACT CONTINUE", "wait 2",
+                "press INTERACT CONTINUE", "wait 1", "state", "names", "wait 12", "look Newspaper", "press INTERACT CONTINUE", "wait 2",
+                "press INTERACT CONTINUE", "wait 19", "state", "wait 6", "state");
+
+            Assert.Contains("text subTextBottom: Dylan: You never listen to me.", output);
+            Assert.Contains("text memorySection1: So many people came to say goodbye.", output);
+            Assert.Contains("Newspaper", Host.After(output, "names"));
+            Assert.Contains("text subTextBottom: Sunita: Then go. Just go.", output);
+            Assert.Contains("text memorySection1: I wish I had said sorry.", Host.After(output, "state"));
+            Assert.DoesNotContain("Exception", output);
+        }
+    }
+
+    [Fact]
     public void TheHallwayRadioDissolvesTheWallAndJumpCutsThroughToPartFive()
     {
         using (Host host = new Host())
