@@ -159,7 +159,7 @@ public class DisplayMemories : MonoBehaviour
 
             if (array[0].ToString() == memoryIndex.ToString())
             {
-                for (int i = 1; i < 9; i++)
+                for (int i = 1; i < array.Length; i++)
                 {
                     if (array[i] != string.Empty && array[i] != null)
                     {
@@ -362,7 +362,7 @@ public class DisplayMemories : MonoBehaviour
             if (j > 0.5f && VOClipStarted == false)
             {
                 VOClipStarted = true;
-                VOLength = voiceOver.PlayVOClip(currentMemoryIndex, Index) / 1000;
+                VOLength = voiceOver.PlayVOClip(currentMemoryIndex, Index) / 1000f;
             }
 
             startColor = sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.GetColor("_FaceColor");

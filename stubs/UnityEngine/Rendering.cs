@@ -116,9 +116,10 @@ namespace UnityEngine
         public float fieldOfView = 60f, orthographicSize = 5f;
         public Color backgroundColor;
         public RenderTexture targetTexture;
+        // With several active cameras tagged MainCamera (a sub-scene's own camera over the player's), the one made last.
         public static Camera main
         {
-            get { GameObject go = GameObject.FindGameObjectWithTag("MainCamera"); return go == null ? null : go.GetComponent<Camera>(); }
+            get { GameObject go = System.Linq.Enumerable.LastOrDefault(Engine.objects, o => o.tag == "MainCamera" && o.activeInHierarchy); return go == null ? null : go.GetComponent<Camera>(); }
         }
     }
 
