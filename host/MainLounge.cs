@@ -21,7 +21,7 @@ static partial class Scenes
         sceneTransitions.radioAudio = radioAudio;
         RadioHallway radio = Build.Obj<RadioHallway>("HallwayRadio", hallway);
         radio.gameObject.At(100, 5.5f, 5).Box(1, 1, 1, false);
-        radio.hoverUIIndex = 60;
+        radio.hoverUIIndex = 195;
         radio.fpc = fpc;
         radio.pauseMenu = pauseMenu;
         radio.fisheye = fisheye;
