@@ -40,6 +40,7 @@ public class GoBack : InteractableTrigger {
         if (goBackCentre && startGoBack)
         {
             distance = Mathf.Sqrt(1.0f / (Vector3.Distance(player.transform.position, goBackCentre.transform.position) / divider2)) / divider;
+            cloudVignette.GetComponent<Image>().material.SetFloat("_DissolveAmount", distance);
 
             // Clamp to 0.8f as the vignette effect breaks above this.
             // 0.8f is max for shader this is seperate from the test
@@ -52,8 +53,6 @@ public class GoBack : InteractableTrigger {
             {
                 cloudVignette.GetComponent<Image>().material.SetFloat("_DissolveAmount", 0.0f);
             }
-
-            cloudVignette.GetComponent<Image>().material.SetFloat("_DissolveAmount", distance);
 
             // BLACK HOLE RUG PROCESSING
             AudioManager.instance.BlackHoleRug.setParameterValue("BHRDistance", distance);

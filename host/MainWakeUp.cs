@@ -1,0 +1,301 @@
+// "Main": waking up (alarm clock, get-up animation, voicemail and phone), the bathroom loop (slidey doors,
+// mask rooms, lights), the go-back zone with the black-hole rug, and the tap-running triggers.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
+
+static partial class Scenes
+{
+    static partial void MainWakeUp()
+    {
+        if (Resources.Load("WakeUpInBed") == null)
+        {
+            // lying under the covers; at its end the "Player" controller takes over and the player may look round
+            AnimatorState inBed = new AnimatorState { name = "InBed", length = 3f };
+            inBed.events.Add(new KeyValuePair<float, string>(3f, "endAnimator"));
+            Controller("WakeUpInBed", inBed);
+        }
+        if (Resources.Load("FPSController") == null)
+        {
+            AnimatorState getUp = new AnimatorState { name = "GetUp", length = 4f };
+            getUp.events.Add(new KeyValuePair<float, string>(1f, "animatorDisplayMemory"));
+            getUp.transitions.Add(new AnimatorTransition { to = "EndWakeUp" });
+            Controller("FPSController", getUp, new AnimatorState { name = "EndWakeUp" });
+        }
+        RuntimeAnimatorController slidey = (RuntimeAnimatorController)Resources.Load("CloakroomSlideyDoor");
+        if (slidey == null)
+        {
+            AnimatorState closed = new AnimatorState { name = "DoorClosed" }, open = new AnimatorState { name = "DoorOpen" };
+            closed.transitions.Add(new AnimatorTransition { to = "DoorOpen", parameter = "wantsToOpen" });
+            open.transitions.Add(new AnimatorTransition { to = "DoorClosed", parameter = "wantsToOpen", value = false });
+            slidey = Controller("CloakroomSlideyDoor", closed, open);
+        }
+        WakeUpAnimations wakeUp = player.Add<WakeUpAnimations>();
+        wakeUp.fpcAnimator = fpcAnimator;
+        wakeUp.displayMemories = displayMemories;
+        wakeUp.fpc = fpc;
+
+        // the bathroom loop's trigger, in the cloakroom; the "Dylan, are you here?" trigger enables its collider
+        GameObject trigger = startupSettings.bathroomTrigger.At(-80f, 5.5f, 20f);
+        trigger.GetComponent<SphereCollider>().enabled = false;
+        trigger.SetActive(true);
+        BathroomConfusion bathroom = trigger.Add<BathroomConfusion>();
+
+        // the alarm clock by the bed, its glow and the sound that stops it
+        GameObject clock = Build.Obj("AlarmClock", mainScene).At(-100.5f, 3.5f, 31f);
+        clock.Box(0.4f, 0.3f, 0.3f, false);
+        clock.Add<FMODUnity.StudioEventEmitter>().Event = "event:/SFX/Non-Player/AlarmClock";
+        Build.Obj<MeshRenderer>("AlarmClockGlow", clock).gameObject.Add<FadeToGrey>();
+        GameObject clockOff = Build.Obj("AlarmClockOff", clock);
+        clockOff.Add<FMODUnity.StudioEventEmitter>().Event = "event:/SFX/Non-Player/AlarmClockOff";
+        clock.Add<AudioTarget>().audioTarget = clockOff;
+        AlarmClock alarm = clock.Add<AlarmClock>();
+        alarm.hoverUIIndex = 150;
+        alarm.hoverDisplayName = HoverUI.GetText(150);
+        alarm.canInteractWith = false;
+        alarm.fpcAnimator = fpcAnimator;
+        alarm.fpc = fpc;
+        alarm.pauseMenu = pauseMenu;
+        alarm.audioSubtitle = audioSubTop;
+        alarm.audioSubIndex.Add(151);
+        alarm.audioSubWaitForSeconds.Add(0);
+        alarm.tapRunnningTrigger = startupSettings.tapRunningTrigger;
+        alarm.MariaVoicemail = Build.Obj("MariaVoicemail", mainScene).At(-90f, 5f, 26f);
+        alarm.MariaVoicemail.Add<FMODUnity.StudioEventEmitter>().Event = "event:/Dialogue/MariaVoicemail";
+
+        // the phone: walking up to it plays the voicemail, using it later replays it
+        GameObject voicemail = Build.Obj("VoicemailAudioSubTrigger", mainScene, false).At(-90f, 5.5f, 24f);
+        voicemail.Box(2f, 2f, 2f);
+        AudioSubVoicemail phone = alarm.phone = voicemail.Add<AudioSubVoicemail>();
+        alarm.voicemailAudioSubTrigger = voicemail;
+        phone.fpc = fpc;
+        phone.audioSubtitle = audioSubTop;
+        phone.audioSubIndex.AddRange(new[] { 152, 153 });
+        phone.audioSubWaitForSeconds.AddRange(new[] { 2, 2 });
+        GameObject phoneObject = Build.Obj("Phone", mainScene).At(-90f, 5f, 26f);
+        phoneObject.Box(0.4f, 0.3f, 0.3f, false);
+        phoneObject.Add<MeshRenderer>();
+        PhoneReplayVoicemail replay = phone.replayVoicemail = phoneObject.Add<PhoneReplayVoicemail>();
+        replay.hoverUIIndex = 151;
+        replay.hoverDisplayName = HoverUI.GetText(151);
+        replay.canInteractWith = false;
+        replay.audiosubVoicemail = phone;
+        replay.alarmClock = alarm;
+
+        // the rooms the loop swaps for their masked copies, its doors and lights
+        bathroom.displayMemories = displayMemories;
+        bathroom.audioSubtitle = audioSubTop;
+        bathroom.audioSubIndexAlarm.Add(150);
+        bathroom.audioSubWaitForSeconds.Add(0);
+        bathroom.audioSubIndexLoop1.Add(154);
+        bathroom.audioSubWaitForSecondsLoop1.Add(3);
+        bathroom.audioSubIndexLoop2.Add(155);
+        bathroom.audioSubWaitForSecondsLoop2.Add(3);
+        bathroom.audioSubIndexLoop3.Add(156);
+        bathroom.audioSubWaitForSecondsLoop3.Add(3);
+        bathroom.fpc = fpc;
+        bathroom.fpcAnimator = fpcAnimator;
+        bathroom.pauseMenu = pauseMenu;
+        bathroom.lc = lightingCycles;
+        bathroom.alarmclock = alarm;
+        bathroom.cloudVignette = cloudVignette;
+        bathroom.fisheye = playerCamera.GetComponent<Fisheye>();
+        bathroom.blink = Build.Obj<Blink>("Blink", playerCamera.gameObject);
+        bathroom.blink.blink = bathroom.blink.gameObject.Add<MeshRenderer>();
+        bathroom.cloudVignetteBlack = Build.Obj<CloudVignetteBlack>("cloudVignetteBlack", gameCanvas, false);
+        bathroom.cloudVignetteBlack.gameObject.Add<Image>();
+        bathroom.hallwayLamp = WakeUpSwitch("Lightswitch-Hallway", -84f, 6f, 18f);
+        bathroom.bedsideLamp = WakeUpSwitch("Lamp-Bedside", -100.5f, 4f, 29f);
+        bathroom.masterBedroomLight = WakeUpCord("Lightswitch-MBedroom", -98f, 6f, 32f);
+        bathroom.wardrobeLight = WakeUpCord("Lightswitch-Wardrobe", -96f, 6f, 33f);
+        bathroom.porchLight = WakeUpCord("Lightswitch-Porch", -60f, 6f, 10f);
+        bathroom.porchLamp = WakeUpCord("Lamp-Porch", -60f, 6f, 8f);
+        bathroom.lightswitches.AddRange(new[] { bathroom.masterBedroomLight, WakeUpCord("Lightswitch-Cloakroom", -80f, 7f, 20f), WakeUpCord("Lightswitch-Landing", -86f, 7f, 20f) });
+        bathroom.porchDoor = WakeUpDoor("Door-Porch", -60f, 5.5f, 12f);
+        bathroom.wardrobeDoor = WakeUpDoor("Door-Wardrobe", -96f, 5.5f, 34f);
+        string[] rooms = { "Study", "Bedroom1", "Bedroom2" };
+        string[] normal = { "Door-Study", "Door-MBedroom", "Door-SBedroom", "Door-Bathroom" };
+        for (int i = 0; i < normal.Length; i++)
+        {
+            DoorAnimated door = WakeUpDoor(normal[i], -83f + 2 * i, 5.5f, 17f);
+            bathroom.doors.Add(door);
+            bathroom.normalDoors.Add(door.gameObject);
+        }
+        bathroom.bathroomDoorReal = bathroom.doors[3];
+        for (int i = 0; i < rooms.Length; i++)
+        {
+            bathroom.realRooms.Add(Build.Obj("Room-" + rooms[i], mainScene));
+            bathroom.maskRooms.Add(Build.Obj("Room-" + rooms[i] + "-Mask", mainScene, false));
+            bathroom.bathroomMasks.Add(Build.Obj("Bathroom-Mask-" + rooms[i], mainScene, false));
+        }
+        bathroom.bathroomObject = Build.Obj("Room-Bathroom", mainScene);
+        bathroom.cloakroomTags.Add("Cloakroom");
+        bathroom.pillbox = (Named<MemoryObject>("Pillbox") ?? Build.Obj<MemoryObject>("Pillbox", mainScene)).gameObject;
+        alarm.photo = bathroom.photo = Named<MemoryObject>("BedsidePhoto") ?? Build.Obj<MemoryObject>("BedsidePhoto", mainScene);
+        alarm.note = bathroom.note = Named<MemoryObject>("BedsideNote") ?? Build.Obj<MemoryObject>("BedsideNote", mainScene);
+
+        // the cloakroom's slidey doors all lead into the mask cloakroom, which puts the player back in the real one
+        TransformPosToCloakroom cloakroom = Build.Obj<TransformPosToCloakroom>("TransformPosToCloakroom", mainScene);
+        cloakroom.realCloakroom = Build.Obj("Cloakroom", mainScene).At(-80f, 0f, 20f);
+        cloakroom.maskCloakroom = Build.Obj("MaskCloakroom", mainScene).At(-80f, 0f, 26f);
+        string[] slideyNames = { "Door-Study-Slidey", "Door-Bedroom1-Slidey", "Door-Bedroom2-Slidey", "Door-Bathroom-Slidey" };
+        for (int i = 0; i < slideyNames.Length; i++)
+        {
+            DoorSlidey door = WakeUpSlideyDoor(slideyNames[i], slidey, bathroom, -83f + 2 * i, 5.5f, 22f, false);
+            door.gameObject.Tagged("Door-Slidey");
+            door.tptc = cloakroom;
+            door.transformPos = cloakroom.maskCloakroom;
+            door.moveToPos = Build.Obj(slideyNames[i] + "-MoveTo", mainScene).At(-83f + 2 * i, 5.5f, 21f);
+            door.lookAtPos = door.gameObject;
+            bathroom.slideyDoors.Add(door.gameObject);
+        }
+        DoorSlidey bathroomSlidey = bathroom.slideyDoors[3].GetComponent<DoorSlidey>();
+        bathroomSlidey.realBathroomDoorParent = bathroom.bathroomDoorReal.gameObject;
+        bathroomSlidey.thisDoor = Build.Obj("Door-Bathroom-Slidey-Panel", bathroomSlidey.gameObject);
+        bathroom.bathroomDoorSlidey = bathroomSlidey.gameObject.Add<MeshRenderer>();
+        bathroom.cloakroomDoor = Named<DoorSlidey>("Door-Cloakroom-Slidey") ?? WakeUpSlideyDoor("Door-Cloakroom-Slidey", slidey, bathroom, -78f, 5.5f, 18f, true);
+
+        // the go-back zone round the black-hole rug, on once the second rain scene is over
+        GameObject goBackZone = rainScene.goBackTrigger = Build.Obj("GoBack", mainScene, false).At(-75f, 5.5f, 45f);
+        goBackZone.Box(6f, 4f, 6f);
+        GoBack goBack = goBackZone.Add<GoBack>();
+        bathroom.goBack = goBackZone;
+        goBack.hasEnterAction = goBack.hasExitAction = true;
+        goBack.goBackCentre = Build.Obj("GoBackCentre", mainScene).At(-75f, 5.5f, 45f);
+        goBack.player = player.GetComponent<CharacterController>();
+        goBack.vignetteScript = playerCamera.GetComponent<VignetteAndChromaticAberration>();
+        goBack.cloudVignette = cloudVignette;
+        BlackHoleRug rug = goBack.blackHoleRug = Build.Obj<BlackHoleRug>("BlackHoleRug", mainScene);
+        rug.rug = Build.Obj<MeshRenderer>("Rug", rug.gameObject);
+        rug.blackHole = Build.Obj<MeshRenderer>("BlackHole", rug.gameObject);
+        rug.fpc = fpc;
+        rug.lookAt = Build.Obj("RugLookAt", mainScene);
+        rug.lookAt.transform.rotation = Quaternion.Euler(60f, 0f, 0f);
+        rug.moveTo = Build.Obj("RugMoveTo", mainScene).At(-75f, 5.5f, 43.5f);
+
+        // the tap heard running from the bathroom, and the trigger by the basin that turns it off
+        GameObject tapAudio = Build.Obj("TapRunningAudio", mainScene).At(-73f, 5f, 12f);
+        tapAudio.Add<FMODUnity.StudioEventEmitter>().Event = "event:/SFX/Non-Player/TapRunning";
+        startupSettings.tapRunningTrigger.At(-76f, 5.5f, 14f);
+
+        Link(() =>
+        {
+            MemoryObject umbrella = Named<MemoryObject>("Umbrella");
+            if (umbrella == null)
+            {
+                Umbrella made = Build.Obj<Umbrella>("Umbrella", mainScene);
+                made.rainScene = rainScene;
+                made.bathroomConfusion = bathroom;
+                umbrella = made;
+            }
+            bathroom.umbrella = umbrella;
+            alarm.starmap = phone.starmap = Named<StarGazing1_StarMap>("StarMap") ?? Build.Obj<StarGazing1_StarMap>("StarMap", mainScene);
+            bathroom.loungeDoor = Named<DoorSlidey>("Door-Lounge-Slidey") ?? WakeUpSlideyDoor("Door-Lounge-Slidey", slidey, bathroom, -70f, 5.5f, 50f, true);
+            MemoryTrigger thisIsntRight = Named<MemoryTrigger>("ThisIsntRightTrigger");
+            if (thisIsntRight == null)
+            {
+                thisIsntRight = Build.Obj<MemoryTrigger>("ThisIsntRightTrigger", mainScene, false);
+                thisIsntRight.gameObject.At(-80f, 5.5f, 23f).Box(2f, 2f, 1f);
+            }
+            bathroom.thisIsntRight = thisIsntRight.gameObject;
+            StudyDylanThemeTrigger dylan = Named<StudyDylanThemeTrigger>("StudyDylanThemeTrigger");
+            bathroom.dylanTrigger = dylan ? dylan.gameObject : Build.Obj("StudyDylanThemeTrigger", mainScene);
+
+            MemoryTrigger tapOn = startupSettings.tapRunningTrigger.GetComponent<MemoryTrigger>();
+            if (tapOn == null)
+            {
+                startupSettings.tapRunningTrigger.Box(2f, 2f, 2f);
+                tapOn = startupSettings.tapRunningTrigger.Add<MemoryTrigger>();
+                tapOn.hasEnterAction = tapOn.hasExitAction = true;
+                tapOn.displayMemories = displayMemories;
+            }
+            MemoryTrigger tapOff = Named<MemoryTrigger>("TapRunningOffTrigger");
+            if (tapOff == null)
+            {
+                tapOff = Build.Obj<MemoryTrigger>("TapRunningOffTrigger", mainScene, false);
+                tapOff.gameObject.At(-74f, 5.5f, 11f).Box(2f, 2f, 2f);
+                tapOff.hasEnterAction = true;
+                tapOff.displayMemories = displayMemories;
+                tapOff.audioSubtitle = audioSubTop;
+            }
+            tapOn.tapRunningHallucination = true;
+            tapOn.bathroomDoor = bathroom.bathroomDoorReal;
+            tapOn.tapRunningAudio = tapAudio;
+            tapOn.tapRunningOffTrigger = tapOff.gameObject;
+            tapOn.pillbox = bathroom.pillbox.GetComponent<MemoryObject>();
+            tapOff.tapRunningOff = true;
+            tapOff.rainScene = rainScene;
+            tapOff.fpc = fpc;
+            tapOff.goBackTrigger = goBackZone;
+            (tapOff.GetComponent<StopOnTrigger>() ?? tapOff.gameObject.Add<StopOnTrigger>()).AudioEmitter = tapAudio;
+
+            // what finishing the second rain scene opens, if the rain scenes' builder left it unset
+            rainScene.kitchenDoor = rainScene.kitchenDoor ?? Named<DoorAnimated>("Door-Kitchen") ?? WakeUpDoor("Door-Kitchen", -70f, 5.5f, 30f);
+            rainScene.kitchenLight = rainScene.kitchenLight ?? Named<Lightswitch_Cord>("Lightswitch-Kitchen") ?? WakeUpCord("Lightswitch-Kitchen", -70f, 7f, 28f);
+            rainScene.pillbox = rainScene.pillbox ?? tapOn.pillbox;
+        });
+    }
+
+    /// <summary>The hinged door of that name another area built, or a plain one of its own.</summary>
+    static DoorAnimated WakeUpDoor(string name, float x, float y, float z)
+    {
+        DoorAnimated door = Named<DoorAnimated>(name);
+        if (door != null) return door;
+        GameObject go = Build.Obj(name, mainScene).At(x, y, z);
+        go.Box(1f, 2f, 0.2f, false);
+        door = go.Add<DoorAnimated>();
+        door.door = go.Add<Animator>();
+        door.doorFrameTransform = go.transform;
+        door.doorTransform = Build.Obj(name + "-Leaf", go).transform;
+        door.playerTransform = player.transform;
+        door.displayMemories = displayMemories;
+        door.fpc = fpc;
+        door.sceneTransitions = sceneTransitions;
+        return door;
+    }
+
+    static DoorSlidey WakeUpSlideyDoor(string name, RuntimeAnimatorController controller, BathroomConfusion bathroom, float x, float y, float z, bool active)
+    {
+        GameObject go = Build.Obj(name, mainScene, active).At(x, y, z);
+        go.Box(1f, 2f, 0.2f, false);
+        Animator animator = go.Add<Animator>();
+        animator.runtimeAnimatorController = controller;
+        DoorSlidey door = go.Add<DoorSlidey>();
+        door.door = animator;
+        door.hoverUIIndex = 152;
+        door.hoverDisplayName = HoverUI.GetText(152);
+        door.bathroomConfusion = bathroom;
+        door.displayMemories = displayMemories;
+        return door;
+    }
+
+    /// <summary>The wall switch of that name another area built, or a plain one of its own.</summary>
+    static Lightswitch WakeUpSwitch(string name, float x, float y, float z)
+    {
+        Lightswitch light = Named<Lightswitch>(name);
+        if (light != null) return light;
+        GameObject go = Build.Obj(name, mainScene).At(x, y, z);
+        go.Box(0.2f, 0.2f, 0.1f, false);
+        light = go.Add<Lightswitch>();
+        light.lamp = Build.Obj(name + "-Light", go, false);
+        light.lamp.Add<Light>();
+        return light;
+    }
+
+    /// <summary>The cord switch of that name another area built, or a plain one of its own.</summary>
+    static Lightswitch_Cord WakeUpCord(string name, float x, float y, float z)
+    {
+        Lightswitch_Cord light = Named<Lightswitch_Cord>(name);
+        if (light != null) return light;
+        GameObject go = Build.Obj(name, mainScene).At(x, y, z);
+        go.Box(0.2f, 0.4f, 0.2f, false);
+        light = go.Add<Lightswitch_Cord>();
+        light.cord = true;
+        light.lamp = Build.Obj(name + "-Light", go, false);
+        light.lamp.Add<Light>();
+        light.lightBulb = Build.Obj<MeshRenderer>(name + "-Bulb", go);
+        light.shadowParent = Build.Obj(name + "-Shadows", go);
+        return light;
+    }
+}
