@@ -230,6 +230,19 @@ static partial class Scenes
             tapOff.goBackTrigger = goBackZone;
             (tapOff.GetComponent<StopOnTrigger>() ?? tapOff.gameObject.Add<StopOnTrigger>()).AudioEmitter = tapAudio;
 
+            MemoryTrigger rugOff = Named<MemoryTrigger>("BlackHoleRugOffTrigger");
+            if (rugOff == null)
+            {
+                rugOff = Build.Obj("BlackHoleRugOffTrigger", mainScene).Tagged("TAGBlackHoleRugOff").Add<MemoryTrigger>();
+                rugOff.gameObject.At(-70f, 5.5f, 48f).Box(2f, 2f, 2f);
+                rugOff.hasEnterAction = rugOff.hasExitAction = true;
+                rugOff.displayMemories = displayMemories;
+            }
+            rugOff.blackHoleRug = true;
+            rugOff.goBack = goBackZone;
+            rugOff.bhr = rug;
+            rugOff.loungeDoor = rugOff.loungeDoor ?? bathroom.loungeDoor;
+
             // what finishing the second rain scene opens, if the rain scenes' builder left it unset
             rainScene.kitchenDoor = rainScene.kitchenDoor ?? Named<DoorAnimated>("Door-Kitchen") ?? WakeUpDoor("Door-Kitchen", -70f, 5.5f, 30f);
             rainScene.kitchenLight = rainScene.kitchenLight ?? Named<Lightswitch_Cord>("Lightswitch-Kitchen") ?? WakeUpCord("Lightswitch-Kitchen", -70f, 7f, 28f);
