@@ -174,11 +174,6 @@ static partial class Scenes
         rug.lookAt.transform.rotation = Quaternion.Euler(60f, 0f, 0f);
         rug.moveTo = Build.Obj("RugMoveTo", mainScene).At(-75f, 5.5f, 43.5f);
 
-        // the tap heard running from the bathroom, and the trigger by the basin that turns it off
-        GameObject tapAudio = Build.Obj("TapRunningAudio", mainScene).At(-73f, 5f, 12f);
-        tapAudio.Add<FMODUnity.StudioEventEmitter>().Event = "event:/SFX/Non-Player/TapRunning";
-        startupSettings.tapRunningTrigger.At(-76f, 5.5f, 14f);
-
         Link(() =>
         {
             MemoryObject umbrella = Named<MemoryObject>("Umbrella");
@@ -202,33 +197,33 @@ static partial class Scenes
             StudyDylanThemeTrigger dylan = Named<StudyDylanThemeTrigger>("StudyDylanThemeTrigger");
             bathroom.dylanTrigger = dylan ? dylan.gameObject : Build.Obj("StudyDylanThemeTrigger", mainScene);
 
+            // the tap heard running from the bathroom, and the trigger by the basin that turns it off
             MemoryTrigger tapOn = startupSettings.tapRunningTrigger.GetComponent<MemoryTrigger>();
             if (tapOn == null)
             {
-                startupSettings.tapRunningTrigger.Box(2f, 2f, 2f);
+                startupSettings.tapRunningTrigger.At(-76f, 5.5f, 14f).Box(2f, 2f, 2f);
                 tapOn = startupSettings.tapRunningTrigger.Add<MemoryTrigger>();
-                tapOn.hasEnterAction = tapOn.hasExitAction = true;
+                tapOn.hasEnterAction = tapOn.hasExitAction = tapOn.tapRunningHallucination = true;
                 tapOn.displayMemories = displayMemories;
+                tapOn.tapRunningAudio = Build.Obj("TapRunningAudio", mainScene).At(-73f, 5f, 12f);
+                tapOn.tapRunningAudio.Add<FMODUnity.StudioEventEmitter>().Event = "event:/SFX/Non-Player/TapRunning";
+                tapOn.pillbox = bathroom.pillbox.GetComponent<MemoryObject>();
             }
+            tapOn.bathroomDoor = tapOn.bathroomDoor ?? bathroom.bathroomDoorReal;
             MemoryTrigger tapOff = Named<MemoryTrigger>("TapRunningOffTrigger");
             if (tapOff == null)
             {
                 tapOff = Build.Obj<MemoryTrigger>("TapRunningOffTrigger", mainScene, false);
                 tapOff.gameObject.At(-74f, 5.5f, 11f).Box(2f, 2f, 2f);
-                tapOff.hasEnterAction = true;
+                tapOff.hasEnterAction = tapOff.tapRunningOff = true;
                 tapOff.displayMemories = displayMemories;
                 tapOff.audioSubtitle = audioSubTop;
+                tapOff.rainScene = rainScene;
+                tapOff.fpc = fpc;
+                tapOn.tapRunningOffTrigger = tapOff.gameObject;
             }
-            tapOn.tapRunningHallucination = true;
-            tapOn.bathroomDoor = bathroom.bathroomDoorReal;
-            tapOn.tapRunningAudio = tapAudio;
-            tapOn.tapRunningOffTrigger = tapOff.gameObject;
-            tapOn.pillbox = bathroom.pillbox.GetComponent<MemoryObject>();
-            tapOff.tapRunningOff = true;
-            tapOff.rainScene = rainScene;
-            tapOff.fpc = fpc;
             tapOff.goBackTrigger = goBackZone;
-            (tapOff.GetComponent<StopOnTrigger>() ?? tapOff.gameObject.Add<StopOnTrigger>()).AudioEmitter = tapAudio;
+            (tapOff.GetComponent<StopOnTrigger>() ?? tapOff.gameObject.Add<StopOnTrigger>()).AudioEmitter = tapOn.tapRunningAudio;
 
             MemoryTrigger rugOff = Named<MemoryTrigger>("BlackHoleRugOffTrigger");
             if (rugOff == null)
