@@ -9,35 +9,26 @@ static partial class Scenes
 {
     static partial void MainWakeUp()
     {
+        // lying under the covers; at its end the "Player" controller takes over and the player may look round
         if (Resources.Load("WakeUpInBed") == null)
-        {
-            // lying under the covers; at its end the "Player" controller takes over and the player may look round
-            AnimatorState inBed = new AnimatorState { name = "InBed", length = 3f };
-            inBed.events.Add(new KeyValuePair<float, string>(3f, "endAnimator"));
-            Controller("WakeUpInBed", inBed);
-        }
+            Controller("WakeUpInBed", new AnimatorState { name = "InBed", length = 3f, events = { new KeyValuePair<float, string>(3f, "endAnimator") } });
         if (Resources.Load("FPSController") == null)
-        {
-            AnimatorState getUp = new AnimatorState { name = "GetUp", length = 4f };
-            getUp.events.Add(new KeyValuePair<float, string>(1f, "animatorDisplayMemory"));
-            getUp.transitions.Add(new AnimatorTransition { to = "EndWakeUp" });
-            Controller("FPSController", getUp, new AnimatorState { name = "EndWakeUp" });
-        }
-        RuntimeAnimatorController slidey = (RuntimeAnimatorController)Resources.Load("CloakroomSlideyDoor");
-        if (slidey == null)
-        {
-            AnimatorState closed = new AnimatorState { name = "DoorClosed" }, open = new AnimatorState { name = "DoorOpen" };
-            closed.transitions.Add(new AnimatorTransition { to = "DoorOpen", parameter = "wantsToOpen" });
-            open.transitions.Add(new AnimatorTransition { to = "DoorClosed", parameter = "wantsToOpen", value = false });
-            slidey = Controller("CloakroomSlideyDoor", closed, open);
-        }
+            Controller("FPSController",
+                new AnimatorState { name = "GetUp", length = 4f, events = { new KeyValuePair<float, string>(1f, "animatorDisplayMemory") }, transitions = { new AnimatorTransition { to = "EndWakeUp" } } },
+                new AnimatorState { name = "EndWakeUp" });
+        RuntimeAnimatorController slidey = (RuntimeAnimatorController)Resources.Load("CloakroomSlideyDoor")
+            ?? Controller("CloakroomSlideyDoor",
+                new AnimatorState { name = "DoorClosed", transitions = { new AnimatorTransition { to = "DoorOpen", parameter = "wantsToOpen" } } },
+                new AnimatorState { name = "DoorOpen", transitions = { new AnimatorTransition { to = "DoorClosed", parameter = "wantsToOpen", value = false } } });
         WakeUpAnimations wakeUp = player.Add<WakeUpAnimations>();
         wakeUp.fpcAnimator = fpcAnimator;
         wakeUp.displayMemories = displayMemories;
         wakeUp.fpc = fpc;
 
-        // the bathroom loop's trigger, in the cloakroom; the "Dylan, are you here?" trigger enables its collider
+        // the bathroom loop's trigger, in the cloakroom, named for what the other areas look it up by; the
+        // "Dylan, are you here?" trigger enables its collider
         GameObject trigger = startupSettings.bathroomTrigger.At(-80f, 5.5f, 20f);
+        trigger.name = "BathroomConfusion";
         trigger.GetComponent<SphereCollider>().enabled = false;
         trigger.SetActive(true);
         BathroomConfusion bathroom = trigger.Add<BathroomConfusion>();
@@ -130,7 +121,6 @@ static partial class Scenes
             bathroom.bathroomMasks.Add(Build.Obj("Bathroom-Mask-" + rooms[i], mainScene, false));
         }
         bathroom.bathroomObject = Build.Obj("Room-Bathroom", mainScene);
-        bathroom.cloakroomTags.Add("Cloakroom");
         bathroom.pillbox = (Named<MemoryObject>("Pillbox") ?? Build.Obj<MemoryObject>("Pillbox", mainScene)).gameObject;
         alarm.photo = bathroom.photo = Named<MemoryObject>("BedsidePhoto") ?? Build.Obj<MemoryObject>("BedsidePhoto", mainScene);
         alarm.note = bathroom.note = Named<MemoryObject>("BedsideNote") ?? Build.Obj<MemoryObject>("BedsideNote", mainScene);
@@ -186,7 +176,7 @@ static partial class Scenes
             }
             bathroom.umbrella = umbrella;
             alarm.starmap = phone.starmap = Named<StarGazing1_StarMap>("StarMap") ?? Build.Obj<StarGazing1_StarMap>("StarMap", mainScene);
-            bathroom.loungeDoor = Named<DoorSlidey>("Door-Lounge-Slidey") ?? WakeUpSlideyDoor("Door-Lounge-Slidey", slidey, bathroom, -70f, 5.5f, 50f, true);
+            bathroom.loungeDoor = Named<DoorSlidey>("Door-Lounge") ?? WakeUpSlideyDoor("Door-Lounge", slidey, bathroom, -70f, 5.5f, 50f, true);
             MemoryTrigger thisIsntRight = Named<MemoryTrigger>("ThisIsntRightTrigger");
             if (thisIsntRight == null)
             {

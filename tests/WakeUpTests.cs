@@ -32,7 +32,7 @@ public class WakeUpTests
         {
             // past "Dylan, are you here?", which opens the bathroom trigger
             host.Saved("saveExists=1", "DylanAreYouHereTrigger=1", "dylanThemeMBed=1", "audioSubtitles=1");
-            string output = host.Run("click continueButton", "wait 1", "goto BathroomTrigger", "wait 1.5", "state", "audio",
+            string output = host.Run("click continueButton", "wait 1", "goto BathroomConfusion", "wait 1.5", "state", "audio",
                 "look Door-Study-Slidey", "press INTERACT CONTINUE", "wait 6", "look Door-Bedroom1-Slidey", "press INTERACT CONTINUE", "wait 6",
                 "look Door-Bedroom2-Slidey", "press INTERACT CONTINUE", "wait 6", "state",
                 "look Door-Bathroom-Slidey", "press INTERACT CONTINUE", "wait 1", "state", "wait 9", "state", "prefs");
