@@ -52,19 +52,22 @@ static partial class Scenes
         alarm.audioSubIndex.Add(151);
         alarm.audioSubWaitForSeconds.Add(0);
         alarm.tapRunnningTrigger = startupSettings.tapRunningTrigger;
-        alarm.MariaVoicemail = Build.Obj("MariaVoicemail", mainScene).At(-90f, 5f, 26f);
-        alarm.MariaVoicemail.Add<FMODUnity.StudioEventEmitter>().Event = "event:/Dialogue/MariaVoicemail";
 
-        // the phone: walking up to it plays the voicemail, using it later replays it
-        GameObject voicemail = Build.Obj("VoicemailAudioSubTrigger", mainScene, false).At(-90f, 5.5f, 24f);
-        voicemail.Box(2f, 2f, 2f);
+        // the phone: walking up to it (the memories' voicemail trigger, if they made one) plays the voicemail,
+        // using it later replays it
+        MemoryTrigger voicemailTrigger = Named<MemoryTrigger>("VoicemailAudioSubTrigger");
+        GameObject voicemail = voicemailTrigger ? voicemailTrigger.gameObject : Build.Obj("VoicemailAudioSubTrigger", mainScene).At(-90f, 5.5f, 24f);
+        if (!voicemailTrigger) voicemail.Box(2f, 2f, 2f);
+        Vector3 phoneAt = voicemail.transform.position + new Vector3(0f, -0.5f, 2f);
+        alarm.MariaVoicemail = Build.Obj("MariaVoicemail", mainScene).At(phoneAt.x, phoneAt.y, phoneAt.z);
+        alarm.MariaVoicemail.Add<FMODUnity.StudioEventEmitter>().Event = "event:/Dialogue/MariaVoicemail";
         AudioSubVoicemail phone = alarm.phone = voicemail.Add<AudioSubVoicemail>();
         alarm.voicemailAudioSubTrigger = voicemail;
         phone.fpc = fpc;
         phone.audioSubtitle = audioSubTop;
         phone.audioSubIndex.AddRange(new[] { 152, 153 });
         phone.audioSubWaitForSeconds.AddRange(new[] { 2, 2 });
-        GameObject phoneObject = Build.Obj("Phone", mainScene).At(-90f, 5f, 26f);
+        GameObject phoneObject = Build.Obj("Phone", mainScene).At(phoneAt.x, phoneAt.y, phoneAt.z);
         phoneObject.Box(0.4f, 0.3f, 0.3f, false);
         phoneObject.Add<MeshRenderer>();
         PhoneReplayVoicemail replay = phone.replayVoicemail = phoneObject.Add<PhoneReplayVoicemail>();

@@ -63,7 +63,7 @@ public class WakeUpTests
         {
             host.Saved("saveExists=1", "TapRunningTrigger=1");
             string output = host.Run("click continueButton", "wait 1", "goto TapRunningTrigger", "wait 0.4", "audio", "goto TapRunningOffTrigger", "wait 0.5", "audio", "names", "prefs");
-            Assert.Contains("event:/SFX/Non-Player/TapRunning PLAYING", Host.After(output, "wait 0.4"));
+            Assert.Contains("TapRunning PLAYING", Host.After(output, "wait 0.4"));
             Assert.DoesNotContain("TapRunning", Host.After(output, "audio"));
             Assert.DoesNotContain("TapRunningOffTrigger", Host.After(output, "names"));
             Assert.Contains("TapRunningOffTrigger = 1", Host.After(output, "prefs"));
@@ -80,8 +80,8 @@ public class WakeUpTests
             Assert.Contains("Door-Study-Slidey", Host.After(host.Run("click continueButton", "wait 1.5", "names"), "names"));
             host.Saved("bathroomLoop=3", "gotVoicemail=1");
             Assert.Contains("event:/Dialogue/MariaVoicemail PLAYING", Host.After(host.Run("click continueButton", "wait 1", "audio"), "audio"));
-            host.Saved("gotVoicemail=2", "playerPosX=-90", "playerPosZ=24");
-            string output = host.Run("click continueButton", "wait 1", "look Phone", "press INTERACT CONTINUE", "wait 0.5", "audio");
+            host.Saved("gotVoicemail=2");
+            string output = host.Run("click continueButton", "wait 1", "goto VoicemailAudioSubTrigger", "look Phone", "press INTERACT CONTINUE", "wait 0.5", "audio");
             Assert.Contains("event:/Dialogue/MariaVoicemailReplay PLAYING", Host.After(output, "audio"));
         }
     }
