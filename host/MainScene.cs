@@ -185,7 +185,7 @@ static partial class Scenes
         pauseMenu.resumeButton = menu.resumeButton;
         fpc.pauseMenu = pauseMenu;
         displayMemories.pauseMenu = pauseMenu;
-        displayMemories.mainMenu = menu.mainMenu;
+        displayMemories.mainMenu = menu.UICanvasMainMenu.gameObject;
         displayMemories.sensitivity = menuParts.sensitivity;
         menuParts.sensitivity.fpc = menuParts.controls.fpc = fpc;
         menuParts.controls.pauseMenu = pauseMenu;
