@@ -122,7 +122,7 @@ static partial class Scenes
         dylan.audioSubWaitForSeconds.Add(3);
         flashback.dylan70sAudioTrigger = dylan.gameObject;
 
-        // what other areas own: the kitchen door and light, the pillbox, the go-back zone, the dinner
+        // what other areas own: the kitchen door and light, the pillbox, memory rain, the go-back zone, the dinner
         // interlude shown after the flashback, the tap's triggers
         Link(() =>
         {
@@ -130,6 +130,7 @@ static partial class Scenes
             rainScene.kitchenLight = flashback.lightswitch = Named<Lightswitch_Cord>("KitchenLight") ?? RainKitchenLight();
             rainScene.pillbox = Named<MemoryObject>("Pillbox") ?? Build.Obj<MemoryObject>("Pillbox", mainScene);
             rainScene.goBackTrigger = Named<GoBack>("GoBack") ? Named<GoBack>("GoBack").gameObject : Build.Obj("GoBack", mainScene, false);
+            umbrella.memoryRain = ticket.memoryRain = ring.memoryRain = Named<MemoryRain>("MemoryRain");
             umbrella.bathroomConfusion = Named<BathroomConfusion>("BathroomConfusion") ?? Build.Obj<BathroomConfusion>("BathroomConfusion", mainScene);
             sceneTransitions.postFlashbackObject = sceneTransitions.postFlashbackObject ?? Build.Obj("PostFlashback", mainScene, false);
             MemoryTrigger tapOff = Named<MemoryTrigger>("TapRunningOffTrigger") ?? RainTapTriggers();
