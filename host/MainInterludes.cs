@@ -14,8 +14,6 @@ static partial class Scenes
                     new AnimatorState { name = "PlayerSit", transitions = { new AnimatorTransition { to = "PlayerStandUp", parameter = "endSit" } } },
                     new AnimatorState { name = "PlayerStandUp" });
 
-        Blink blink = Build.Obj<MeshRenderer>("Blink", playerCamera.gameObject).gameObject.Add<Blink>();
-        blink.blink = blink.GetComponent<Renderer>();
         SunSpin sunSpin = lightingCycles.sunPivot.Add<SunSpin>();
         sunSpin.run = false;
         SkyboxEffect cloudSpin = lightingCycles.skyboxMaterial.gameObject.Add<SkyboxEffect>();
@@ -69,7 +67,7 @@ static partial class Scenes
         chair.computer = Computer(secondBedroom);
 
         // the kitchen: the window, the dinner plate and the cupboard
-        GameObject kitchen = Build.Obj("Kitchen", mainScene);
+        GameObject kitchen = Build.Obj("KitchenDining", mainScene);
         KitchenWindow window = Interlude<KitchenWindow>("KitchenWindow", kitchen, "KitchenWindow", 83, 0, 6.3f, 61);
         Ambience(window.gameObject);
         window.pauseMenu = pauseMenu;

@@ -73,7 +73,6 @@ static partial class Scenes
         GameObject tapAudio = Emitter("TapRunningAudio", "event:/SFX/TapRunning", mainScene);
         MemoryTrigger tapOn = MemoryTrigger("TapRunningTrigger", -34, 0, 0);
         tapOn.gameObject.SetActive(false);
-        Object.Destroy(startupSettings.tapRunningTrigger);
         startupSettings.tapRunningTrigger = tapOn.gameObject;
         MemoryTrigger tapOff = MemoryTrigger("TapRunningOffTrigger", -30, 0, 47);
         tapOff.gameObject.SetActive(false);

@@ -26,6 +26,7 @@ static partial class Scenes
     static RainScene rainScene;
     static GameObject gameCanvas, cloudVignette, developerCommentary, mainScene;
     static Image crosshair;
+    static Blink blink;
 
     static void MainHouse()
     {
@@ -49,7 +50,6 @@ static partial class Scenes
         for (int i = 0; i < 2; i++) startup.roof.Add(Build.Obj("Roof" + i, mainScene, false));
         startup.bathroomTrigger = Build.Obj("BathroomTrigger", mainScene, false);
         startup.bathroomTrigger.Add<SphereCollider>().isTrigger = true;
-        startup.tapRunningTrigger = Build.Obj("TapRunningTrigger", mainScene, false);
         pauseMenu.startupSettings = startup;
         sceneTransitions.mainScene = mainScene;
         sceneTransitions.mainSceneObjects.Add(mainScene);
@@ -107,6 +107,8 @@ static partial class Scenes
         cam.Add<BlurOptimized>();
         cam.Add<VignetteAndChromaticAberration>();
         cam.Add<Fisheye>();
+        blink = Build.Obj<MeshRenderer>("Blink", cam).gameObject.Add<Blink>();
+        blink.blink = blink.GetComponent<Renderer>();
         for (int i = 0; i < 4; i++) Build.Obj<OcclusionSphere>("OcclusionSphere" + i, cam).transform.localPosition = new Vector3(i % 2 == 0 ? -1 : 1, 0, i < 2 ? 1 : -1);
         Build.Obj<CustomEventManager>("CustomEventManager").Player = player;
 

@@ -95,8 +95,7 @@ static partial class Scenes
         bathroom.alarmclock = alarm;
         bathroom.cloudVignette = cloudVignette;
         bathroom.fisheye = playerCamera.GetComponent<Fisheye>();
-        bathroom.blink = Build.Obj<Blink>("Blink", playerCamera.gameObject);
-        bathroom.blink.blink = bathroom.blink.gameObject.Add<MeshRenderer>();
+        bathroom.blink = blink;
         bathroom.cloudVignetteBlack = Build.Obj<CloudVignetteBlack>("cloudVignetteBlack", gameCanvas, false);
         bathroom.cloudVignetteBlack.gameObject.Add<Image>();
         bathroom.hallwayLamp = WakeUpSwitch("Lightswitch-Hallway", -84f, 6f, 18f);
