@@ -40,8 +40,6 @@ namespace FMODUnity
         public static void UnloadBank(string bankName) { Registry.UnloadedBanks.Add(bankName); }
 
         // ---- Host read-outs (not part of FMOD) ----
-        /// <summary>Every event and snapshot looked up so far.</summary>
-        public static IEnumerable<EventDescription> Descriptions { get { return Registry.Events.Values.Select(d => new EventDescription(d)).ToArray(); } }
         /// <summary>Instances that are starting or playing now (paused ones included), oldest first per event.</summary>
         public static IEnumerable<EventInstance> PlayingInstances
         {

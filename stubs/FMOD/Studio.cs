@@ -164,7 +164,6 @@ namespace FMOD.Studio
 
         // Host read-outs (not FMOD API).
         public string Path { get { return s == null ? null : s.Desc.Path; } }
-        public IReadOnlyDictionary<string, float> Parameters { get { return s == null ? new Dictionary<string, float>() : s.Params; } }
         /// <summary>Transform given to RuntimeManager.AttachInstanceToGameObject, or null.</summary>
         public UnityEngine.Transform AttachedTo { get { return s == null ? null : s.AttachedTo; } }
         public override string ToString()

@@ -52,7 +52,6 @@ namespace Rewired
         }
         /// <summary>Clears this frame's presses; call after each frame.</summary>
         public void EndFrame() { pressed.Clear(); }
-        public void SetLastActiveController(ControllerType type) { controllers.last = new Controller(type); }
 
         public sealed class ControllerHelper
         {

@@ -52,8 +52,6 @@ namespace UnityEngine
         public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.Invoke(this, methodName, time, repeatRate); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public sealed class Coroutine : YieldInstruction

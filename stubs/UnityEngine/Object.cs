@@ -28,7 +28,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { if (!IsNull(obj)) Engine.destroyQueue.Add(obj); }
         public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.Delay(t, () => Destroy(obj)); }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {

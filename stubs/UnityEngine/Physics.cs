@@ -50,7 +50,6 @@ namespace UnityEngine
         public Vector3 center;
         public float radius = 0.5f, height = 2f;
         public override Bounds bounds { get { return Box(center, new Vector3(radius * 2f, height, radius * 2f)); } }
-        public bool isGrounded { get { return true; } }
         public void Move(Vector3 motion) { if (enabled) transform.position += motion; }
     }
 

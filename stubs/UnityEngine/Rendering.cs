@@ -44,9 +44,7 @@ namespace UnityEngine
         Color[] pixels;
         public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
         public Color GetPixel(int x, int y) { return pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
-        public void SetPixel(int x, int y, Color c) { pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)] = c; }
         public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-        public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
         public void SetPixels32(Color32[] colors) { pixels = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(colors, c => (Color)c)); }
         public void Apply() { }
     }
@@ -117,7 +115,6 @@ namespace UnityEngine
     {
         public float fieldOfView = 60f, orthographicSize = 5f;
         public Color backgroundColor;
-        public RenderTexture targetTexture;
         // With several active cameras tagged MainCamera (a sub-scene's own camera over the player's), the one made last.
         public static Camera main
         {
@@ -127,14 +124,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public struct MainModule
-        {
-            internal ParticleSystem system;
-            public float simulationSpeed { get { return system.speed; } set { system.speed = value; } }
-        }
-        float speed = 1f;
         public bool isPlaying { get; private set; }
-        public MainModule main { get { return new MainModule { system = this }; } }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
         public void Stop(bool withChildren) { isPlaying = false; }
@@ -178,10 +168,7 @@ namespace UnityEngine
         public bool Play() { isPlaying = true; return true; }
     }
 
-    public class Canvas : Behaviour
-    {
-        public int sortingOrder;
-    }
+    public class Canvas : Behaviour { }
 
     public class CanvasGroup : Component
     {

@@ -58,8 +58,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Forgets what was read, so the next call reads the file again (the host's --prefs).</summary>
-        public static void Reload() { values = null; }
         public static IEnumerable<KeyValuePair<string, string>> All { get { return Values.OrderBy(v => v.Key, StringComparer.Ordinal); } }
 
         static void Set(string key, string value) { Values[key] = value; Save(); }

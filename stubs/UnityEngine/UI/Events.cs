@@ -19,7 +19,6 @@ namespace UnityEngine.Events
         protected void Add(Delegate call) { calls.Add(call); }
         protected void Remove(Delegate call) { calls.Remove(call); }
         protected Delegate[] Calls() { return calls.ToArray(); } // a copy: listeners may change the list
-        public void RemoveAllListeners() { calls.Clear(); }
 
         internal UnityEventBase CopyFor(Component clone)
         {
