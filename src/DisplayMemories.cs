@@ -159,7 +159,7 @@ public class DisplayMemories : MonoBehaviour
 
             if (array[0].ToString() == memoryIndex.ToString())
             {
-                for (int i = 1; i < array.Length; i++)
+                for (int i = 1; i < 9; i++)
                 {
                     if (array[i] != string.Empty && array[i] != null)
                     {
