@@ -39,20 +39,19 @@ static partial class Scenes
         glasses.dylanNote = Build.Obj("DylanNoteTrigger", bedroom).Box(1, 2, 1);
         glasses.dylanNote.transform.localPosition = new Vector3(-2, 0, -2);
         glasses.dylanNote.enabled = false;
-        Link(() => glasses.envelope = (Named<MemoryObject>("Envelope") ?? LockedMemoryObject("Envelope", bedroom, -1, -0.5f, 1.5f)).gameObject);
-        Link(() => glasses.note = (Named<MemoryObject>("Note") ?? LockedMemoryObject("Note", bedroom, -1.5f, -0.5f, -1)).gameObject);
+        glasses.envelope = LockedMemoryObject("Envelope", bedroom, -1, -0.5f, 1.5f).gameObject;
+        glasses.note = LockedMemoryObject("Note", bedroom, -1.5f, -0.5f, -1).gameObject;
 
         // the hallway: the master bedroom door, a locked door, the sliding door, the calendar and the sitar
         GameObject hallway = Room("Hallway", -56, 5.5f, 36);
-        DoorAnimated masterBedroomDoor = Door("Door-MBedroom", hallway, 0, 0, 3, 90);
-        Link(() => masterBedroomDoor.concertProgramme = Named<ConcertProgramme>("ConcertProgramme") ?? Programme(hallway, masterBedroomDoor));
+        Door("Door-MBedroom", hallway, 0, 0, 3, 90);
         Door("Door-Locked", hallway, 0, 0, -3, 90).locked = true;
 
         DoorSlidey slidingDoor = Thing<DoorSlidey>("SlidingDoor", hallway, 36, 3, 0, 0, 0.2f, 2.2f, 1.2f);
         slidingDoor.door = slidingDoor.gameObject.Add<Animator>();
         slidingDoor.door.runtimeAnimatorController = (RuntimeAnimatorController)Resources.Load("DoorSlidey");
         slidingDoor.displayMemories = displayMemories;
-        Link(() => slidingDoor.bathroomConfusion = Named<BathroomConfusion>("BathroomConfusion") ?? Build.Obj<BathroomConfusion>("BathroomConfusion", mainScene));
+        Link(() => slidingDoor.bathroomConfusion = Named<BathroomConfusion>("BathroomConfusion"));
 
         GameObject calendar = Build.Obj("Calendar", hallway);
         calendar.transform.localPosition = new Vector3(-1.5f, 0.8f, -2.5f);
@@ -179,28 +178,13 @@ static partial class Scenes
         memoryObject.objectCamera.Add<FadeToGrey>();
     }
 
-    /// <summary>A memory object that the glasses make usable, for when no other area made it.</summary>
+    /// <summary>A memory object that the glasses make usable.</summary>
     static MemoryObject LockedMemoryObject(string name, GameObject room, float x, float y, float z)
     {
         MemoryObject memoryObject = Thing<MemoryObject>(name, room, 50, x, y, z, 0.3f, 0.05f, 0.2f);
-        // made once the room is awake, so its label is read again with its index
-        memoryObject.Awake();
         CloseUp(memoryObject, 0);
         memoryObject.canInteractWith = false;
         return memoryObject;
-    }
-
-    /// <summary>The concert programme whose theme the master bedroom door starts, for when the memory objects' area has none.</summary>
-    static ConcertProgramme Programme(GameObject room, DoorAnimated door)
-    {
-        GameObject go = Build.Obj("ConcertProgramme", room, false);
-        ConcertProgramme programme = go.Add<ConcertProgramme>();
-        programme.door = door;
-        programme.fpc = fpc;
-        programme.audioSubManager = audioSubTop;
-        programme.audioTarget = Build.Obj("ProgrammeAudio", room);
-        Emitter(programme.audioTarget, "event:/Music/Music3D/Programme");
-        return programme;
     }
 
     static Mesh Quad(float warp)

@@ -91,7 +91,7 @@ static partial class Scenes
         window.tagName = "KitchenWindow";
         window.FTGobject = FTGObjects.KitchenWindowFTG;
         window.saveFTG = true;
-        Link(() => window.diningRoomLight = Named<Lightswitch_Cord>("DiningRoomLight") ?? Lamp("DiningRoomLight", kitchen));
+        window.diningRoomLight = Lamp("DiningRoomLight", kitchen);
 
         DinnerPlate plate = Interlude<DinnerPlate>("DinnerPlate", kitchen, "DinnerPlate", 84, 10, 5, 38.5f);
         plate.fpc = fpc;
@@ -110,8 +110,7 @@ static partial class Scenes
         plate.cupboard.doorTransform = plate.cupboard.transform;
         plate.cupboard.audioEvent = AudioManager.Events.KitchenCupboardOpen;
         Link(() => plate.kitchenLight = Named<Lightswitch_Cord>("KitchenLight") ?? Lamp("KitchenLight", kitchen));
-        Link(() => plate.teacup = Named<Transform>("Teacup") ? Named<Transform>("Teacup").gameObject : Build.Obj("Teacup", kitchen, false).Tagged("Teacup"));
-        Link(() => sceneTransitions.postFlashbackObject = sceneTransitions.postFlashbackObject ?? Build.Obj("PostFlashback", mainScene, false));
+        Link(() => plate.teacup = Named<MemoryObject>("Teacup").gameObject);
 
         // the kitchen calendar, whose page and environmental text follow the day
         GameObject calendar = Build.Obj<MeshRenderer>("KitchenCalendar", kitchen).gameObject.At(10, 6.3f, 42);
@@ -230,7 +229,7 @@ static partial class Scenes
         return clock;
     }
 
-    /// <summary>A cord light switch, for when the lights' own area makes none of that name.</summary>
+    /// <summary>A cord light switch with its lamp and bulb.</summary>
     static Lightswitch_Cord Lamp(string name, GameObject parent)
     {
         Lightswitch_Cord lamp = Build.Obj<Lightswitch_Cord>(name, parent);

@@ -46,7 +46,7 @@ static partial class Scenes
         programme.audioSubWaitForSeconds.Add(3);
         Link(() =>
         {
-            programme.door = Named<DoorAnimated>("Door-MBedroom") ?? MemoryDoor("Door-MBedroom", -28, 5.5f, 16);
+            programme.door = Named<DoorAnimated>("Door-MBedroom");
             programme.door.concertProgramme = programme;
         });
         StudyDylanThemeTrigger study = Build.Obj<StudyDylanThemeTrigger>("StudyDylanThemeTrigger", mainScene);
@@ -84,19 +84,19 @@ static partial class Scenes
         tapOn.tapRunningHallucination = tapOff.tapRunningOff = true;
         Link(() =>
         {
-            tapOn.bathroomDoor = Named<DoorAnimated>("Door-Bathroom") ?? MemoryDoor("Door-Bathroom", -34, 5.5f, 34);
-            tapOn.pillbox = Named<MemoryObject>("Pillbox") ?? Build.Obj<MemoryObject>("Pillbox", mainScene);
-            tapOff.goBackTrigger = Named<GoBack>("GoBack") ? Named<GoBack>("GoBack").gameObject : Build.Obj("GoBack", mainScene, false);
+            tapOn.bathroomDoor = Named<DoorAnimated>("Door-Bathroom");
+            tapOn.pillbox = Named<MemoryObject>("Pillbox");
+            tapOff.goBackTrigger = Named<GoBack>("GoBack").gameObject;
         });
         MemoryTrigger rugOff = MemoryTrigger("BlackHoleRugOffTrigger", -26, 0, 0);
         rugOff.gameObject.Tagged("TAGBlackHoleRugOff");
         Link(() =>
         {
-            // the rug, its go-back zone and the lounge door are the rug's area; the trigger ends them when they are there
+            // the rug, its go-back zone and the lounge door, which the trigger ends
+            rugOff.blackHoleRug = true;
             rugOff.bhr = Named<BlackHoleRug>("BlackHoleRug");
-            rugOff.goBack = Named<GoBack>("GoBack") ? Named<GoBack>("GoBack").gameObject : null;
+            rugOff.goBack = Named<GoBack>("GoBack").gameObject;
             rugOff.loungeDoor = Named<DoorSlidey>("Door-Lounge");
-            rugOff.blackHoleRug = rugOff.bhr && rugOff.goBack && rugOff.loungeDoor;
         });
 
         // a spoken line on entering the hallway, and the kitchen clock's chime
@@ -167,21 +167,5 @@ static partial class Scenes
         GameObject go = Build.Obj(name, parent);
         go.Add<StudioEventEmitter>().Event = path;
         return go;
-    }
-
-    /// <summary>A door another area owns, made plainly when that area isn't in this build.</summary>
-    static DoorAnimated MemoryDoor(string name, float x, float y, float z)
-    {
-        GameObject go = Build.Obj(name, mainScene, false).At(x, y, z);
-        go.Box(1, 2, 0.1f, false);
-        DoorAnimated door = go.Add<DoorAnimated>();
-        door.door = go.Add<Animator>();
-        door.doorFrameTransform = door.doorTransform = go.transform;
-        door.playerTransform = player.transform;
-        door.displayMemories = displayMemories;
-        door.fpc = fpc;
-        door.sceneTransitions = sceneTransitions;
-        go.SetActive(true);
-        return door;
     }
 }

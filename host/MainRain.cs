@@ -56,6 +56,8 @@ static partial class Scenes
         flashback.loungeLight.Add<Light>();
         rainScene.flashbackController = flashback;
         sceneTransitions.radio = radio;
+        // what the dinner after the flashback switches on
+        sceneTransitions.postFlashbackObject = Build.Obj("PostFlashback", mainScene, false);
 
         // the radio's dial: the look axis tunes RadioTune, Dial turns its pointer
         flashback.radioCanvas = Build.Obj<Canvas>("RadioCanvas", null, false);
@@ -122,19 +124,14 @@ static partial class Scenes
         dylan.audioSubWaitForSeconds.Add(3);
         flashback.dylan70sAudioTrigger = dylan.gameObject;
 
-        // what other areas own: the kitchen door and light, the pillbox, memory rain, the go-back zone, the dinner
-        // interlude shown after the flashback, the tap's triggers
+        // what other areas own: the kitchen door and light, the pillbox, memory rain and the bathroom loop
         Link(() =>
         {
             rainScene.kitchenDoor = radioTrigger.kitchenDoor = Named<DoorAnimated>("KitchenDoor") ?? RainDoor("KitchenDoor");
-            rainScene.kitchenLight = flashback.lightswitch = Named<Lightswitch_Cord>("KitchenLight") ?? RainKitchenLight();
-            rainScene.pillbox = Named<MemoryObject>("Pillbox") ?? Build.Obj<MemoryObject>("Pillbox", mainScene);
-            rainScene.goBackTrigger = Named<GoBack>("GoBack") ? Named<GoBack>("GoBack").gameObject : Build.Obj("GoBack", mainScene, false);
+            rainScene.kitchenLight = flashback.lightswitch = Named<Lightswitch_Cord>("KitchenLight");
+            rainScene.pillbox = Named<MemoryObject>("Pillbox");
             umbrella.memoryRain = ticket.memoryRain = ring.memoryRain = Named<MemoryRain>("MemoryRain");
-            umbrella.bathroomConfusion = Named<BathroomConfusion>("BathroomConfusion") ?? Build.Obj<BathroomConfusion>("BathroomConfusion", mainScene);
-            sceneTransitions.postFlashbackObject = sceneTransitions.postFlashbackObject ?? Build.Obj("PostFlashback", mainScene, false);
-            MemoryTrigger tapOff = Named<MemoryTrigger>("TapRunningOffTrigger") ?? RainTapTriggers();
-            tapOff.rainScene = rainScene;
+            umbrella.bathroomConfusion = Named<BathroomConfusion>("BathroomConfusion");
         });
     }
 
@@ -164,42 +161,5 @@ static partial class Scenes
         door.playerTransform = player.transform;
         door.locked = true;
         return door;
-    }
-
-    static Lightswitch_Cord RainKitchenLight()
-    {
-        Lightswitch_Cord light = Build.Obj<Lightswitch_Cord>("KitchenLight", mainScene);
-        light.lamp = Build.Obj("KitchenLamp", light.gameObject, false);
-        light.lamp.Add<Light>();
-        light.lightBulb = Build.Obj<MeshRenderer>("KitchenBulb", light.gameObject);
-        light.shadowParent = light.gameObject;
-        return light;
-    }
-
-    /// <summary>The tap that runs after the starmap and the trigger beside it that turns it off and starts rain scene two.</summary>
-    static MemoryTrigger RainTapTriggers()
-    {
-        StudioEventEmitter tapAudio = Build.Obj<StudioEventEmitter>("TapRunningAudio", mainScene);
-        tapAudio.Event = "event:/SFX/TapRunning";
-        MemoryTrigger tapOff = Build.Obj<MemoryTrigger>("TapRunningOffTrigger", mainScene, false);
-        tapOff.gameObject.At(-30, 5.5f, 47).Box(2, 3, 2);
-        tapOff.hasEnterAction = true;
-        tapOff.tapRunningOff = true;
-        tapOff.fpc = fpc;
-        tapOff.goBackTrigger = rainScene.goBackTrigger;
-        tapOff.displayMemories = displayMemories;
-        tapOff.audioSubtitle = audioSubBottom;
-        tapOff.gameObject.Add<StopOnTrigger>().AudioEmitter = tapAudio.gameObject;
-        MemoryTrigger tapOn = startupSettings.tapRunningTrigger.GetComponent<MemoryTrigger>() ?? startupSettings.tapRunningTrigger.Add<MemoryTrigger>();
-        tapOn.gameObject.At(-34, 5.5f, 40).Box(2, 3, 2);
-        tapOn.hasEnterAction = true;
-        tapOn.hasExitAction = true;
-        tapOn.tapRunningHallucination = true;
-        tapOn.bathroomDoor = Named<DoorAnimated>("BathroomDoor") ?? RainDoor("BathroomDoor");
-        tapOn.tapRunningAudio = tapAudio.gameObject;
-        tapOn.tapRunningOffTrigger = tapOff.gameObject;
-        tapOn.pillbox = rainScene.pillbox;
-        tapOn.displayMemories = displayMemories;
-        return tapOff;
     }
 }

@@ -1,7 +1,6 @@
 // Star gazing in "Main": the star map, the telescope and the teacup in the house, the three star scenes that
 // SceneTransitions switches to (a sky of constellations searched with a lens) and the way back to the house.
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
@@ -63,28 +62,18 @@ static partial class Scenes
         end.sceneTransitions = sceneTransitions;
         end.tapRunnningTrigger = startupSettings.tapRunningTrigger;
 
-        // what belongs to other areas, made here only when no other builder made it
+        // what the end of star gazing shows and closes: the primrose, and the other areas' objects and doors
+        end.primrose = Build.Obj("Primrose", mainScene, false);
         Link(() =>
         {
-            end.chessboard = Other("Chessboard");
-            end.primrose = Other("Primrose");
-            end.radioTrigger = sceneTransitions.radioTrigger ?? Other("RadioTrigger");
-            end.whatWasIDoingTrigger = Other("WhatWasIDoingTrigger");
-            end.doorStudy = OtherDoor("Door-Study");
-            end.doorMBedroom = OtherDoor("Door-MBedroom");
-            end.doorSBedroom = OtherDoor("Door-SBedroom");
-            end.doorBathroom = OtherDoor("Door-Bathroom");
-            end.doorKitchen = OtherDoor("Door-Kitchen");
-            sceneTransitions.postFlashbackObject = sceneTransitions.postFlashbackObject ?? Other("PostFlashback");
-            if (sceneTransitions.radioAudio == null)
-            {
-                sceneTransitions.radioAudio = Build.Obj<OcclusionEmitter>("HallwayRadioAudio", mainScene, false);
-                sceneTransitions.radioAudio.Event = "event:/SFX/Non-Player/Radio";
-                sceneTransitions.radioAudio.ListenerPos = playerCamera.transform;
-                for (int i = 0; i < 2; i++) sceneTransitions.radioAudio.EmitterPath.Add(Build.Obj("HallwayRadioPath" + i, mainScene).transform);
-            }
-            // with no dinner plate to show it, the teacup is out from the start
-            if (!Engine.AllObjects.Any(o => o.GetComponent<DinnerPlate>() != null)) teacup.gameObject.SetActive(true);
+            end.chessboard = Named<Chessboard>("Chessboard").gameObject;
+            end.radioTrigger = sceneTransitions.radioTrigger;
+            end.whatWasIDoingTrigger = Named<MemoryTrigger>("WhatWasIDoingTrigger").gameObject;
+            end.doorStudy = Named<DoorAnimated>("Door-Study");
+            end.doorMBedroom = Named<DoorAnimated>("Door-MBedroom");
+            end.doorSBedroom = Named<DoorAnimated>("Door-SBedroom");
+            end.doorBathroom = Named<DoorAnimated>("Door-Bathroom");
+            end.doorKitchen = Named<DoorAnimated>("Door-Kitchen");
         });
     }
 
@@ -110,17 +99,6 @@ static partial class Scenes
         FadeToGrey fade = go.Add<FadeToGrey>();
         fade.maxCutoff = 1;
         return fade;
-    }
-
-    static GameObject Other(string name)
-    {
-        Transform found = Named<Transform>(name);
-        return found ? found.gameObject : Build.Obj(name, mainScene, false);
-    }
-
-    static DoorAnimated OtherDoor(string name)
-    {
-        return Named<DoorAnimated>(name) ?? Build.Obj<DoorAnimated>(name, mainScene, false);
     }
 
     /// <summary>

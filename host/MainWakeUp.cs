@@ -1,5 +1,5 @@
 // "Main": waking up (alarm clock, get-up animation, voicemail and phone), the bathroom loop (slidey doors,
-// mask rooms, lights), the go-back zone with the black-hole rug, and the tap-running triggers.
+// mask rooms, lights) and the go-back zone with the black-hole rug.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -53,11 +53,8 @@ static partial class Scenes
         alarm.audioSubWaitForSeconds.Add(0);
         alarm.tapRunnningTrigger = startupSettings.tapRunningTrigger;
 
-        // the phone: walking up to it (the memories' voicemail trigger, if they made one) plays the voicemail,
-        // using it later replays it
-        MemoryTrigger voicemailTrigger = Named<MemoryTrigger>("VoicemailAudioSubTrigger");
-        GameObject voicemail = voicemailTrigger ? voicemailTrigger.gameObject : Build.Obj("VoicemailAudioSubTrigger", mainScene).At(-90f, 5.5f, 24f);
-        if (!voicemailTrigger) voicemail.Box(2f, 2f, 2f);
+        // the phone: walking up to it (the memories' voicemail trigger) plays the voicemail, using it later replays it
+        GameObject voicemail = Named<MemoryTrigger>("VoicemailAudioSubTrigger").gameObject;
         Vector3 phoneAt = voicemail.transform.position + new Vector3(0f, -0.5f, 2f);
         alarm.MariaVoicemail = Build.Obj("MariaVoicemail", mainScene).At(phoneAt.x, phoneAt.y, phoneAt.z);
         alarm.MariaVoicemail.Add<FMODUnity.StudioEventEmitter>().Event = "event:/Dialogue/MariaVoicemail";
@@ -108,10 +105,10 @@ static partial class Scenes
         bathroom.porchDoor = WakeUpDoor("Door-Porch", -60f, 5.5f, 12f);
         bathroom.wardrobeDoor = WakeUpDoor("Door-Wardrobe", -96f, 5.5f, 34f);
         string[] rooms = { "Study", "Bedroom1", "Bedroom2" };
-        string[] normal = { "Door-Study", "Door-MBedroom", "Door-SBedroom", "Door-Bathroom" };
-        for (int i = 0; i < normal.Length; i++)
+        // the master bedroom's door is the hallway's (MainInteraction)
+        DoorAnimated[] normal = { WakeUpDoor("Door-Study", -83f, 5.5f, 17f), Named<DoorAnimated>("Door-MBedroom"), WakeUpDoor("Door-SBedroom", -79f, 5.5f, 17f), WakeUpDoor("Door-Bathroom", -77f, 5.5f, 17f) };
+        foreach (DoorAnimated door in normal)
         {
-            DoorAnimated door = WakeUpDoor(normal[i], -83f + 2 * i, 5.5f, 17f);
             bathroom.doors.Add(door);
             bathroom.normalDoors.Add(door.gameObject);
         }
@@ -123,9 +120,12 @@ static partial class Scenes
             bathroom.bathroomMasks.Add(Build.Obj("Bathroom-Mask-" + rooms[i], mainScene, false));
         }
         bathroom.bathroomObject = Build.Obj("Room-Bathroom", mainScene);
-        bathroom.pillbox = (Named<MemoryObject>("Pillbox") ?? Build.Obj<MemoryObject>("Pillbox", mainScene)).gameObject;
-        alarm.photo = bathroom.photo = Named<MemoryObject>("BedsidePhoto") ?? Build.Obj<MemoryObject>("BedsidePhoto", mainScene);
-        alarm.note = bathroom.note = Named<MemoryObject>("BedsideNote") ?? Build.Obj<MemoryObject>("BedsideNote", mainScene);
+        bathroom.pillbox = Build.Obj<MemoryObject>("Pillbox", mainScene).gameObject;
+        alarm.photo = bathroom.photo = Build.Obj<MemoryObject>("BedsidePhoto", mainScene);
+        alarm.note = bathroom.note = Build.Obj<MemoryObject>("BedsideNote", mainScene);
+        MemoryTrigger thisIsntRight = Build.Obj<MemoryTrigger>("ThisIsntRightTrigger", mainScene, false);
+        thisIsntRight.gameObject.At(-80f, 5.5f, 23f).Box(2f, 2f, 1f);
+        bathroom.thisIsntRight = thisIsntRight.gameObject;
 
         // the cloakroom's slidey doors all lead into the mask cloakroom, which puts the player back in the real one
         TransformPosToCloakroom cloakroom = Build.Obj<TransformPosToCloakroom>("TransformPosToCloakroom", mainScene);
@@ -146,7 +146,7 @@ static partial class Scenes
         bathroomSlidey.realBathroomDoorParent = bathroom.bathroomDoorReal.gameObject;
         bathroomSlidey.thisDoor = Build.Obj("Door-Bathroom-Slidey-Panel", bathroomSlidey.gameObject);
         bathroom.bathroomDoorSlidey = bathroomSlidey.gameObject.Add<MeshRenderer>();
-        bathroom.cloakroomDoor = Named<DoorSlidey>("Door-Cloakroom-Slidey") ?? WakeUpSlideyDoor("Door-Cloakroom-Slidey", slidey, bathroom, -78f, 5.5f, 18f, true);
+        bathroom.cloakroomDoor = WakeUpSlideyDoor("Door-Cloakroom-Slidey", slidey, bathroom, -78f, 5.5f, 18f, true);
 
         // the go-back zone round the black-hole rug, on once the second rain scene is over
         GameObject goBackZone = rainScene.goBackTrigger = Build.Obj("GoBack", mainScene, false).At(-75f, 5.5f, 45f);
@@ -168,83 +168,23 @@ static partial class Scenes
 
         Link(() =>
         {
-            MemoryObject umbrella = Named<MemoryObject>("Umbrella");
-            if (umbrella == null)
-            {
-                Umbrella made = Build.Obj<Umbrella>("Umbrella", mainScene);
-                made.rainScene = rainScene;
-                made.bathroomConfusion = bathroom;
-                umbrella = made;
-            }
-            bathroom.umbrella = umbrella;
-            alarm.starmap = phone.starmap = Named<StarGazing1_StarMap>("StarMap") ?? Build.Obj<StarGazing1_StarMap>("StarMap", mainScene);
-            bathroom.loungeDoor = Named<DoorSlidey>("Door-Lounge") ?? WakeUpSlideyDoor("Door-Lounge", slidey, bathroom, -70f, 5.5f, 50f, true);
-            MemoryTrigger thisIsntRight = Named<MemoryTrigger>("ThisIsntRightTrigger");
-            if (thisIsntRight == null)
-            {
-                thisIsntRight = Build.Obj<MemoryTrigger>("ThisIsntRightTrigger", mainScene, false);
-                thisIsntRight.gameObject.At(-80f, 5.5f, 23f).Box(2f, 2f, 1f);
-            }
-            bathroom.thisIsntRight = thisIsntRight.gameObject;
-            StudyDylanThemeTrigger dylan = Named<StudyDylanThemeTrigger>("StudyDylanThemeTrigger");
-            bathroom.dylanTrigger = dylan ? dylan.gameObject : Build.Obj("StudyDylanThemeTrigger", mainScene);
-
-            // the tap heard running from the bathroom, and the trigger by the basin that turns it off
-            MemoryTrigger tapOn = startupSettings.tapRunningTrigger.GetComponent<MemoryTrigger>();
-            if (tapOn == null)
-            {
-                startupSettings.tapRunningTrigger.At(-76f, 5.5f, 14f).Box(2f, 2f, 2f);
-                tapOn = startupSettings.tapRunningTrigger.Add<MemoryTrigger>();
-                tapOn.hasEnterAction = tapOn.hasExitAction = tapOn.tapRunningHallucination = true;
-                tapOn.displayMemories = displayMemories;
-                tapOn.tapRunningAudio = Build.Obj("TapRunningAudio", mainScene).At(-73f, 5f, 12f);
-                tapOn.tapRunningAudio.Add<FMODUnity.StudioEventEmitter>().Event = "event:/SFX/Non-Player/TapRunning";
-                tapOn.pillbox = bathroom.pillbox.GetComponent<MemoryObject>();
-            }
-            tapOn.bathroomDoor = tapOn.bathroomDoor ?? bathroom.bathroomDoorReal;
-            MemoryTrigger tapOff = Named<MemoryTrigger>("TapRunningOffTrigger");
-            if (tapOff == null)
-            {
-                tapOff = Build.Obj<MemoryTrigger>("TapRunningOffTrigger", mainScene, false);
-                tapOff.gameObject.At(-74f, 5.5f, 11f).Box(2f, 2f, 2f);
-                tapOff.hasEnterAction = tapOff.tapRunningOff = true;
-                tapOff.displayMemories = displayMemories;
-                tapOff.audioSubtitle = audioSubTop;
-                tapOff.rainScene = rainScene;
-                tapOff.fpc = fpc;
-                tapOn.tapRunningOffTrigger = tapOff.gameObject;
-            }
-            tapOff.goBackTrigger = goBackZone;
-            (tapOff.GetComponent<StopOnTrigger>() ?? tapOff.gameObject.Add<StopOnTrigger>()).AudioEmitter = tapOn.tapRunningAudio;
-
-            MemoryTrigger rugOff = Named<MemoryTrigger>("BlackHoleRugOffTrigger");
-            if (rugOff == null)
-            {
-                rugOff = Build.Obj("BlackHoleRugOffTrigger", mainScene).Tagged("TAGBlackHoleRugOff").Add<MemoryTrigger>();
-                rugOff.gameObject.At(-70f, 5.5f, 48f).Box(2f, 2f, 2f);
-                rugOff.hasEnterAction = rugOff.hasExitAction = true;
-                rugOff.displayMemories = displayMemories;
-            }
-            rugOff.blackHoleRug = true;
-            rugOff.goBack = goBackZone;
-            rugOff.bhr = rug;
-            rugOff.loungeDoor = rugOff.loungeDoor ?? bathroom.loungeDoor;
+            bathroom.umbrella = Named<MemoryObject>("Umbrella");
+            alarm.starmap = phone.starmap = Named<StarGazing1_StarMap>("StarMap");
+            bathroom.loungeDoor = Named<DoorSlidey>("Door-Lounge");
+            bathroom.dylanTrigger = Named<StudyDylanThemeTrigger>("StudyDylanThemeTrigger").gameObject;
 
             // what finishing the second rain scene opens, if the rain scenes' builder left it unset
             rainScene.kitchenDoor = rainScene.kitchenDoor ?? Named<DoorAnimated>("Door-Kitchen") ?? WakeUpDoor("Door-Kitchen", -70f, 5.5f, 30f);
             rainScene.kitchenLight = rainScene.kitchenLight ?? Named<Lightswitch_Cord>("Lightswitch-Kitchen") ?? WakeUpCord("Lightswitch-Kitchen", -70f, 7f, 28f);
-            rainScene.pillbox = rainScene.pillbox ?? tapOn.pillbox;
         });
     }
 
-    /// <summary>The hinged door of that name another area built, or a plain one of its own.</summary>
+    /// <summary>A plain hinged door.</summary>
     static DoorAnimated WakeUpDoor(string name, float x, float y, float z)
     {
-        DoorAnimated door = Named<DoorAnimated>(name);
-        if (door != null) return door;
         GameObject go = Build.Obj(name, mainScene).At(x, y, z);
         go.Box(1f, 2f, 0.2f, false);
-        door = go.Add<DoorAnimated>();
+        DoorAnimated door = go.Add<DoorAnimated>();
         door.door = go.Add<Animator>();
         door.doorFrameTransform = go.transform;
         door.doorTransform = Build.Obj(name + "-Leaf", go).transform;
@@ -270,27 +210,23 @@ static partial class Scenes
         return door;
     }
 
-    /// <summary>The wall switch of that name another area built, or a plain one of its own.</summary>
+    /// <summary>A plain wall switch.</summary>
     static Lightswitch WakeUpSwitch(string name, float x, float y, float z)
     {
-        Lightswitch light = Named<Lightswitch>(name);
-        if (light != null) return light;
         GameObject go = Build.Obj(name, mainScene).At(x, y, z);
         go.Box(0.2f, 0.2f, 0.1f, false);
-        light = go.Add<Lightswitch>();
+        Lightswitch light = go.Add<Lightswitch>();
         light.lamp = Build.Obj(name + "-Light", go, false);
         light.lamp.Add<Light>();
         return light;
     }
 
-    /// <summary>The cord switch of that name another area built, or a plain one of its own.</summary>
+    /// <summary>A plain cord switch.</summary>
     static Lightswitch_Cord WakeUpCord(string name, float x, float y, float z)
     {
-        Lightswitch_Cord light = Named<Lightswitch_Cord>(name);
-        if (light != null) return light;
         GameObject go = Build.Obj(name, mainScene).At(x, y, z);
         go.Box(0.2f, 0.4f, 0.2f, false);
-        light = go.Add<Lightswitch_Cord>();
+        Lightswitch_Cord light = go.Add<Lightswitch_Cord>();
         light.cord = true;
         light.lamp = Build.Obj(name + "-Light", go, false);
         light.lamp.Add<Light>();
