@@ -64,7 +64,8 @@ static partial class Scenes
 
         Thing<SitarAudio>("Sitar", hallway, 44, 1.5f, -0.5f, -2, 0.4f, 1.2f, 0.3f);
 
-        // the kitchen: cupboard, fridge, a drawer (its front) with a music box behind it, and the cord switch of the ceiling lamp
+        // the kitchen: cupboard, fridge, a drawer (its front) with a music box behind it, and the cord switch of the ceiling
+        // lamp, the kitchen light that the rain scene, the flashback and the dinner switch too
         GameObject kitchen = Room("Kitchen", -56, 5.5f, 28);
         DoorCupboard cupboard = Thing<DoorCupboard>("CupboardDoor", kitchen, 42, -2, 0.5f, -1.5f, 0.6f, 0.8f, 0.05f);
         cupboard.doorTransform = cupboard.transform;
@@ -85,7 +86,7 @@ static partial class Scenes
         musicBox.audioEmitter = Emitter(musicBox.gameObject, "event:/SFX/Non-Player/MusicBox");
         drawer.interactableObjectInsideDrawer.Add(musicBox);
 
-        Lightswitch_Cord cordSwitch = Thing<Lightswitch_Cord>("CordSwitch", kitchen, 40, -2, 1.2f, 1, 0.05f, 0.6f, 0.05f);
+        Lightswitch_Cord cordSwitch = Thing<Lightswitch_Cord>("KitchenLight", kitchen, 40, -2, 1.2f, 1, 0.05f, 0.6f, 0.05f);
         cordSwitch.cord = true;
         cordSwitch.lightswitch = Build.Obj("Cord", cordSwitch.gameObject).transform;
         cordSwitch.lamp = Lamp("KitchenLamp", kitchen, true, out cordSwitch.lightBulb);

@@ -109,7 +109,7 @@ static partial class Scenes
         plate.cupboard = Interlude<DoorCupboard>("Cupboard", kitchen, "Untagged", 85, 6, 6.3f, 58);
         plate.cupboard.doorTransform = plate.cupboard.transform;
         plate.cupboard.audioEvent = AudioManager.Events.KitchenCupboardOpen;
-        Link(() => plate.kitchenLight = Named<Lightswitch_Cord>("KitchenLight") ?? Lamp("KitchenLight", kitchen));
+        Link(() => plate.kitchenLight = Named<Lightswitch_Cord>("KitchenLight"));
         Link(() => plate.teacup = Named<MemoryObject>("Teacup").gameObject);
 
         // the kitchen calendar, whose page and environmental text follow the day

@@ -127,7 +127,7 @@ static partial class Scenes
         // what other areas own: the kitchen door and light, the pillbox, memory rain and the bathroom loop
         Link(() =>
         {
-            rainScene.kitchenDoor = radioTrigger.kitchenDoor = Named<DoorAnimated>("KitchenDoor") ?? RainDoor("KitchenDoor");
+            rainScene.kitchenDoor = radioTrigger.kitchenDoor = Named<DoorAnimated>("Door-Kitchen");
             rainScene.kitchenLight = flashback.lightswitch = Named<Lightswitch_Cord>("KitchenLight");
             rainScene.pillbox = Named<MemoryObject>("Pillbox");
             umbrella.memoryRain = ticket.memoryRain = ring.memoryRain = Named<MemoryRain>("MemoryRain");
@@ -151,15 +151,5 @@ static partial class Scenes
         memory.audioSubtitle = audioSubTop;
         memory.saveFTG = true;
         return memory;
-    }
-
-    static DoorAnimated RainDoor(string name)
-    {
-        DoorAnimated door = Build.Obj<DoorAnimated>(name, mainScene);
-        door.door = door.gameObject.Add<Animator>();
-        door.doorFrameTransform = door.doorTransform = door.transform;
-        door.playerTransform = player.transform;
-        door.locked = true;
-        return door;
     }
 }

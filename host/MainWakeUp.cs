@@ -104,6 +104,8 @@ static partial class Scenes
         bathroom.lightswitches.AddRange(new[] { bathroom.masterBedroomLight, WakeUpCord("Lightswitch-Cloakroom", -80f, 7f, 20f), WakeUpCord("Lightswitch-Landing", -86f, 7f, 20f) });
         bathroom.porchDoor = WakeUpDoor("Door-Porch", -60f, 5.5f, 12f);
         bathroom.wardrobeDoor = WakeUpDoor("Door-Wardrobe", -96f, 5.5f, 34f);
+        // the kitchen's, locked until the second rain scene is over
+        WakeUpDoor("Door-Kitchen", -70f, 5.5f, 30f).locked = true;
         string[] rooms = { "Study", "Bedroom1", "Bedroom2" };
         // the master bedroom's door is the hallway's (MainInteraction)
         DoorAnimated[] normal = { WakeUpDoor("Door-Study", -83f, 5.5f, 17f), Named<DoorAnimated>("Door-MBedroom"), WakeUpDoor("Door-SBedroom", -79f, 5.5f, 17f), WakeUpDoor("Door-Bathroom", -77f, 5.5f, 17f) };
@@ -172,10 +174,6 @@ static partial class Scenes
             alarm.starmap = phone.starmap = Named<StarGazing1_StarMap>("StarMap");
             bathroom.loungeDoor = Named<DoorSlidey>("Door-Lounge");
             bathroom.dylanTrigger = Named<StudyDylanThemeTrigger>("StudyDylanThemeTrigger").gameObject;
-
-            // what finishing the second rain scene opens, if the rain scenes' builder left it unset
-            rainScene.kitchenDoor = rainScene.kitchenDoor ?? Named<DoorAnimated>("Door-Kitchen") ?? WakeUpDoor("Door-Kitchen", -70f, 5.5f, 30f);
-            rainScene.kitchenLight = rainScene.kitchenLight ?? Named<Lightswitch_Cord>("Lightswitch-Kitchen") ?? WakeUpCord("Lightswitch-Kitchen", -70f, 7f, 28f);
         });
     }
 
