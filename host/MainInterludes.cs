@@ -91,7 +91,7 @@ static partial class Scenes
         window.tagName = "KitchenWindow";
         window.FTGobject = FTGObjects.KitchenWindowFTG;
         window.saveFTG = true;
-        window.diningRoomLight = Lamp("DiningRoomLight", kitchen);
+        window.diningRoomLight = CordLight("DiningRoomLight", "DiningRoomLamp", kitchen);
 
         DinnerPlate plate = Interlude<DinnerPlate>("DinnerPlate", kitchen, "DinnerPlate", 84, 10, 5, 38.5f);
         plate.fpc = fpc;
@@ -227,17 +227,6 @@ static partial class Scenes
         }
         lightingCycles.clocks.Add(clock);
         return clock;
-    }
-
-    /// <summary>A cord light switch with its lamp and bulb.</summary>
-    static Lightswitch_Cord Lamp(string name, GameObject parent)
-    {
-        Lightswitch_Cord lamp = Build.Obj<Lightswitch_Cord>(name, parent);
-        lamp.cord = true;
-        lamp.lamp = Build.Obj(name + "Lamp", lamp.gameObject, false);
-        lamp.lightBulb = Build.Obj<MeshRenderer>(name + "Bulb", lamp.gameObject);
-        lamp.shadowParent = lamp.gameObject;
-        return lamp;
     }
 
     /// <summary>The computer and its email screen: inbox buttons, the open email, the cursor and Log out.</summary>

@@ -128,13 +128,8 @@ static partial class Scenes
         loungeParts.loungePt3Interactables.Add(argumentEnd.gameObject);
 
         // two ways in: whichever the player takes starts the argument and retires the other
-        Lightswitch_Cord loungeLight = Build.Obj<Lightswitch_Cord>("LoungeLightCord", lounge);
+        Lightswitch_Cord loungeLight = CordLight("LoungeLightCord", "LoungeLamp", lounge);
         loungeLight.gameObject.At(120, 8, 100).Box(0.2f, 0.2f, 0.2f, false);
-        loungeLight.cord = true;
-        loungeLight.lamp = Build.Obj("LoungeLamp", loungeLight.gameObject, false);
-        loungeLight.lamp.Add<Light>();
-        loungeLight.lightBulb = Build.Obj<MeshRenderer>("LoungeLampBulb", loungeLight.gameObject);
-        loungeLight.shadowParent = Build.Obj("LoungeShadows", loungeLight.gameObject);
         FMODUnity.StudioEventEmitter argument = Build.Obj<FMODUnity.StudioEventEmitter>("ArgumentAudio", lounge);
         argument.Event = "event:/Dialogue/Argument Part 1";
         GameObject blockWall = Build.Obj("LoungeBlockWall", lounge, false), fire = Build.Obj("LoungeFire", lounge, false), preLounge = Build.Obj("PreLounge", hallway);

@@ -21,14 +21,9 @@ static partial class Scenes
         frame.gameObject.At(-36, 5.5f, 12);
         frame.cursor = crosshair;
         ColourGroup("PhotoAlbum", frame).At(-37, 5.5f, 13);
-        Lightswitch_Cord lamp = Build.Obj<Lightswitch_Cord>("StudyLampCord", mainScene);
+        Lightswitch_Cord lamp = CordLight("StudyLampCord", "StudyLamp", mainScene);
         lamp.gameObject.At(-36, 6.5f, 9).Box(0.2f, 0.2f, 0.2f, false);
-        lamp.cord = true;
         lamp.hoverUIIndex = 144;
-        lamp.lamp = Build.Obj("StudyLamp", lamp.gameObject, false);
-        lamp.lamp.Add<Light>();
-        lamp.lightBulb = Build.Obj<MeshRenderer>("StudyLampBulb", lamp.gameObject);
-        lamp.shadowParent = Build.Obj("StudyShadows", lamp.gameObject);
         frame.lightSwitch = lamp;
 
         // the concert programme: its music, the programme's memory while it plays, and Dylan's theme

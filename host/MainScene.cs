@@ -92,6 +92,18 @@ static partial class Scenes
         return null;
     }
 
+    /// <summary>A cord light switch with its lamp (a light, off), the lamp's bulb and the parent of the shadows it lightens.</summary>
+    static Lightswitch_Cord CordLight(string name, string lampName, GameObject parent)
+    {
+        Lightswitch_Cord light = Build.Obj<Lightswitch_Cord>(name, parent);
+        light.cord = true;
+        light.lamp = Build.Obj(lampName, light.gameObject, false);
+        light.lamp.Add<Light>();
+        light.lightBulb = Build.Obj<MeshRenderer>(lampName + "Bulb", light.gameObject);
+        light.shadowParent = Build.Obj(lampName + "Shadows", light.gameObject);
+        return light;
+    }
+
     /// <summary>The player, the game's canvas, the in-game menu and the managers, shared by Main and Garden.</summary>
     static void Core()
     {

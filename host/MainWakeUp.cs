@@ -222,14 +222,8 @@ static partial class Scenes
     /// <summary>A plain cord switch.</summary>
     static Lightswitch_Cord WakeUpCord(string name, float x, float y, float z)
     {
-        GameObject go = Build.Obj(name, mainScene).At(x, y, z);
-        go.Box(0.2f, 0.4f, 0.2f, false);
-        Lightswitch_Cord light = go.Add<Lightswitch_Cord>();
-        light.cord = true;
-        light.lamp = Build.Obj(name + "-Light", go, false);
-        light.lamp.Add<Light>();
-        light.lightBulb = Build.Obj<MeshRenderer>(name + "-Bulb", go);
-        light.shadowParent = Build.Obj(name + "-Shadows", go);
+        Lightswitch_Cord light = CordLight(name, name + "-Light", mainScene);
+        light.gameObject.At(x, y, z).Box(0.2f, 0.4f, 0.2f, false);
         return light;
     }
 }
