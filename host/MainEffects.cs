@@ -1,5 +1,5 @@
-// Main's sound and scene effects: a reverb zone for each room of AudioManager.Rooms, the occluded emitters (the
-// bicycle outside and the radio) with their paths, waypoints, walls and switches, and the scene effects.
+// Main's sound and scene effects: a reverb zone for each room of AudioManager.Rooms, the occluded bicycle outside
+// with its path, waypoints, walls and switches, the kitchen radio's wall and occlusion switch, and the scene effects.
 using UnityEngine;
 using UnityEngine.UI;
 using Rooms = AudioManager.Rooms;
@@ -45,14 +45,11 @@ static partial class Scenes
         stop.CollisionTag = "Player";
         stop.gameObject.Box(2, 4, 1);
 
-        // the kitchen radio, which the story starts; walking through the kitchen door switches its occlusion
-        OcclusionEmitter radio = Emitter("RadioAudioEmitter", "event:/SFX/Non-Player/Radio", Rooms.Kitchen, new Vector3(0, 0, 3), new Vector3(0, 0, -3));
-        radio.gameObject.Tagged("TAGRadioAudioEmitter");
-        radio.OcclusionLeftSnapshot = AudioManager.Snapshots.RadioOcclusionLeft;
-        radio.OcclusionRightSnapshot = AudioManager.Snapshots.RadioOcclusionRight;
+        // the kitchen radio's sound (on the radio, MainRain), which the story starts; walking through the kitchen door
+        // switches its occlusion
         Wall("KitchenWall", RoomCentre(Rooms.Kitchen) + new Vector3(0, 0, -5), 8, Density.Light);
         AudioOcclusionSwitch radioSwitch = Effect<AudioOcclusionSwitch>("RadioOcclusionSwitch", mainScene, RoomCentre(Rooms.Kitchen) + new Vector3(0, 0, -5.5f));
-        radioSwitch.OcclusionEmitter = radio;
+        Link(() => radioSwitch.OcclusionEmitter = Named<OcclusionEmitter>("RadioAudio"));
         radioSwitch.CollisionTag = "Player";
         radioSwitch.gameObject.Box(2, 4, 0.5f);
 

@@ -82,6 +82,9 @@ static partial class Scenes
         // its sound, the post-its beside it and the trigger that switches it on
         OcclusionEmitter radioAudio = Build.Obj("RadioAudio", radio).Tagged("TAGRadioAudioEmitter").Add<OcclusionEmitter>();
         radioAudio.Event = "event:/SFX/Non-Player/Radio";
+        radioAudio.OcclusionLeftSnapshot = AudioManager.Snapshots.RadioOcclusionLeft;
+        radioAudio.OcclusionRightSnapshot = AudioManager.Snapshots.RadioOcclusionRight;
+        radioAudio.ListenerPos = playerCamera.transform;
         radioAudio.EmitterPath.Add(radio.transform);
         radioAudio.EmitterPath.Add(Build.Obj("RadioPathDoor", kitchen).At(0, 5.5f, 28).transform);
         flashback.audioTarget = radio.Add<AudioTarget>();
