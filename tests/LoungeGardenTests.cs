@@ -29,7 +29,8 @@ public class LoungeGardenTests
         {
             host.Saved("saveExists=1", "climaxHallway=1");
             string output = host.Run("click continueButton", "wait 1", "look HallwayRadio", "press INTERACT CONTINUE", "audio",
-                "wait 6", "state", "wait 40", "state", "prefs");
+                "wait 6", "state", "names", "wait 40", "state", "prefs", "goto HallwayLightMove", "wait 1", "inspect HallwayLight",
+                "goto GoBackFOV", "look GoBackFOVCentre", "axis FORWARD MOVEMENT 1", "wait 1", "inspect PlayerCamera");
 
             Assert.Contains("FinalHallwayScene/HallwayMusic", Host.After(output, "audio"));
             Assert.DoesNotContain("event:/SFX/Non-Player/Radio", Host.After(output, "audio"));
@@ -37,6 +38,10 @@ public class LoungeGardenTests
             Assert.Contains("player: (100.00, 5.50, 8.00)", output);
             Assert.Contains("player: (100.00, 5.50, 100.00)", Host.After(output, "state"));
             Assert.Contains("climaxHallway = 2", Host.After(output, "prefs"));
+            // the door slammed behind the player, the light ran off, the field of view widens towards the end
+            Assert.DoesNotContain("HallwayDoorSlam", Host.After(output, "names"));
+            Assert.Contains("active False", Host.After(output, "inspect HallwayLight"));
+            Assert.DoesNotContain("camera fov 65.00", Host.After(output, "inspect PlayerCamera"));
             Assert.DoesNotContain("Exception", output);
         }
     }
