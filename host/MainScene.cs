@@ -134,7 +134,8 @@ static partial class Scenes
         sceneTransitions.lc = lightingCycles;
 
         // the game's canvas: crosshair, hover and environmental texts, memory text, subtitles, hints
-        gameCanvas = Build.Obj("UICanvasGame");
+        // under the player, where FadeToGrey looks for the memory display
+        gameCanvas = Build.Obj("UICanvasGame", player);
         gameCanvas.Add<Canvas>();
         CanvasScaler scaler = gameCanvas.Add<CanvasScaler>();
         crosshair = Build.Obj<Image>("crosshair", gameCanvas);
