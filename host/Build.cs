@@ -62,7 +62,7 @@ static class Build
                 else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
                 else if (typeof(IList).IsAssignableFrom(ft) && !ft.IsAbstract) f.SetValue(o, Activator.CreateInstance(ft));
                 else if (art.Contains(ft)) f.SetValue(o, Blank(ft, f.Name));
-                else if (ft.IsClass && ft.IsSerializable && ft.GetConstructor(Type.EmptyTypes) != null && !typeof(Delegate).IsAssignableFrom(ft))
+                else if (ft.IsClass && Attribute.IsDefined(ft, typeof(SerializableAttribute)) && ft.GetConstructor(Type.EmptyTypes) != null && !typeof(Delegate).IsAssignableFrom(ft))
                 {
                     object inner = Activator.CreateInstance(ft);
                     f.SetValue(o, inner);
