@@ -177,7 +177,7 @@ static partial class Scenes
         memory.transform.SetParent(parent.transform);
         memory.gameObject.At(x, 5.5f, z).tag = "ServiceCard";
         memory.saveFTG = memory.saveMenuPhoto = memory.hasSubtitle = false;
-        memory.GetComponent<Collider>().enabled = parent.name == "Lounge";
+        memory.GetComponent<Collider>().enabled = parent.activeSelf;
         return memory;
     }
 }
