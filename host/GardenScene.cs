@@ -14,12 +14,7 @@ static partial class Scenes
         StartupSettings startup = Build.Obj<StartupSettings>("StartupSettings");
         startup.ignoreStartupSettings = true;
         Core();
-        startup.fpc = fpc;
-        startup.menu = menuParts.menu;
-        startup.cloudVignette = cloudVignette;
-        startup.sceneTransitions = sceneTransitions;
-        startup.developerCommentary = developerCommentary;
-        pauseMenu.startupSettings = startup;
+        WireStartup(startup);
         gardenSetup.cam = playerCamera;
         gardenSetup.lc = lightingCycles;
         gardenSetup.fpc = fpc;

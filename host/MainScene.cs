@@ -35,22 +35,10 @@ static partial class Scenes
         StartupSettings startup = startupSettings = Build.Obj<StartupSettings>("StartupSettings");
         Core();
         mainScene = Build.Obj("House");
-        startup.fpc = fpc;
-        startup.menu = menuParts.menu;
-        startup.blurScript = playerCamera.GetComponent<BlurOptimized>();
-        startup.displayMemories = displayMemories;
-        startup.lc = lightingCycles;
-        startup.showControls = gameCanvas.GetComponent<ShowControlsHint>();
-        startup.cloudVignette = cloudVignette;
-        startup.sceneTransitions = sceneTransitions;
-        startup.uiHints = uiHints;
-        startup.subtitles = subtitles;
-        startup.vignetteScript = playerCamera.GetComponent<VignetteAndChromaticAberration>();
-        startup.developerCommentary = developerCommentary;
+        WireStartup(startup);
         for (int i = 0; i < 2; i++) startup.roof.Add(Build.Obj("Roof" + i, mainScene, false));
         startup.bathroomTrigger = Build.Obj("BathroomTrigger", mainScene, false);
         startup.bathroomTrigger.Add<SphereCollider>().isTrigger = true;
-        pauseMenu.startupSettings = startup;
         sceneTransitions.mainScene = mainScene;
         sceneTransitions.mainSceneObjects.Add(mainScene);
 
@@ -67,6 +55,24 @@ static partial class Scenes
         MainCommentary();
         foreach (System.Action link in links) link();
         links.Clear();
+    }
+
+    /// <summary>The in-game start-up wired to the core, as Main and Garden both have it.</summary>
+    static void WireStartup(StartupSettings startup)
+    {
+        startup.fpc = fpc;
+        startup.menu = menuParts.menu;
+        startup.blurScript = playerCamera.GetComponent<BlurOptimized>();
+        startup.displayMemories = displayMemories;
+        startup.lc = lightingCycles;
+        startup.showControls = gameCanvas.GetComponent<ShowControlsHint>();
+        startup.cloudVignette = cloudVignette;
+        startup.sceneTransitions = sceneTransitions;
+        startup.uiHints = uiHints;
+        startup.subtitles = subtitles;
+        startup.vignetteScript = playerCamera.GetComponent<VignetteAndChromaticAberration>();
+        startup.developerCommentary = developerCommentary;
+        pauseMenu.startupSettings = startup;
     }
 
     static partial void MainInteraction();
