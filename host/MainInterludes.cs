@@ -182,7 +182,6 @@ static partial class Scenes
         go.Add<MeshRenderer>();
         T interactable = go.Add<T>();
         interactable.hoverUIIndex = hoverUIIndex;
-        interactable.hoverDisplayName = HoverUI.GetText(hoverUIIndex);
         if (tag != "Untagged")
         {
             FadeToGrey fade = go.Add<FadeToGrey>();

@@ -43,7 +43,6 @@ static partial class Scenes
         clock.Add<AudioTarget>().audioTarget = clockOff;
         AlarmClock alarm = clock.Add<AlarmClock>();
         alarm.hoverUIIndex = 150;
-        alarm.hoverDisplayName = HoverUI.GetText(150);
         alarm.canInteractWith = false;
         alarm.fpcAnimator = fpcAnimator;
         alarm.fpc = fpc;
@@ -69,7 +68,6 @@ static partial class Scenes
         phoneObject.Add<MeshRenderer>();
         PhoneReplayVoicemail replay = phone.replayVoicemail = phoneObject.Add<PhoneReplayVoicemail>();
         replay.hoverUIIndex = 151;
-        replay.hoverDisplayName = HoverUI.GetText(151);
         replay.canInteractWith = false;
         replay.audiosubVoicemail = phone;
         replay.alarmClock = alarm;
@@ -202,7 +200,6 @@ static partial class Scenes
         DoorSlidey door = go.Add<DoorSlidey>();
         door.door = animator;
         door.hoverUIIndex = 152;
-        door.hoverDisplayName = HoverUI.GetText(152);
         door.bathroomConfusion = bathroom;
         door.displayMemories = displayMemories;
         return door;

@@ -1224,9 +1224,7 @@ public class AudioManager : MonoBehaviour
         eventInstance = instance.CreateEventInstance(clipName);
         eventInstance.getDescription(out desc);
         desc.getLength(out clipLength);
-        FMOD.RESULT result = instance.PlayEvent(eventInstance);
-        eventInstance.release();
-        return result;
+        return instance.PlayEvent(eventInstance);
     }
 
     /// <summary>

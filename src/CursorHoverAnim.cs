@@ -34,10 +34,6 @@ public class CursorHoverAnim : MonoBehaviour
 			}
 			rect.localScale = new Vector3((Mathf.Sin(startScale * Time.time * pulseSpeed) + 1) * 0.1f, (Mathf.Sin(startScale * Time.time * pulseSpeed) + 1) * 0.1f, 1) + Vector3.one;
 		}
-		else
-		{
-			go = false;
-		}
 	}
 
 	public IEnumerator AnimateIcon()

@@ -1,9 +1,7 @@
 public enum FTGObjects
 {
     None,
-    GlassesFTG,
     ConcertProgrammeFTG,
-    PhoneFTG,
     ChessboardFTG,
     ChairFTG,
     ComputerFTG,
@@ -12,15 +10,9 @@ public enum FTGObjects
     CushionFTG,
     StarmapFTG,
     TelescopeFTG,
-    TeacupFTG,
     UmbrellaFTG,
     PlaneTicketFTG,
     RingFTG,
     RadioFTG,
-    ChristmasTreeFTG,
-    RecordPlayerFTG,
-    RemembranceCardFTG,
-    SheetMusicFTG,
-    NewspaperFTG,
     PhotoFrameFTG
 }

@@ -83,6 +83,7 @@ public class PlayerDetectAndInteract : MonoBehaviour
         SetTexts(textSizeAndContrast.tmpro_detectAndInteractHighlight, highContrast && label != string.Empty ? "<mark=#000000>" + label : string.Empty);
 
         crosshair.sprite = target ? cursorHoverAnim.hoverIcon : normalIcon;
+        cursorHoverAnim.go = target;
     }
 
     private void ShowEnvironmentalText(HasEnvironmentalText environmentalText)

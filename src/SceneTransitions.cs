@@ -125,7 +125,8 @@ public class SceneTransitions : MonoBehaviour
         SceneState = state;
         switch (SceneState)
         {
-            // LOADING only creates the instance and stores it in MenuMusic; the menu starts it.
+            // LOADING and CREDITS only create the instance and store it in MenuMusic; nothing here
+            // starts it.
             case subSceneState.LOADING:
                 AudioManager.instance.MenuMusic = AudioManager.instance.CreateEventInstance(AudioManager.Events.MenuMusic);
                 break;
@@ -176,10 +177,8 @@ public class SceneTransitions : MonoBehaviour
             case subSceneState.GARDEN:
                 AudioManager.instance.StopEventInstance(AudioManager.instance.RoomNoise, FMOD.Studio.STOP_MODE.ALLOWFADEOUT, true);
                 break;
-            // CREDITS creates the credits music, stores it in MenuMusic and starts it.
             case subSceneState.CREDITS:
                 AudioManager.instance.MenuMusic = AudioManager.instance.CreateEventInstance(AudioManager.Events.CreditsMusic);
-                AudioManager.instance.PlayEvent(AudioManager.instance.MenuMusic);
                 break;
             // The rain snapshot is created once and played on every entry; the MAIN case is where
             // it gets stopped.

@@ -41,7 +41,7 @@ public class LoungeGardenTests
             // the door slammed behind the player, the light ran off, the field of view widens towards the end
             Assert.DoesNotContain("HallwayDoorSlam", Host.After(output, "names"));
             Assert.Contains("active False", Host.After(output, "inspect HallwayLight"));
-            Assert.DoesNotContain("camera fov 65.00", Host.After(output, "inspect PlayerCamera"));
+            Assert.Contains("camera fov 84.25", Host.After(output, "inspect PlayerCamera"));
             Assert.DoesNotContain("Exception", output);
         }
     }

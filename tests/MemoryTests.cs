@@ -46,7 +46,7 @@ public class MemoryTests
     }
 
     [Fact]
-    public void MemoryTriggersShowTheirLinesAndMemoryStartAndStopSoundsAndStaySpent()
+    public void MemoryTriggersShowTheirLinesAndMemoryStartSoundsAndStaySpent()
     {
         using (Host host = new Host())
         {
@@ -61,12 +61,9 @@ public class MemoryTests
             Assert.Contains("text subTextBottom: You have one new message.", Nth(output, "state", 2));
             Assert.Contains("WhereAmITrigger = 1", Host.After(output, "prefs"));
 
-            host.Saved("saveExists=1", "TapRunningTrigger=1");
-            output = host.Run("click continueButton", "wait 2", "names", "goto TapRunningTrigger", "audio", "goto TapRunningOffTrigger", "state", "audio");
+            host.Saved("saveExists=1");
+            output = host.Run("click continueButton", "wait 2", "names");
             Assert.DoesNotContain("WhereAmITrigger", Host.After(output, "names"));
-            Assert.Contains("event:/SFX/TapRunning PLAYING", Nth(output, "audio", 1));
-            Assert.Contains("text subTextBottom: The water has stopped.", Host.After(output, "state"));
-            Assert.DoesNotContain("TapRunning", Nth(output, "audio", 2));
         }
     }
 

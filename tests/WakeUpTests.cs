@@ -61,9 +61,10 @@ public class WakeUpTests
         }
         using (Host host = new Host())
         {
-            host.Saved("saveExists=1", "TapRunningTrigger=1");
-            string output = host.Run("click continueButton", "wait 1", "goto TapRunningTrigger", "wait 0.4", "audio", "goto TapRunningOffTrigger", "wait 0.5", "audio", "names", "prefs");
+            host.Saved("saveExists=1", "TapRunningTrigger=1", "audioSubtitles=1");
+            string output = host.Run("click continueButton", "wait 1", "goto TapRunningTrigger", "wait 0.4", "audio", "goto TapRunningOffTrigger", "wait 0.5", "audio", "state", "names", "prefs");
             Assert.Contains("TapRunning PLAYING", Host.After(output, "wait 0.4"));
+            Assert.Contains("text subTextBottom: The water has stopped.", Host.After(output, "state"));
             Assert.DoesNotContain("TapRunning", Host.After(output, "audio"));
             Assert.DoesNotContain("TapRunningOffTrigger", Host.After(output, "names"));
             Assert.Contains("TapRunningOffTrigger = 1", Host.After(output, "prefs"));

@@ -35,7 +35,6 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal string stateName;
-        public float length, normalizedTime;
         public bool IsName(string name) { return stateName == name; }
     }
 
@@ -61,7 +60,7 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return current == null ? new AnimatorStateInfo() : new AnimatorStateInfo { stateName = current.name, length = current.length, normalizedTime = stateTime / current.length };
+            return current == null ? new AnimatorStateInfo() : new AnimatorStateInfo { stateName = current.name };
         }
 
         void Update()

@@ -336,7 +336,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
         {
-            GameObject go = new GameObject(source.name + (source.transform.parent == null ? "(Clone)" : "")) { tag = source.tag, layer = source.layer, keep = false };
+            GameObject go = new GameObject(source.name + (source.transform.parent == null ? "(Clone)" : "")) { tag = source.tag, keep = false };
             if (!source.activeSelf) go.SetActive(false);
             map[source] = go;
             map[source.transform] = go.transform;

@@ -12,7 +12,6 @@ namespace UnityEngine
         bool active = true;
 
         public string tag = "Untagged";
-        public int layer;
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
         public SceneManagement.Scene scene { get { return SceneManager_Active(); } }

@@ -20,8 +20,7 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        public BaseEventData(EventSystem eventSystem) { currentEventSystem = eventSystem; }
-        public EventSystem currentEventSystem { get; private set; }
+        public BaseEventData(EventSystem eventSystem) { }
     }
 
     public class PointerEventData : BaseEventData

@@ -17,7 +17,6 @@ namespace UnityEngine.Events
         internal Component owner;
 
         protected void Add(Delegate call) { calls.Add(call); }
-        protected void Remove(Delegate call) { calls.Remove(call); }
         protected Delegate[] Calls() { return calls.ToArray(); } // a copy: listeners may change the list
 
         internal UnityEventBase CopyFor(Component clone)
@@ -56,14 +55,12 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { Add(call); }
-        public void RemoveListener(UnityAction call) { Remove(call); }
         public void Invoke() { foreach (UnityAction call in Calls()) call(); }
     }
 
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { Remove(call); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in Calls()) call(arg0); }
     }
 }
