@@ -51,8 +51,7 @@ static partial class Scenes
         else
         {
             menu.continueButton = MenuButton("continueButton", menu.mainMenu, menu.ContinueButton, MenuText.Continue);
-            menu.newGameButton = MenuButton("newGameButton", menu.mainMenu, null, MenuText.NewGame);
-            menu.newGameButton.onClick.AddListener(() => { if (PlayerPrefs.HasKey("saveExists")) menu.NewGameAreYouSure(); else menu.NewGameButton(); });
+            menu.newGameButton = MenuButton("newGameButton", menu.mainMenu, menu.NewGameAreYouSure, MenuText.NewGame);
         }
         Button settingsButton = MenuButton("settingsButton", menu.mainMenu, menu.SettingsButton, MenuText.Settings);
         Button languagesButton = MenuButton("languagesButton", menu.mainMenu, menu.LanguagesButton, MenuText.Languages, !inGame);
@@ -63,7 +62,7 @@ static partial class Scenes
         MenuPhotos photos = Build.Obj<MenuPhotos>("MenuPhotos", menu.mainMenu);
         for (int i = 0; i < 5; i++) photos.photos.Add(Build.Obj("photo" + i, photos.gameObject, false));
 
-        // are you sure (a new game over a save)
+        // are you sure (before a new game)
         menu.newGameAreYouSureMenu = Build.Obj("newGameAreYouSureMenu", canvas, false);
         Build.MenuText("areYouSureText", menu.newGameAreYouSureMenu, (int)MenuText.AreYouSure);
         menu.areYouSureYesButton = MenuButton("areYouSureYesButton", menu.newGameAreYouSureMenu, () => { menu.newGameAreYouSureMenu.SetActive(false); menu.NewGameButton(); }, MenuText.Yes);

@@ -16,6 +16,7 @@ public class LoadingStartupSettings : MonoBehaviour {
 
     public void Awake() {
         InputReference.GetPlayerID();
+        SaveManager.LoadLanguage();
     }
 
     private void Start() {

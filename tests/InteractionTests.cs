@@ -88,7 +88,7 @@ public class InteractionTests
     {
         using (Host host = new Host())
         {
-            string[] states = Each(host.Run("click newGameButton", "wait 1", "click beginButton", "wait 2",
+            string[] states = Each(host.Run("click newGameButton", "click areYouSureYesButton", "wait 1", "click beginButton", "wait 2",
                 "look Door-Bedroom", "state", "look Glasses", "state", "press INTERACT CONTINUE", "wait 1", "state",
                 "press INTERACT CONTINUE", "wait 6", "state", "look Door-Bedroom", "state", "prefs"), "state");
 

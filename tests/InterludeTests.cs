@@ -4,7 +4,7 @@ using Xunit;
 
 public class InterludeTests
 {
-    static readonly string[] NewGame = { "click newGameButton", "wait 1", "click beginButton", "wait 2" };
+    static readonly string[] NewGame = { "click newGameButton", "click areYouSureYesButton", "wait 1", "click beginButton", "wait 2" };
 
     static string[] Then(params string[] commands) { return NewGame.Concat(commands).ToArray(); }
 

@@ -5,7 +5,7 @@ public class MemoryTests
 {
     static string[] NewGame(params string[] commands)
     {
-        return new[] { "click newGameButton", "wait 1", "click beginButton", "wait 2" }.Concat(commands).ToArray();
+        return new[] { "click newGameButton", "click areYouSureYesButton", "wait 1", "click beginButton", "wait 2" }.Concat(commands).ToArray();
     }
 
     /// <summary>What the n-th (from 1) of several runs of one command printed.</summary>

@@ -3,7 +3,7 @@ using Xunit;
 
 public class OptionsTests
 {
-    static readonly string[] StartGame = { "press CANCEL", "press CANCEL", "click newGameButton", "wait 1", "click beginButton", "wait 2" };
+    static readonly string[] StartGame = { "press CANCEL", "press CANCEL", "click newGameButton", "click areYouSureYesButton", "wait 1", "click beginButton", "wait 2" };
     static readonly string[] LookRight = { "axis LOOK HORIZONTAL 1", "wait 0.5", "axis LOOK HORIZONTAL 0", "state" };
 
     static string[] Commands(params string[][] parts) { return parts.SelectMany(p => p).ToArray(); }

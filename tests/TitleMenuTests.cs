@@ -58,6 +58,12 @@ public class TitleMenuTests
             Assert.Contains("panels: UICanvasMainMenu, mainMenu", state);
             Assert.Contains("text newGameButtonText: Neues Spiel", state);
             Assert.Contains("language = 2", Host.After(output, "prefs"));
+
+            // started again: the title and a new game speak it
+            output = host.Run("state", "click newGameButton", "click areYouSureYesButton", "wait 1", "click beginButton", "wait 2",
+                "look Glasses", "press INTERACT CONTINUE", "wait 1", "press INTERACT CONTINUE", "wait 6", "state");
+            Assert.Contains("text newGameButtonText: Neues Spiel", output);
+            Assert.Contains("text memorySection1: Wo habe ich sie hingelegt?", Host.After(output, "state"));
         }
     }
 
@@ -84,7 +90,7 @@ public class TitleMenuTests
     {
         using (Host host = new Host())
         {
-            string output = host.Run("set developerCommentaryToggle on", "click newGameButton", "wait 1", "click beginButton", "wait 2",
+            string output = host.Run("set developerCommentaryToggle on", "click newGameButton", "click areYouSureYesButton", "wait 1", "click beginButton", "wait 2",
                 "names", "look CommentaryBubble1", "state", "press INTERACT CONTINUE", "audio", "press INTERACT CONTINUE", "wait 0.1", "audio");
 
             Assert.Contains("CommentaryBubble1, CommentaryBubble2, CommentaryBubble3", Host.After(output, "names"));
@@ -99,8 +105,10 @@ public class TitleMenuTests
     {
         using (Host host = new Host())
         {
-            host.Saved("saveExists=1", "menuPhoto03=1");
-            Assert.Contains("photos: photo3\n", Host.After(host.Run("state"), "state"));
+            string output = host.Run("click newGameButton", "click areYouSureYesButton", "wait 1", "click beginButton", "wait 2", "goto PhotoAlbum", "look PhotoFrame",
+                "press INTERACT CONTINUE", "wait 2.5", "press INTERACT CONTINUE", "wait 1", "press OPEN MENU", "wait 0.1", "click exitToMainButton", "wait 1", "state");
+            Assert.Contains("[scene] Loading", Host.After(output, "click exitToMainButton"));
+            Assert.Contains("photos: photo0\n", Host.After(output, "state"));
         }
     }
 }
