@@ -23,8 +23,11 @@ static partial class Scenes
         gardenSetup.sceneTransitions = sceneTransitions;
         fpc.transform.position = new Vector3(0, 5.5f, 0);
 
-        // the garden turning to colour in the rain
+        // the garden turning to colour in the rain, which falls from the start under the turning clouds
         GardenRainRate rain = Build.Obj<GardenRainRate>("GardenRain");
+        ParticleSystem rainParticles = rain.gameObject.Add<ParticleSystem>();
+        rainParticles.Play();
+        SkyboxEffect clouds = Build.Obj<SkyboxEffect>("GardenClouds");
         for (int i = 0; i < 3; i++)
         {
             GameObject plant = Build.Obj("GardenPlant" + i).At(i * 4 - 4, 5, 12);
@@ -32,6 +35,7 @@ static partial class Scenes
             FadeToGrey fade = plant.Add<FadeToGrey>();
             fade.fadeOnStart = true;
             fade.gardenRainRate = rain;
+            fade.maxCutoff = 1;
         }
 
         // footsteps and garden sounds stop on the lawn
@@ -42,12 +46,24 @@ static partial class Scenes
 
         // birds: a one-shot emitter with an animation, made every few seconds
         GameObject bird = Build.Obj("BirdOneShot");
-        bird.Add<FMODUnity.StudioEventEmitter>().Event = "event:/Ambience/Garden/Bird";
+        FMODUnity.StudioEventEmitter birdSong = bird.Add<FMODUnity.StudioEventEmitter>();
+        birdSong.Event = "event:/Ambience/Garden/Bird";
+        birdSong.PlayEvent = FMODUnity.EmitterGameEvent.ObjectStart;
         bird.Add<Animation>();
         Engine.MakeAsset(bird);
         OutDoorAmbienceManager ambience = Build.Obj<OutDoorAmbienceManager>("OutDoorAmbience");
         ambience.Prefabs = new[] { bird };
         ambience.Animations = new[] { (AnimationClip)Build.Blank(typeof(AnimationClip), "BirdFlight") };
+
+        // the final memory on the way to Dylan: once its dialogue ends, the ambience and sounds stop, the rain
+        // pauses and the clouds halt
+        MemoryTrigger finalMemory = Build.Obj<MemoryTrigger>("FinalMemoryTrigger");
+        finalMemory.gameObject.At(0, 5.5f, 20).Box(6, 4, 2);
+        finalMemory.hasEnterAction = true;
+        finalMemory.displayMemories = displayMemories;
+        finalMemory.memoryToDisplay = 70;
+        finalMemory.rainPS = rainParticles;
+        finalMemory.clouds = clouds;
 
         // the end: walking to Dylan rolls the credits, then New Game and Quit on the credits' own menu
         GameObject credits = Build.Obj("credits", null, false);

@@ -62,7 +62,9 @@ static partial class Scenes
         flicker.maxRange = 5;
         Effect<MeshRenderer>("Bauble", mainScene, RoomCentre(Rooms.Lounge) + new Vector3(2, 0, 2)).gameObject.Add<BaubleLight>();
         Effect<ParticleSystem>("MemoryParticles", mainScene, RoomCentre(Rooms.Study)).gameObject.Add<ParticleEffectSpin>();
-        MirrorCameraRotate mirror = Effect<MirrorCameraRotate>("BathroomMirror", mainScene, RoomCentre(Rooms.Bathroom) + new Vector3(0, 1, 3));
+        // the mirror hangs on the bathroom's far wall; its camera's right points out of the wall into the room
+        MirrorCameraRotate mirror = Effect<MirrorCameraRotate>("BathroomMirror", mainScene, RoomCentre(Rooms.Bathroom) + new Vector3(0, 1, 4));
+        mirror.transform.rotation = Quaternion.Euler(0, 90, 0);
         mirror.player = player.transform;
         mirror.mirrorCamera = Build.Obj<Camera>("MirrorCamera", mirror.gameObject).transform;
         GameObject wall = Effect<MeshRenderer>("TiledWall", mainScene, RoomCentre(Rooms.Hallway) + new Vector3(4, 0, 0)).gameObject;
@@ -73,8 +75,6 @@ static partial class Scenes
         Effect<RecordSpin>("SpinningRecord", mainScene, RoomCentre(Rooms.Lounge) + new Vector3(-2, 0, 3)).axis = "y";
         Text note = Effect<Text>("JumbledNote", mainScene, RoomCentre(Rooms.Study) + new Vector3(3, 0, 3));
         note.gameObject.Add<JumbleText>().mainContent = note.text = "The words will not stay where I left them";
-        GameObject window = Effect<MeshRenderer>("RainWindow", mainScene, RoomCentre(Rooms.Lounge) + new Vector3(0, 1, 4)).gameObject.Tagged("Rain");
-        window.Add<RainTexture>();
         FadeToGreyAudio speaker = Effect<MeshRenderer>("Speaker", mainScene, RoomCentre(Rooms.Lounge) + new Vector3(3, 0, 3)).gameObject.Add<FadeToGreyAudio>();
         speaker.fpc = fpc;
         GameObject blocker = Effect<CheckIfPlayerInCollider>("DoorBlocker", mainScene, RoomCentre(Rooms.Bathroom) + new Vector3(0, 0, -4.5f)).gameObject;

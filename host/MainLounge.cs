@@ -110,6 +110,7 @@ static partial class Scenes
         newspaper.finalDoor1 = Door("Door-Garden1", lounge, 139, 5.5f, 102, 0);
         newspaper.finalDoor2 = Door("Door-Garden2", lounge, 141, 5.5f, 102, 0);
         newspaper.finalDoor1.locked = newspaper.finalDoor2.locked = true;
+        Emitter(newspaper.finalDoor1.gameObject, "event:/SFX/Non-Player/House Interaction/Doors/DoorSwingOpen");
         newspaper.finalDoor1Anim = newspaper.finalDoor1.door;
         newspaper.finalDoor2Anim = newspaper.finalDoor2.door;
         newspaper.gardenLight = Build.Obj<Light>("GardenLight", lounge);
@@ -123,7 +124,8 @@ static partial class Scenes
         argumentEnd.finalDoor2 = newspaper.finalDoor2;
         argumentEnd.loungeDoor1 = Door("Door-Lounge1", lounge, 118, 5.5f, 96, 0);
         argumentEnd.loungeDoor2 = Door("Door-Lounge2", lounge, 118, 5.5f, 94, 0);
-        argumentEnd.rainTex = Build.Obj<RainTexture>("LoungeRainTexture", lounge);
+        GameObject window = Build.Obj<MeshRenderer>("RainWindow", lounge).gameObject.Tagged("Rain").At(130, 6.5f, 104);
+        argumentEnd.rainTex = window.Add<RainTexture>();
         argumentEnd.particle = Build.Obj<ParticleSystem>("LoungeRain", lounge);
         loungeParts.loungePt3Interactables.Add(argumentEnd.gameObject);
 

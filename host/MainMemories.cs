@@ -2,15 +2,11 @@
 // triggers the save reads, the audio-subtitle and sound triggers, and the menu photos the objects record.
 using FMODUnity;
 using UnityEngine;
-using UnityEngine.UI;
 
 static partial class Scenes
 {
     static partial void MainMemories()
     {
-        // hints stay hidden until a close-up fades them in
-        foreach (Image hint in new[] { uiHints.backImage, uiHints.subtitleImage, uiHints.rotateImage, uiHints.exitInterludeImage, uiHints.controlsImage }) hint.color = new Color(1, 1, 1, 0);
-
         MenuPhotos photos = menuParts.menu.GetComponentInChildren<MenuPhotos>();
         MemoryRain rain = Build.Obj<MemoryRain>("MemoryRain", mainScene);
         rain.gameObject.At(-33, 8, 10).Add<ParticleSystem>();

@@ -183,6 +183,8 @@ static partial class Scenes
         uiHints.exitInterludeImage = Build.Obj<Image>("exitInterludeHint", gameCanvas);
         uiHints.exitInterludeText = Build.Text("exitInterludeHintText", uiHints.exitInterludeImage.gameObject);
         uiHints.controlsImage = Build.Obj<Image>("controlsHint", gameCanvas);
+        // hints stay hidden until a close-up or the start-up fades them in
+        foreach (Image hint in new[] { uiHints.backImage, uiHints.subtitleImage, uiHints.rotateImage, uiHints.exitInterludeImage, uiHints.controlsImage }) hint.color = new Color(1, 1, 1, 0);
         gameCanvas.Add<ShowControlsHint>().uiHints = uiHints;
 
         subtitles = gameCanvas.Add<Subtitles>();

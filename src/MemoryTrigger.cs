@@ -189,6 +189,8 @@ public class MemoryTrigger : InteractableTrigger
         if (!AudioManager.instance.IsEventPlaying(AudioManager.Events.FinalDialogue))
         {
             yield return new WaitForEndOfFrame();
+            // the memory's text starts the dialogue part-way through fading in its first section
+            yield return new WaitUntil(() => AudioManager.instance.IsEventPlaying(AudioManager.Events.FinalDialogue));
         }
 
         yield return new WaitUntil(() => !AudioManager.instance.IsEventPlaying(AudioManager.Events.FinalDialogue));

@@ -37,8 +37,13 @@ public class EffectsTests
         {
             host.Saved("saveExists=1");
             string output = host.Run("click continueButton", "wait 1", "inspect FlickeringLamp", "inspect SpinningRecord", "inspect Bauble",
-                "key Space", "wait 2", "state", "goto DoorBlocker", "inspect DoorBlocker", "inspect TranslatedSign");
+                "key Space", "wait 2", "state", "goto PorchTrigger", "inspect MirrorCamera", "goto DoorBlocker", "inspect DoorBlocker",
+                "inspect TranslatedSign", "inspect MirrorCamera");
             string later = host.Run("click continueButton", "wait 3", "inspect FlickeringLamp", "inspect SpinningRecord", "inspect Bauble");
+            host.Saved("climaxHallway=2");
+            string lounge = host.Run("click continueButton", "wait 1", "goto LoungeBegin", "wait 5", "look RecordPlayer", "press INTERACT CONTINUE",
+                "wait 12", "look RemembranceCard", "press INTERACT CONTINUE", "wait 2", "press INTERACT CONTINUE", "wait 13",
+                "look ArgumentPhoto", "press INTERACT CONTINUE", "wait 2", "press INTERACT CONTINUE", "wait 20", "inspect RainWindow");
 
             foreach (string effect in new[] { "FlickeringLamp", "SpinningRecord", "Bauble" })
                 Assert.NotEqual(Host.After(output, "inspect " + effect), Host.After(later, "inspect " + effect));
@@ -46,6 +51,11 @@ public class EffectsTests
             Assert.DoesNotContain("The words will not stay where I left them", Host.After(output, "state"));
             Assert.Contains("collider BoxCollider enabled False", Host.After(output, "inspect DoorBlocker"));
             Assert.Contains("active False", Host.After(output, "inspect TranslatedSign"));
+            // the mirror's camera turns as the player moves along its wall
+            string[] mirror = output.Split("> inspect MirrorCamera\n");
+            Assert.NotEqual(Regex.Match(mirror[1], "rotation .*").Value, Regex.Match(mirror[2], "rotation .*").Value);
+            // after the argument's end, drops darken the lounge window's rain texture
+            Assert.Matches("material _CutTex mean 0\\.", Host.After(lounge, "inspect RainWindow"));
         }
     }
 }

@@ -11,13 +11,16 @@ public class LoungeGardenTests
             string output = host.Run("click continueButton", "wait 1", "goto LoungeBegin", "wait 1", "state", "wait 4",
                 "look RecordPlayer", "press INTERACT CONTINUE", "wait 12", "look RemembranceCard", "press INTERACT CONTINUE", "wait 2",
                 "press INTERACT CONTINUE", "wait 1", "state", "names", "wait 12", "look Newspaper", "press INTERACT CONTINUE", "wait 2",
-                "press INTERACT CONTINUE", "wait 19", "state", "wait 6", "state");
+                "press INTERACT CONTINUE", "wait 19", "state", "wait 6", "state", "wait 10", "audio", "inspect GardenLight");
 
             Assert.Contains("text subTextBottom: Dylan: You never listen to me.", output);
             Assert.Contains("text memorySection1: So many people came to say goodbye.", output);
             Assert.Contains("Newspaper", Host.After(output, "names"));
             Assert.Contains("text subTextBottom: Sunita: Then go. Just go.", output);
             Assert.Contains("text memorySection1: I wish I had said sorry.", Host.After(output, "state"));
+            // then the garden doors swing open and the garden's light comes up
+            Assert.Contains("event:/SFX/Non-Player/House Interaction/Doors/DoorSwingOpen PLAYING", Host.After(output, "audio"));
+            Assert.DoesNotContain("range 0.000", Host.After(output, "inspect GardenLight"));
             Assert.DoesNotContain("Exception", output);
         }
     }
@@ -53,10 +56,20 @@ public class LoungeGardenTests
         {
             host.Saved("saveExists=1", "climaxHallway=2");
             string output = host.Run("click continueButton", "wait 1", "goto ExitLoungeToGarden", "wait 8", "prefs",
+                "goto FinalMemoryTrigger", "wait 2.5", "audio", "wait 2", "audio", "state",
                 "goto EndGameTrigger", "wait 17", "audio", "wait 17", "names", "click creditsQuitButton");
+            string[] audio = output.Split("> audio\n");
 
             Assert.Contains("[scene] Garden", output);
             Assert.Contains("garden = 1", Host.After(output, "prefs"));
+            // the plants took colour in the rain; no hint shows without a close-up
+            Assert.Contains("colour GardenPlant0", Host.After(output, "state"));
+            Assert.DoesNotContain("Hint", Host.After(output, "state"));
+            // a bird sings while the final memory's dialogue plays; its end stops the ambience and the rain
+            Assert.Contains("event:/Dialogue/Voiceover/070_00 PLAYING", audio[1]);
+            Assert.Contains("event:/Ambience/Garden/Bird PLAYING", audio[1]);
+            Assert.DoesNotContain("event:/Ambience/Garden/Bird", audio[2].Split("\n> ")[0]);
+            Assert.DoesNotContain("particles GardenRain", Host.After(output, "state"));
             Assert.Contains("event:/Music/Music2D/CreditsMusic PLAYING", Host.After(output, "audio"));
             Assert.Contains("creditsNewGameButton, creditsQuitButton", Host.After(output, "names"));
             Assert.Contains("[quit]", output);

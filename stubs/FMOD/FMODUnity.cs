@@ -1,5 +1,6 @@
 // Stand-in for FMOD Studio's Unity integration (FMODUnity): RuntimeManager (look-ups by path, one-shots, banks,
-// attachments, and read-outs for the host), the StudioEventEmitter component, Settings, ParamRef and RuntimeUtils.
+// attachments, and read-outs for the host), the StudioEventEmitter component and its play trigger, Settings, ParamRef
+// and RuntimeUtils.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -90,11 +91,15 @@ namespace FMODUnity
         public List<PlatformIntSetting> SampleRateSettings = new List<PlatformIntSetting> { new PlatformIntSetting { Value = 48000 } };
     }
 
-    /// <summary>Plays its Event path on Play(); Stop() stops and releases that instance. Params are applied on each
-    /// Play, and SetParameter also sets them on a live instance.</summary>
+    /// <summary>The game event an emitter plays on; Object Start plays it in Start.</summary>
+    public enum EmitterGameEvent { None, ObjectStart }
+
+    /// <summary>Plays its Event path on Play(), and in Start when PlayEvent is ObjectStart; Stop() stops and releases
+    /// that instance. Params are applied on each Play, and SetParameter also sets them on a live instance.</summary>
     public class StudioEventEmitter : MonoBehaviour
     {
         public string Event = "";
+        public EmitterGameEvent PlayEvent = EmitterGameEvent.None;
         public ParamRef[] Params = new ParamRef[0];
         public bool TriggerOnce;
         public bool OverrideAttenuation;
@@ -105,6 +110,8 @@ namespace FMODUnity
         protected bool hasTriggered;
 
         public EventInstance EventInstance { get { return instance; } }
+
+        void Start() { if (PlayEvent == EmitterGameEvent.ObjectStart) Play(); }
 
         public void Lookup() { eventDescription = RuntimeManager.GetEventDescription(Event); }
 
