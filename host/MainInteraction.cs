@@ -128,11 +128,15 @@ static partial class Scenes
         return thing;
     }
 
-    /// <summary>A hinged door: the frame (turned by yaw) holds the collider, its hinge the animator, and the far edge shows which way it swung.</summary>
+    /// <summary>
+    /// A hinged door: the frame (turned by yaw) holds the solid collider it is aimed at (let go while the player stands
+    /// in the swinging door) and a trigger of the same size that tells it so, its hinge the animator, and the far edge
+    /// shows which way it swung.
+    /// </summary>
     static DoorAnimated Door(string name, GameObject room, float x, float y, float z, float yaw)
     {
         DoorAnimated door = Thing<DoorAnimated>(name, room, 36, x, y, z, 0.2f, 2.2f, 1);
-        door.GetComponent<BoxCollider>().isTrigger = true;
+        door.gameObject.Box(0.2f, 2.2f, 1);
         door.transform.localRotation = Quaternion.Euler(0, yaw, 0);
         GameObject hinge = Build.Obj("Hinge", door.gameObject);
         hinge.transform.localPosition = new Vector3(0, 0, -0.5f);

@@ -1,6 +1,8 @@
 // Star gazing in "Main": the star map, the telescope and the teacup in the house, the three star scenes that
 // SceneTransitions switches to (a sky of constellations searched with a lens) and the way back to the house.
 using System.Collections.Generic;
+using System.Linq;
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
@@ -36,12 +38,19 @@ static partial class Scenes
         Build.Obj<MeshRenderer>("TeacupCloseUpCup", teacup.objectCamera).enabled = false;
 
         // the star scenes: the star map's with a magnifier, the telescope's in two parts, the teacup's
-        sceneTransitions.starSceneStarMap.Add(StarScene("StarGazingScene1", end, -6, -6, 1, 3, "event:/Ambience/StargazingScene/FireplaceAmbience",
-            new[] { sceneState.CONSTONEBEGIN, sceneState.CONSTONEDURING, sceneState.CONSTONEDURING2 }, 170, 0, 171, 172, 173).gameObject);
-        sceneTransitions.starScene2Objects.Add(StarScene("StarGazingScene2", end, 0, 0, 2, 4, "event:/Ambience/StargazingScene/IndiaAmbience",
-            new[] { sceneState.CONSTONEBEGIN, sceneState.CONSTONEDURING, sceneState.CONSTTWOBEGIN, sceneState.CONSTTWODURING }, 174, 0, 175, 0, 176, 177, 0, 178, 179).gameObject);
-        sceneTransitions.starScene3Objects.Add(StarScene("StarGazingScene3", end, 0, 0, 1, 2, "event:/Ambience/StargazingScene/IndiaAmbience",
-            new[] { sceneState.CONSTONEBEGIN, sceneState.CONSTONEDURING }, 180, 0, 181, 0, 182).gameObject);
+        StarGazingScene scene1 = StarScene("StarGazingScene1", end, -6, -6, 1, 3, "event:/Ambience/StargazingScene/FireplaceAmbience",
+            new[] { sceneState.CONSTONEBEGIN, sceneState.CONSTONEDURING, sceneState.CONSTONEDURING2 }, 170, 0, 171, 172, 173);
+        StarGazingScene scene2 = StarScene("StarGazingScene2", end, 0, 0, 2, 4, "event:/Ambience/StargazingScene/IndiaAmbience",
+            new[] { sceneState.CONSTONEBEGIN, sceneState.CONSTONEDURING, sceneState.CONSTTWOBEGIN, sceneState.CONSTTWODURING }, 174, 0, 175, 0, 176, 177, 0, 178, 179);
+        StarGazingScene scene3 = StarScene("StarGazingScene3", end, 0, 0, 1, 2, "event:/Ambience/StargazingScene/IndiaAmbience",
+            new[] { sceneState.CONSTONEBEGIN, sceneState.CONSTONEDURING }, 180, 0, 181, 0, 182);
+        sceneTransitions.starSceneStarMap.Add(scene1.gameObject);
+        sceneTransitions.starScene2Objects.Add(scene2.gameObject);
+        sceneTransitions.starScene3Objects.Add(scene3.gameObject);
+        // their texts follow the text contrast option
+        menuParts.text.stargazingOneDisplayMemories = scene1.displayMemories;
+        menuParts.text.stargazingTwoDisplayMemories = scene2.displayMemories;
+        menuParts.text.stargazingThreeDisplayMemories = scene3.displayMemories;
         sceneTransitions.telescopeScript = telescope;
         sceneTransitions.endStarGazingScene = end;
 
@@ -191,6 +200,9 @@ static partial class Scenes
         }
         memories.sectionsA.AddRange(scene.textSectionsPre);
         memories.sectionsHighlight.AddRange(scene.textSectionsPreHighlight);
+        // the texts follow the text size option
+        foreach (GameObject section in scene.textSectionsPre.Concat(scene.textSectionsPost)) menuParts.text.tmpro_StargazingScenes.Add(section.GetComponent<TextMeshProUGUI>());
+        foreach (GameObject section in scene.textSectionsPreHighlight.Concat(scene.textSectionsPostHighlight)) menuParts.text.tmpro_StargazingScenesHighlight.Add(section.GetComponent<TextMeshProUGUI>());
         List<int>[] lists = { scene.partOneTextPre, scene.partOneTextDuring1, scene.partOneTextDuring2, scene.partOneTextDuring3, scene.partOneTextPost,
             scene.partTwoTextPre, scene.partTwoTextDuring1, scene.partTwoTextDuring2, scene.partTwoTextPost };
         for (int i = 0; i < texts.Length; i++)

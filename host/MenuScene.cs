@@ -105,6 +105,7 @@ static partial class Scenes
         TextSizeAndContrast text = parts.text = options.Add<TextSizeAndContrast>();
         Build.MenuText("qualityText", menu.graphicsMenu, (int)MenuText.Quality);
         prefs.graphicsQuality = quality.slider = Build.Slider("graphicsQuality", menu.graphicsMenu, 0, QualitySettings.names.Length - 1, 3, v => quality.ChangeGQ());
+        quality.slider.wholeNumbers = true;
         Build.MenuText("fullScreenText", menu.graphicsMenu, (int)MenuText.FullScreen);
         prefs.fullScreen = fullScreen.fullScreenToggle = Build.Toggle("fullScreen", menu.graphicsMenu, true, on => fullScreen.ChangeFullScreen());
         Build.MenuText("textSizeText", menu.graphicsMenu, (int)MenuText.TextSize);

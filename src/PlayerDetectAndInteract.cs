@@ -40,8 +40,9 @@ public class PlayerDetectAndInteract : MonoBehaviour
         //only look for objects while the player may interact
         if (fpc.canInteract && !fpc.pauseMenu.paused && !coolingDown)
         {
+            //trigger volumes (rooms, memory and sound triggers) do not hide what stands in them
             RaycastHit hit;
-            if (Physics.Raycast(new Ray(playerCamera.transform.position, playerCamera.transform.forward), out hit, 100f))
+            if (Physics.Raycast(new Ray(playerCamera.transform.position, playerCamera.transform.forward), out hit, 100f, Physics.DefaultRaycastLayers, QueryTriggerInteraction.Ignore))
             {
                 target = hit.collider.GetComponent<InteractableObject>();
                 if (target && (!target.canInteractWith || hit.distance > target.individualDetectionDistance))

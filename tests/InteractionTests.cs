@@ -52,7 +52,8 @@ public class InteractionTests
     [Fact]
     public void DoorsDrawerAndSwitchesOpenCloseAndToggle()
     {
-        using (Host host = SavedIn(-62, 36))
+        // in the hallway: the bedroom door is aimed at through the bedroom's reverb zone round it
+        using (Host host = SavedIn(-56, 36))
         {
             string output = host.Run("click continueButton", "wait 2",
                 "look Door-Bedroom", "press INTERACT CONTINUE", "wait 1", "state", "press INTERACT CONTINUE", "wait 1", "state",

@@ -43,10 +43,11 @@ public class OptionsTests
     {
         using (Host host = new Host())
         {
-            string output = host.Run(Commands(new[] { "click settingsButton", "click graphicsButton", "set graphicsQuality 1", "set fullScreen off", "prefs" }, StartGame, new[] { "state" }));
+            // the slider steps by whole levels
+            string output = host.Run(Commands(new[] { "click settingsButton", "click graphicsButton", "set graphicsQuality 1.6", "set fullScreen off", "prefs" }, StartGame, new[] { "state" }));
             Assert.Contains("fullScreen = 0", Host.After(output, "prefs"));
-            Assert.Contains("graphicsQuality = 1", Host.After(output, "prefs"));
-            Assert.Contains("quality: 1 fullscreen: False", Host.After(output, "state"));
+            Assert.Contains("graphicsQuality = 2", Host.After(output, "prefs"));
+            Assert.Contains("quality: 2 fullscreen: False", Host.After(output, "state"));
 
             output = host.Run(Commands(StartGame, new[] { "press OPEN MENU", "click settingsButton", "click graphicsButton", "set graphicsQuality 4", "state" }));
             Assert.Contains("quality: 4 fullscreen: False", Host.After(output, "state"));
@@ -80,6 +81,11 @@ public class OptionsTests
             Assert.Contains("text size: memory 60 hover 45 subtitles 45 contrast True speed 24", state);
             Assert.Contains("text hoverTextHighlight: <mark=#000000>Commentary", state);
             Assert.DoesNotContain("text hoverText:", state);
+
+            // the star map's texts take the contrast style too
+            host.Saved("saveExists=1");
+            output = host.Run("click continueButton", "wait 2", "goto StarMapMoveTo", "look StarMap", "press INTERACT CONTINUE", "wait 10", "state");
+            Assert.Contains("text textPreHighlight1: <mark=#000000>Here is the map of the night sky.", Host.After(output, "state"));
         }
     }
 

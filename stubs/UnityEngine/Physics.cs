@@ -1,6 +1,6 @@
 // Stand-in for Unity's physics: colliders with bounds from their transform, trigger overlaps with the
 // player's CharacterController each fixed step (OnTriggerEnter/Stay/Exit to both sides), 2D trigger
-// overlaps in the XY plane (OnTriggerEnter2D), and raycasts against enabled colliders.
+// overlaps in the XY plane (OnTriggerEnter2D), and raycasts against enabled colliders (Raycast by layer mask, triggers ignored if asked).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -90,6 +90,8 @@ namespace UnityEngine
         public Transform transform { get { return collider.transform; } }
     }
 
+    public enum QueryTriggerInteraction { Ignore = 1 }
+
     public static class Physics
     {
         static readonly HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
@@ -140,9 +142,12 @@ namespace UnityEngine
                 if (m && m.isActiveAndEnabled) Engine.Send(m, message, other);
         }
 
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        public const int DefaultRaycastLayers = ~(1 << 2);
+
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction queryTriggerInteraction)
         {
-            RaycastHit[] hits = RaycastAll(ray, maxDistance);
+            RaycastHit[] hits = RaycastAll(ray, maxDistance).Where(h => (layerMask & (1 << h.collider.gameObject.layer)) != 0
+                && (queryTriggerInteraction != QueryTriggerInteraction.Ignore || !h.collider.isTrigger)).ToArray();
             hitInfo = hits.FirstOrDefault();
             return hits.Length > 0;
         }
