@@ -1224,7 +1224,9 @@ public class AudioManager : MonoBehaviour
         eventInstance = instance.CreateEventInstance(clipName);
         eventInstance.getDescription(out desc);
         desc.getLength(out clipLength);
-        return instance.PlayEvent(eventInstance);
+        FMOD.RESULT result = instance.PlayEvent(eventInstance);
+        eventInstance.release();
+        return result;
     }
 
     /// <summary>

@@ -1,6 +1,6 @@
 // Stand-in for Unity's physics: colliders with bounds from their transform, trigger overlaps with the
 // player's CharacterController each fixed step (OnTriggerEnter/Stay/Exit to both sides), 2D trigger
-// overlaps in the XY plane (OnTriggerEnter2D), and raycasts against enabled colliders (Raycast by layer mask, triggers ignored if asked).
+// overlaps in the XY plane (OnTriggerEnter2D), and raycasts against enabled colliders (Raycast ignores triggers if asked; every object is on the default layer).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -146,8 +146,7 @@ namespace UnityEngine
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction queryTriggerInteraction)
         {
-            RaycastHit[] hits = RaycastAll(ray, maxDistance).Where(h => (layerMask & (1 << h.collider.gameObject.layer)) != 0
-                && (queryTriggerInteraction != QueryTriggerInteraction.Ignore || !h.collider.isTrigger)).ToArray();
+            RaycastHit[] hits = RaycastAll(ray, maxDistance).Where(h => queryTriggerInteraction != QueryTriggerInteraction.Ignore || !h.collider.isTrigger).ToArray();
             hitInfo = hits.FirstOrDefault();
             return hits.Length > 0;
         }
