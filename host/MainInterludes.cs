@@ -39,6 +39,7 @@ static partial class Scenes
         chessboard.memoryToDisplay2 = 61;
         chessboard.FTGobject = FTGObjects.ChessboardFTG;
         chessboard.saveFTG = true;
+        chessboard.gameObject.SetActive(false); // the end of star gazing switches it on
         ClockHand studyClock = Clock("StudyClock", study, true);
         chessboard.clock = studyClock.GetComponent<FMODUnity.StudioEventEmitter>();
         chessboard.hourHand = studyClock.hourHand.GetComponent<RecordSpin>();
@@ -93,7 +94,9 @@ static partial class Scenes
         window.saveFTG = true;
         window.diningRoomLight = CordLight("DiningRoomLight", "DiningRoomLamp", kitchen);
 
-        DinnerPlate plate = Interlude<DinnerPlate>("DinnerPlate", kitchen, "DinnerPlate", 84, 10, 5, 38.5f);
+        // the dinner plate, which the end of the flashback switches on
+        sceneTransitions.postFlashbackObject = Build.Obj("PostFlashback", kitchen, false);
+        DinnerPlate plate = Interlude<DinnerPlate>("DinnerPlate", sceneTransitions.postFlashbackObject, "DinnerPlate", 84, 10, 5, 38.5f);
         plate.fpc = fpc;
         plate.lc = lightingCycles;
         plate.blink = blink;

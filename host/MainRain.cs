@@ -56,8 +56,6 @@ static partial class Scenes
         flashback.loungeLight.Add<Light>();
         rainScene.flashbackController = flashback;
         sceneTransitions.radio = radio;
-        // what the dinner after the flashback switches on
-        sceneTransitions.postFlashbackObject = Build.Obj("PostFlashback", mainScene, false);
 
         // the radio's dial: the look axis tunes RadioTune, Dial turns its pointer
         flashback.radioCanvas = Build.Obj<Canvas>("RadioCanvas", null, false);

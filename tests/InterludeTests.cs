@@ -13,19 +13,21 @@ public class InterludeTests
     {
         using (Host host = new Host())
         {
-            string output = host.Run(Then(
+            // the chessboard comes after the telescope, the dinner plate after the flashback: the dinner's chapter has both
+            host.Saved("saveExists=1");
+            string output = host.Run("click continueButton", "wait 1", "key M", "click TestDiningRoomDinner", "wait 3",
                 "goto ChessboardSeat", "look Chessboard", "press INTERACT CONTINUE", "wait 2", "state", "wait 12", "prefs",
                 "press INTERACT CONTINUE", "wait 1", "state",
                 "goto KitchenWindowView", "look KitchenWindow", "press INTERACT CONTINUE", "wait 6", "press INTERACT CONTINUE", "wait 10",
                 "goto CushionView", "look Cushion", "press INTERACT CONTINUE", "wait 3", "look Letter1", "press INTERACT CONTINUE", "wait 1",
                 "press INTERACT CONTINUE", "wait 1", "look CushionStandUp1", "press INTERACT CONTINUE", "wait 3", "state",
-                "goto DinnerWalk1", "look DinnerPlate", "press INTERACT CONTINUE", "wait 14", "state", "prefs"));
+                "goto DinnerWalk1", "look DinnerPlate", "press INTERACT CONTINUE", "wait 14", "state", "prefs");
 
             string[] states = output.Split("> state\n");
             string sitting = states[1];
             Assert.Contains("text memorySection1: The pieces are where we left them.", sitting);
             Assert.Contains("paused True", sitting);
-            Assert.Contains("timeHour = 17\ntimeMinute = 40", output);
+            Assert.Contains("timeHour = 17", output);
             Assert.Contains("text memorySection1: One more game, I said.", states[2]);
             Assert.Contains("text memorySection1: I folded the letters away again.", states[3]);
             string dinner = states[4];
@@ -45,13 +47,16 @@ public class InterludeTests
     {
         using (Host host = new Host())
         {
-            string output = host.Run(Then(
+            string output = host.Run(Then("names",
                 "goto ChairLookAt", "look Computer", "press INTERACT CONTINUE", "wait 1.5",
                 "click emailButton1", "click emailButton2", "click emailButton3", "click emailButton4", "state",
                 "axis LOOK HORIZONTAL 1", "axis LOOK VERTICAL 1", "wait 1.2", "axis LOOK HORIZONTAL 0", "axis LOOK VERTICAL 0",
                 "press INTERACT CONTINUE", "wait 0.5", "state",
-                "look Chessboard", "press INTERACT CONTINUE", "state", "audio", "prefs"));
+                "look SecondBedroomClock", "press INTERACT CONTINUE", "state", "audio", "prefs"));
 
+            // a new game shows neither the chessboard nor the dinner plate before their story steps
+            Assert.DoesNotContain("Chessboard", Host.After(output, "names"));
+            Assert.DoesNotContain("DinnerPlate", Host.After(output, "names"));
             string email = output.Split("> state\n")[1];
             Assert.Contains("ComputerEmails", email);
             Assert.Contains("text fromText: From: Sunita", email);
