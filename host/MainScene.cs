@@ -163,9 +163,9 @@ static partial class Scenes
         for (int i = 1; i <= 7; i++)
         {
             displayMemories.mainSceneSections.Add(Build.Text("memorySection" + i, memoryText).gameObject);
-            displayMemories.mainSceneHighlight.Add(Build.Text("memoryHighlight" + i, memoryText).gameObject);
+            displayMemories.mainSceneHighlight.Add(Build.Text("memoryHighlight" + i, memoryText, "", false).gameObject);
             displayMemories.rainSceneSections.Add(Build.Text("rainSection" + i, rainText).gameObject);
-            displayMemories.rainSceneHighlight.Add(Build.Text("rainHighlight" + i, rainText).gameObject);
+            displayMemories.rainSceneHighlight.Add(Build.Text("rainHighlight" + i, rainText, "", false).gameObject);
         }
         displayMemories.sectionsA.AddRange(displayMemories.mainSceneSections);
         displayMemories.sectionsHighlight.AddRange(displayMemories.mainSceneHighlight);

@@ -12,6 +12,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityStandardAssets.Characters.FirstPerson;
+using UnityStandardAssets.ImageEffects;
 
 public static class Program
 {
@@ -130,7 +131,8 @@ public static class Program
         {
             TMP_Text tmp = o.GetComponent<TMP_Text>();
             Text text = o.GetComponent<Text>();
-            string shown = tmp != null && tmp.enabled ? tmp.text : text != null && text.enabled ? text.text : null;
+            string shown = tmp != null && tmp.enabled && tmp.color.a > 0 && tmp.fontMaterial.GetColor("_FaceColor").a > 0 ? tmp.text
+                : text != null && text.enabled && text.color.a > 0 ? text.text : null;
             if (!string.IsNullOrEmpty(shown)) s.AppendLine("text " + o.name + ": " + shown);
         }
         s.AppendLine("seen: " + string.Join(", ", Seen(active)));
@@ -155,6 +157,9 @@ public static class Program
         if (options != null && options.displayMemories != null)
             s.AppendLine(string.Format(CultureInfo.InvariantCulture, "text size: memory {0} hover {1} subtitles {2} contrast {3} speed {4} audio subtitles {5}", options.tmpro_memoryThoughts[0].fontSize,
                 options.tmpro_detectAndInteract[0].fontSize, options.tmpro_AudioSubs[0].fontSize, options.displayMemories.highContrast, options.displayMemories.durationMultiplier, options.displayMemories.audioSubtitle.audioSubsOn));
+        else if (options != null)
+            s.AppendLine(string.Format(CultureInfo.InvariantCulture, "text size: example {0} speed {1}", options.textSizeExample.fontSize,
+                Engine.AllObjects.Select(o => o.GetComponent<TextSpeed>()).First(c => c != null).durationMultiplier));
         return s.ToString();
     }
 
@@ -197,7 +202,7 @@ public static class Program
         return s.ToString();
     }
 
-    /// <summary>What the scene effects change on an object: its transform, light, camera, material values and colliders.</summary>
+    /// <summary>What the scene effects change on an object: its transform, light, camera, image effects, material values and colliders.</summary>
     static string Inspect(string name)
     {
         GameObject go = Engine.AllObjects.Where(o => o.name == name).OrderBy(o => !o.activeInHierarchy).FirstOrDefault();
@@ -208,9 +213,18 @@ public static class Program
         if (light != null) s.AppendLine(string.Format(CultureInfo.InvariantCulture, "light intensity {0:0.000} range {1:0.000}", light.intensity, light.range));
         Camera camera = go.GetComponent<Camera>();
         if (camera != null) s.AppendLine(string.Format(CultureInfo.InvariantCulture, "camera fov {0:0.00}", camera.fieldOfView));
+        BlurOptimized blur = go.GetComponent<BlurOptimized>();
+        if (blur != null) s.AppendLine(string.Format(CultureInfo.InvariantCulture, "blur enabled {0} size {1:0.000} iterations {2}", blur.enabled, blur.blurSize, blur.blurIterations));
+        VignetteAndChromaticAberration vignette = go.GetComponent<VignetteAndChromaticAberration>();
+        if (vignette != null) s.AppendLine(string.Format(CultureInfo.InvariantCulture, "vignette enabled {0} intensity {1:0.000} blur {2:0.000}", vignette.enabled, vignette.intensity, vignette.blur));
+        Fisheye fisheye = go.GetComponent<Fisheye>();
+        if (fisheye != null) s.AppendLine(string.Format(CultureInfo.InvariantCulture, "fisheye enabled {0} strengthX {1:0.000} strengthY {2:0.000}", fisheye.enabled, fisheye.strengthX, fisheye.strengthY));
+        // a UI graphic (the cloud vignette) has its material on the graphic, not on a renderer
         Renderer renderer = go.GetComponent<Renderer>();
-        if (renderer != null)
-            foreach (var value in renderer.sharedMaterial.Values)
+        Graphic graphic = go.GetComponent<Graphic>();
+        Material material = renderer != null ? renderer.sharedMaterial : graphic != null ? graphic.material : null;
+        if (material != null)
+            foreach (var value in material.Values)
             {
                 Texture2D texture = value.Value as Texture2D;
                 s.AppendLine("material " + value.Key + " " + (texture == null ? string.Format(CultureInfo.InvariantCulture, "{0:0.000}", value.Value)

@@ -90,19 +90,23 @@ public class InteractionTests
         {
             string[] states = Each(host.Run("click newGameButton", "wait 1", "click beginButton", "wait 2",
                 "look Door-Bedroom", "state", "look Glasses", "state", "press INTERACT CONTINUE", "wait 1", "state",
-                "press INTERACT CONTINUE", "wait 6", "state", "look Door-Bedroom", "state", "prefs"), "state");
+                "press INTERACT CONTINUE", "wait 0.5", "state", "wait 5.5", "state", "inspect PlayerCamera", "look Door-Bedroom", "state", "prefs"), "state");
 
             Assert.DoesNotContain("hoverText", states[1]);
             Assert.Contains("text hoverText: Pick up glasses", states[2]);
             Assert.Contains("walk 2.25", states[2]);
             Assert.Contains("paused True", states[3]);
             Assert.DoesNotContain("hoverText", states[3]);
-            // put on: the memory shows, the player walks at full speed and the bedroom door can be used
+            // put on: the memory shows section by section, the blur goes, the player walks at full speed and the bedroom door can be used
             Assert.Contains("text memorySection1: Where did I leave them?", states[4]);
-            Assert.Contains("walk 4.50", states[4]);
-            Assert.Contains("paused False", states[4]);
-            Assert.Contains("text hoverText: Open door", states[5]);
-            Assert.Contains("gotGlasses = 1", states[5]);
+            Assert.DoesNotContain("memorySection2", states[4]);
+            Assert.DoesNotContain("memoryHighlight", states[4]);
+            Assert.Contains("text memorySection2: There. Everything has edges again.", states[5]);
+            Assert.Contains("blur enabled False size 0.000 iterations 0", states[5]);
+            Assert.Contains("walk 4.50", states[5]);
+            Assert.Contains("paused False", states[5]);
+            Assert.Contains("text hoverText: Open door", states[6]);
+            Assert.Contains("gotGlasses = 1", states[6]);
         }
     }
 }

@@ -74,8 +74,9 @@ public class OptionsTests
         using (Host host = new Host())
         {
             host.Saved("commentary=1");
-            string output = host.Run(Commands(new[] { "click settingsButton", "click graphicsButton", "set textSize 60", "set highContrast on" }, StartGame,
+            string output = host.Run(Commands(new[] { "click settingsButton", "click graphicsButton", "set textSize 60", "set highContrast on", "set textSpeed 20", "state" }, StartGame,
                 new[] { "look CommentaryBubble1", "press OPEN MENU", "click settingsButton", "click graphicsButton", "set textSpeed 24", "click graphicsBack", "press CANCEL", "press CANCEL", "wait 0.1", "state" }));
+            Assert.Contains("text size: example 60 speed 20", Host.After(output, "set textSpeed 20"));
             string state = Host.After(output, "state");
             Assert.Contains("text size: memory 60 hover 45 subtitles 45 contrast True speed 24", state);
             Assert.Contains("text hoverTextHighlight: <mark=#000000>Commentary", state);

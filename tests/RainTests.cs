@@ -9,15 +9,16 @@ public class RainTests
         {
             host.Saved("saveExists=1", "audioSubtitles=1", "playerPosX=-40", "playerPosY=5.5", "playerPosZ=32");
             string output = host.Run("click continueButton", "wait 1", "look Umbrella", "press INTERACT CONTINUE", "wait 1", "press INTERACT CONTINUE",
-                "wait 7", "audio", "wait 3", "state", "wait 20", "state", "prefs");
+                "wait 7", "audio", "wait 3", "state", "wait 7", "state", "wait 13", "state", "prefs");
 
             Assert.Contains("event:/Ambience/Rain Scenes/Umbrella PLAYING", Host.After(output, "audio"));
             string rain = First(output, "state");
             Assert.Contains("rainOverlay", rain);
             Assert.Contains("text rainSection1: It was pouring and I had nothing to cover my head\n", rain);
-            Assert.Contains("text rainSection2: Then stand under mine for a while\n", rain);
             Assert.Contains("text subTextBottom: [Rain drumming on an umbrella]", rain);
             Assert.Contains("paused True", rain);
+            // the second section fades in after the first
+            Assert.Contains("text rainSection2: Then stand under mine for a while\n", Host.After(output, "wait 7"));
             Assert.DoesNotContain("rainOverlay", Host.After(output, "state"));
             Assert.Contains("paused False", Host.After(output, "state"));
             Assert.Contains("rainOneDone = 1", Host.After(output, "prefs"));

@@ -10,7 +10,7 @@ public class TitleMenuTests
         using (Host host = new Host())
         {
             host.Saved("saveExists=1", "gotGlasses=1", "playerPosX=-50", "playerPosY=5.5", "playerPosZ=30", "audioVolume=0.5", "commentary=1");
-            string output = host.Run("click newGameButton", "names", "click areYouSureYesButton", "wait 1", "prefs", "click beginButton", "wait 2", "state", "audio");
+            string output = host.Run("click newGameButton", "names", "click areYouSureYesButton", "wait 1", "prefs", "click beginButton", "wait 2", "state", "audio", "inspect PlayerCamera");
 
             Assert.Contains("areYouSureYesButton, areYouSureNoButton", Host.After(output, "names"));
             string prefs = Host.After(output, "prefs");
@@ -24,6 +24,7 @@ public class TitleMenuTests
             string audio = Host.After(output, "audio");
             Assert.Contains("RoomNoise PLAYING", audio);
             Assert.DoesNotContain("MenuMusic", audio);
+            Assert.Contains("blur enabled True", Host.After(output, "inspect PlayerCamera"));
         }
     }
 
