@@ -107,6 +107,7 @@ static partial class Scenes
         light.lamp.Add<Light>();
         light.lightBulb = Build.Obj<MeshRenderer>(lampName + "Bulb", light.gameObject);
         light.shadowParent = Build.Obj(lampName + "Shadows", light.gameObject);
+        Build.Obj<MeshRenderer>(lampName + "Shadow", light.shadowParent);
         return light;
     }
 

@@ -163,6 +163,8 @@ static partial class Scenes
         BlackHoleRug rug = goBack.blackHoleRug = Build.Obj<BlackHoleRug>("BlackHoleRug", mainScene);
         rug.rug = Build.Obj<MeshRenderer>("Rug", rug.gameObject);
         rug.blackHole = Build.Obj<MeshRenderer>("BlackHole", rug.gameObject);
+        // opening dissolves the rug away (1 to 0); closing brings it back (the default 0 to 1)
+        rug.rugCurveOpen = AnimationCurve.EaseInOut(0f, 1f, 1f, 0f);
         rug.fpc = fpc;
         rug.lookAt = Build.Obj("RugLookAt", mainScene);
         rug.lookAt.transform.rotation = Quaternion.Euler(60f, 0f, 0f);

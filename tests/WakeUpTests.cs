@@ -1,3 +1,7 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class WakeUpTests
@@ -25,6 +29,11 @@ public class WakeUpTests
         }
     }
 
+    static float[] Values(string output, string pattern)
+    {
+        return Regex.Matches(output, pattern).Select(m => float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToArray();
+    }
+
     [Fact]
     public void BathroomLoopRoundTheCloakroomDoorsEndsInBed()
     {
@@ -32,15 +41,19 @@ public class WakeUpTests
         {
             // past "Dylan, are you here?", which opens the bathroom trigger
             host.Saved("saveExists=1", "DylanAreYouHereTrigger=1", "dylanThemeMBed=1", "audioSubtitles=1");
-            string output = host.Run("click continueButton", "wait 1", "goto BathroomConfusion", "wait 1.5", "state", "audio",
-                "look Door-Study-Slidey", "press INTERACT CONTINUE", "wait 6", "look Door-Bedroom1-Slidey", "press INTERACT CONTINUE", "wait 6",
-                "look Door-Bedroom2-Slidey", "press INTERACT CONTINUE", "wait 6", "state",
-                "look Door-Bathroom-Slidey", "press INTERACT CONTINUE", "wait 1", "state", "wait 9", "state", "prefs");
+            string[] effects = { "inspect PlayerCamera", "inspect Lightswitch-Cloakroom-LightShadow" };
+            string output = host.Run(new[] { "click continueButton", "wait 1", "goto BathroomConfusion", "wait 1.5", "state", "audio",
+                "look Door-Study-Slidey", "press INTERACT CONTINUE", "wait 6" }.Concat(effects).Concat(new[] { "look Door-Bedroom1-Slidey", "press INTERACT CONTINUE", "wait 6" })
+                .Concat(effects).Concat(new[] { "look Door-Bedroom2-Slidey", "press INTERACT CONTINUE", "wait 6", "state" }).Concat(effects).Concat(new[] {
+                "look Door-Bathroom-Slidey", "press INTERACT CONTINUE", "wait 1", "state", "wait 9", "state", "prefs" }).ToArray());
 
             Assert.Contains("The bathroom. I was going to the bathroom.", Host.After(output, "wait 1.5"));
             Assert.Contains("event:/SFX/Non-Player/ToiletLoop PLAYING", Host.After(output, "audio"));
             Assert.Contains("text subTextBottom: [Water rushing]", Host.After(output, "wait 6"));
             Assert.Contains("player: (-79.99, 5.50, 19.93)", Host.After(output, "wait 6"));
+            // each loop strengthens the fisheye and dims the cloakroom's light
+            Assert.Equal(new[] { 0.1f, 0.2f, 0.35f }, Values(output, "fisheye enabled True strengthX ([0-9.]+)"));
+            Assert.Equal(new[] { 0.5f, 0.3f, 0.1f }, Values(output, @"material _Color RGBA\(([0-9.]+)"));
             Assert.Contains("There it is. The right door at last.", Host.After(output, "wait 1"));
             Assert.Contains("player: (-99.00, 5.50, 30.00)", Host.After(output, "wait 9"));
             Assert.Contains("bathroomLoop = 2", Host.After(output, "prefs"));
@@ -54,9 +67,19 @@ public class WakeUpTests
         using (Host host = new Host())
         {
             host.Saved("saveExists=1", "rainTwoDone=1");
-            string output = host.Run("click continueButton", "wait 1", "goto GoBack", "wait 1.5", "audio", "goto AlarmClock", "wait 0.5", "state", "audio");
+            // pulled to the rug, then a step back from the zone's centre (-75, 5.5, 45)
+            string output = host.Run("click continueButton", "wait 1", "goto GoBack", "wait 1.5", "audio", "wait 2.5", "inspect Rug", "inspect cloudVignette",
+                "axis FORWARD MOVEMENT -1", "wait 0.2", "axis FORWARD MOVEMENT 0", "state", "inspect cloudVignette", "goto AlarmClock", "wait 0.5", "state", "audio", "wait 1", "inspect Rug");
             Assert.Matches("BlackHoleRug PLAYING .* BHRDistance=[1-9]", Host.After(output, "wait 1.5"));
             Assert.DoesNotContain("BlackHoleRug", Host.After(output, "wait 0.5"));
+            // the rug opens in the zone and closes after leaving it
+            Assert.Equal(new[] { 0f, 1f }, Values(output, @"> inspect Rug\n.*\nmaterial _DissolveAmount ([0-9.]+)"));
+            // the vignette deepens with nearness to the centre, at most 0.8
+            float[] vignette = Values(output, @"> inspect cloudVignette\n.*\nmaterial _DissolveAmount ([0-9.]+)");
+            Match at = Regex.Match(Host.After(output, "axis FORWARD MOVEMENT 0"), @"player: \(([-0-9.]+), [-0-9.]+, ([-0-9.]+)\)");
+            double distance = Math.Sqrt(Math.Pow(double.Parse(at.Groups[1].Value, CultureInfo.InvariantCulture) + 75, 2) + Math.Pow(double.Parse(at.Groups[2].Value, CultureInfo.InvariantCulture) - 45, 2));
+            Assert.Equal(0.8f, vignette[0]);
+            Assert.Equal(1 / Math.Sqrt(distance), vignette[1], 0.002);
             Assert.DoesNotContain("Exception", output);
         }
         using (Host host = new Host())
