@@ -107,6 +107,7 @@ static partial class Scenes
         light.lamp.Add<Light>();
         light.lightBulb = Build.Obj<MeshRenderer>(lampName + "Bulb", light.gameObject);
         light.shadowParent = Build.Obj(lampName + "Shadows", light.gameObject);
+        Build.Obj<MeshRenderer>(lampName + "Shadow", light.shadowParent);
         return light;
     }
 
@@ -163,9 +164,9 @@ static partial class Scenes
         for (int i = 1; i <= 7; i++)
         {
             displayMemories.mainSceneSections.Add(Build.Text("memorySection" + i, memoryText).gameObject);
-            displayMemories.mainSceneHighlight.Add(Build.Text("memoryHighlight" + i, memoryText).gameObject);
+            displayMemories.mainSceneHighlight.Add(Build.Text("memoryHighlight" + i, memoryText, "", false).gameObject);
             displayMemories.rainSceneSections.Add(Build.Text("rainSection" + i, rainText).gameObject);
-            displayMemories.rainSceneHighlight.Add(Build.Text("rainHighlight" + i, rainText).gameObject);
+            displayMemories.rainSceneHighlight.Add(Build.Text("rainHighlight" + i, rainText, "", false).gameObject);
         }
         displayMemories.sectionsA.AddRange(displayMemories.mainSceneSections);
         displayMemories.sectionsHighlight.AddRange(displayMemories.mainSceneHighlight);
