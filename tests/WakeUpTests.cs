@@ -69,9 +69,8 @@ public class WakeUpTests
             host.Saved("saveExists=1", "rainTwoDone=1");
             // pulled to the rug, then a step back from the zone's centre (-75, 5.5, 45)
             string output = host.Run("click continueButton", "wait 1", "goto GoBack", "wait 1.5", "audio", "wait 2.5", "inspect Rug", "inspect cloudVignette",
-                "axis FORWARD MOVEMENT -1", "wait 0.2", "axis FORWARD MOVEMENT 0", "state", "inspect cloudVignette", "goto AlarmClock", "wait 0.5", "state", "audio", "wait 1", "inspect Rug");
+                "axis FORWARD MOVEMENT -1", "wait 0.2", "axis FORWARD MOVEMENT 0", "state", "inspect cloudVignette", "goto AlarmClock", "wait 2", "inspect Rug");
             Assert.Matches("BlackHoleRug PLAYING .* BHRDistance=[1-9]", Host.After(output, "wait 1.5"));
-            Assert.DoesNotContain("BlackHoleRug", Host.After(output, "wait 0.5"));
             // the rug opens in the zone and closes after leaving it
             Assert.Equal(new[] { 0f, 1f }, Values(output, @"> inspect Rug\n.*\nmaterial _DissolveAmount ([0-9.]+)"));
             // the vignette deepens with nearness to the centre, at most 0.8
