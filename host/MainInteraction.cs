@@ -89,6 +89,8 @@ static partial class Scenes
         Lightswitch_Cord cordSwitch = Thing<Lightswitch_Cord>("KitchenLight", kitchen, 40, -2, 1.2f, 1, 0.05f, 0.6f, 0.05f);
         cordSwitch.cord = true;
         cordSwitch.lightswitch = Build.Obj("Cord", cordSwitch.gameObject).transform;
+        // the cord goes down halfway through a pull and comes back up
+        cordSwitch.wave = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
         cordSwitch.lamp = Lamp("KitchenLamp", kitchen, true, out cordSwitch.lightBulb);
         cordSwitch.shadowParent = kitchen;
         Emitter(cordSwitch.gameObject, "event:/SFX/Non-Player/House Interaction/Lightswitches/LightPull");

@@ -107,6 +107,8 @@ static partial class Scenes
         plate.moveToPos2 = Build.Obj("DinnerWalk2", kitchen).At(13, 5.5f, 41);
         plate.sitAtTablePos = new Vector3(10, 5.5f, 40);
         plate.lightSource = HouseLight("CandleLight", kitchen);
+        // the candle burns down to nothing over the dinner
+        plate.animCurve = AnimationCurve.EaseInOut(0f, 1f, 1f, 0f);
         plate.memoryIndex = 64;
         plate.FTGobject = FTGObjects.DinnerPlateFTG;
         plate.cupboard = Interlude<DoorCupboard>("Cupboard", kitchen, "Untagged", 85, 6, 6.3f, 58);

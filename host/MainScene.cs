@@ -128,6 +128,8 @@ static partial class Scenes
         cam.Add<Fisheye>();
         blink = Build.Obj<MeshRenderer>("Blink", cam).gameObject.Add<Blink>();
         blink.blink = blink.GetComponent<Renderer>();
+        // shut at a quarter of the blink, open again at its end
+        blink.anim = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.25f, 1f), new Keyframe(1f, 0f));
         for (int i = 0; i < 4; i++) Build.Obj<OcclusionSphere>("OcclusionSphere" + i, cam).transform.localPosition = new Vector3(i % 2 == 0 ? -1 : 1, 0, i < 2 ? 1 : -1);
         Build.Obj<CustomEventManager>("CustomEventManager").Player = player;
 
@@ -138,6 +140,9 @@ static partial class Scenes
         lightingCycles.sunPivot = Build.Obj("SunPivot", lightingCycles.gameObject);
         lightingCycles.sun = Build.Obj("Sun", lightingCycles.sunPivot);
         lightingCycles.sun.Add<Light>().type = LightType.Directional;
+        // read at the time of day over 24: dark at both midnights, brightest at noon
+        lightingCycles.ambientSkyCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
+        lightingCycles.skyboxCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
         sceneTransitions.lc = lightingCycles;
 
         // the game's canvas: crosshair, hover and environmental texts, memory text, subtitles, hints
@@ -157,6 +162,9 @@ static partial class Scenes
         displayMemories.voiceOver = gameCanvas.Add<VoiceOver>();
         displayMemories.cloudVignette = cloudVignette;
         displayMemories.canvasScaler = scaler;
+        // both read as their time counts towards the memory's end: the text fades out, the vignette clears
+        displayMemories.fadeOut = AnimationCurve.EaseInOut(0f, 1f, 1f, 0f);
+        displayMemories.cloudVignetteCurveOut = AnimationCurve.EaseInOut(0f, 1f, 1f, 0f);
         displayMemories.SunitaRainFont = "SunitaRainFont";
         displayMemories.DylanRainFont = "DylanRainFont";
         GameObject memoryText = Build.Obj("memoryText", gameCanvas);
@@ -249,6 +257,8 @@ static partial class Scenes
         rainScene.pauseMenu = pauseMenu;
         rainScene.cursor = crosshair;
         rainScene.rainOverlay = Build.Obj("rainOverlay", gameCanvas, false);
+        // read as the rain counts down from 1 to 0: the overlay dissolves away during the memory
+        rainScene.rainCurve = AnimationCurve.EaseInOut(0f, 1f, 1f, 0f);
         rainScene.memoryVignette = Build.Obj<Image>("memoryVignette", gameCanvas);
         rainScene.blurScript = playerCamera.GetComponent<BlurOptimized>();
         rainScene.sceneTransitions = sceneTransitions;

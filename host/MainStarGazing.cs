@@ -191,6 +191,8 @@ static partial class Scenes
         memories.pauseMenu = pauseMenu;
         memories.voiceOver = root.Add<VoiceOver>();
         memories.starGazingScene = true;
+        // read as the text's time counts down from 1 to 0: the text fades out
+        memories.fadeOut = AnimationCurve.EaseInOut(0f, 1f, 1f, 0f);
         for (int i = 1; i <= 8; i++)
         {
             scene.textSectionsPre.Add(Build.Text("textPre" + i, canvas).gameObject);

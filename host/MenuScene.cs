@@ -113,6 +113,8 @@ static partial class Scenes
         prefs.highContrast = text.highContrastToggle = Build.Toggle("highContrast", menu.graphicsMenu, false, on => text.ChangeTextContrast());
         text.textSizeExample = Build.MenuText("textSizeExample", menu.graphicsMenu, (int)MenuText.TextExample);
         TextSpeed speed = parts.textSpeed = canvas.Add<TextSpeed>();
+        // read as the example's time counts down from 1 to 0: the example fades out
+        speed.fadeOut = AnimationCurve.EaseInOut(0f, 1f, 1f, 0f);
         Build.MenuText("textSpeedText", menu.graphicsMenu, (int)MenuText.TextSpeed);
         speed.slider = Build.Slider("textSpeed", menu.graphicsMenu, 8, 32, 16, v => speed.ChangeTextSpeed());
         speed.text = text.textSizeExample.gameObject;

@@ -16,7 +16,7 @@ public class InterludeTests
             // the chessboard comes after the telescope, the dinner plate after the flashback: the dinner's chapter has both
             host.Saved("saveExists=1");
             string output = host.Run("click continueButton", "wait 1", "key M", "click TestDiningRoomDinner", "wait 3",
-                "goto ChessboardSeat", "look Chessboard", "press INTERACT CONTINUE", "wait 2", "state", "wait 12", "prefs",
+                "goto ChessboardSeat", "look Chessboard", "press INTERACT CONTINUE", "wait 2", "state", "inspect Blink", "wait 12", "prefs",
                 "press INTERACT CONTINUE", "wait 1", "state",
                 "goto KitchenWindowView", "look KitchenWindow", "press INTERACT CONTINUE", "wait 6", "press INTERACT CONTINUE", "wait 10",
                 "goto CushionView", "look Cushion", "press INTERACT CONTINUE", "wait 3", "look Letter1", "press INTERACT CONTINUE", "wait 1",
@@ -27,6 +27,8 @@ public class InterludeTests
             string sitting = states[1];
             Assert.Contains("text memorySection1: The pieces are where we left them.", sitting);
             Assert.Contains("paused True", sitting);
+            // the blink on sitting down has opened again
+            Assert.Contains("_DissolveAmount 0.000", Host.After(output, "inspect Blink"));
             Assert.Contains("timeHour = 17", output);
             Assert.Contains("text memorySection1: One more game, I said.", states[2]);
             Assert.Contains("text memorySection1: I folded the letters away again.", states[3]);

@@ -52,7 +52,7 @@ public class MemoryTests
         {
             host.Saved("audioSubtitles=1");
             string output = host.Run(NewGame("goto WhereAmITrigger", "wait 1", "state", "goto VoicemailAudioSubTrigger", "goto ClockChimeTrigger",
-                "audio", "goto PhotoAlbum", "state", "prefs"));
+                "audio", "goto PhotoAlbum", "state", "prefs", "wait 10", "state", "inspect cloudVignette"));
 
             Assert.Contains("text memorySection1: This room feels familiar.", Nth(output, "state", 1));
             Assert.Contains("text subTextBottom: Which room is this?", Nth(output, "state", 1));
@@ -60,6 +60,9 @@ public class MemoryTests
             // the voicemail line waits for the phone to ring
             Assert.Contains("text subTextBottom: You have one new message.", Nth(output, "state", 2));
             Assert.Contains("WhereAmITrigger = 1", Host.After(output, "prefs"));
+            // once the memory has ended its text fades out and the cloud vignette clears
+            Assert.DoesNotContain("This room feels familiar.", Nth(output, "state", 3));
+            Assert.Contains("_DissolveAmount 0.000", Host.After(output, "inspect cloudVignette"));
 
             host.Saved("saveExists=1");
             output = host.Run("click continueButton", "wait 2", "names");

@@ -35,7 +35,7 @@ public class RainTests
             host.Saved("saveExists=1", "audioSubtitles=1", "70sFlashback=1", "playerPosX=0", "playerPosY=5.5", "playerPosZ=23");
             string output = host.Run("click continueButton", "wait 1", "look Radio", "press INTERACT CONTINUE", "wait 0.5", "state",
                 "axis LOOK HORIZONTAL 1", "wait 2", "axis LOOK HORIZONTAL 0", "state", "axis LOOK HORIZONTAL 1", "wait 4", "axis LOOK HORIZONTAL 0",
-                "wait 1.5", "audio", "wait 9", "prefs", "goto Dylan70sAudioTrigger", "state", "wait 3", "audio", "wait 30", "state", "names");
+                "wait 1.5", "audio", "wait 9", "prefs", "goto Dylan70sAudioTrigger", "state", "wait 3", "audio", "wait 4", "state", "wait 26", "state", "names");
 
             string radio = First(output, "state");
             Assert.Contains("RadioCanvas", radio);
@@ -45,8 +45,8 @@ public class RainTests
             Assert.Contains("70sFlashback = 2", Host.After(output, "prefs"));
             Assert.Contains("text subTextBottom: Dylan: Come and dance with me", First(output, "state", output.IndexOf("> goto")));
             Assert.Contains("event:/Ambience/Rain Scenes/Cafe PLAYING", Host.After(output, "audio"));
+            Assert.Contains("text rainSection1: Two teas and the last slice of cake please", First(output, "state", output.LastIndexOf("> audio")));
             string present = Host.After(output, "state");
-            Assert.Contains("text rainSection1: Two teas and the last slice of cake please", present);
             Assert.Contains("player: (-48.00, 5.50, 1.00)", present);
             Assert.Contains("paused False", present);
             Assert.DoesNotContain("Dylan70sAudioTrigger", Host.After(output, "names"));
@@ -62,7 +62,7 @@ public class RainTests
             // rain scene one done: the umbrella brings no rain again; the tap turned off starts rain scene two, then the kitchen's memory
             host.Saved("saveExists=1", "TapRunningTrigger=1", "rainOneDone=1", "playerPosX=-40", "playerPosY=5.5", "playerPosZ=32");
             string output = host.Run("click continueButton", "wait 1", "look Umbrella", "press INTERACT CONTINUE", "wait 1", "press INTERACT CONTINUE", "wait 12", "audio",
-                "goto TapRunningTrigger", "goto TapRunningOffTrigger", "wait 3", "state", "wait 25", "state", "prefs");
+                "goto TapRunningTrigger", "goto TapRunningOffTrigger", "wait 3", "state", "wait 14", "state", "prefs");
             Assert.DoesNotContain("Rain Scenes", Host.After(output, "audio"));
             Assert.Contains("text rainSection1: The kettle is on and the tap will not stop dripping", First(output, "state"));
             Assert.Contains("text memorySection1: The tap is quiet now. The kitchen smells of rain", Host.After(output, "state"));

@@ -10,7 +10,7 @@ public class StarGazingTests
         {
             host.Saved("saveExists=1");
             string output = host.Run("click continueButton", "wait 2", "goto StarMapMoveTo", "look StarMap", "state",
-                "press INTERACT CONTINUE", "wait 20", "state", "axis LOOK HORIZONTAL 1", "wait 36", "state", "wait 24", "state", "prefs");
+                "press INTERACT CONTINUE", "wait 12", "state", "wait 8", "axis LOOK HORIZONTAL 1", "wait 36", "state", "wait 24", "state", "prefs");
 
             Assert.DoesNotContain("Exception", output);
             string[] states = output.Split("> state\n");
@@ -69,13 +69,13 @@ public class StarGazingTests
     public void SavedStarGazingChaptersContinueWhereTheyWere()
     {
         // as the debug menu's chapter buttons store them: 1 in the star scene, 2 just back, 3 back and moved on
-        Assert.Contains("text textPre1: Here is the map of the night sky.", Chapter("starmap=1", "wait 15", "state"));
+        Assert.Contains("text textPre1: Here is the map of the night sky.", Chapter("starmap=1", "wait 8", "state"));
         string back = Chapter("starmap=2", "wait 2", "state", "prefs");
         Assert.Contains("player: (-74.00, 5.50, 33.00)", back);
         Assert.Contains("StarmapFTG = 1", back);
         Assert.DoesNotContain("hoverText", Chapter("starmap=3", "wait 2", "goto StarMapMoveTo", "look StarMap", "state"));
 
-        Assert.Contains("text textPre1: The lens shows a darker sky.", Chapter("telescope=1", "wait 15", "state"));
+        Assert.Contains("text textPre1: The lens shows a darker sky.", Chapter("telescope=1", "wait 8", "state"));
         back = Chapter("telescope=2", "wait 6", "state", "prefs");
         Assert.Contains("text memorySection1: The study is quiet again.", back);
         Assert.Contains("TelescopeFTG = 1", back);
@@ -84,7 +84,7 @@ public class StarGazingTests
         Assert.DoesNotContain("memorySection1", later);
         Assert.Contains("timeDay = 15", later);
 
-        Assert.Contains("text textPre1: The tea swirls into a sky.", Chapter("teacup=1", "wait 15", "state"));
+        Assert.Contains("text textPre1: The tea swirls into a sky.", Chapter("teacup=1", "wait 8", "state"));
     }
 
     static string Chapter(string saved, params string[] commands)

@@ -62,7 +62,7 @@ public class TitleMenuTests
 
             // started again: the title and a new game speak it
             output = host.Run("state", "click newGameButton", "click areYouSureYesButton", "wait 1", "click beginButton", "wait 2",
-                "look Glasses", "press INTERACT CONTINUE", "wait 1", "press INTERACT CONTINUE", "wait 6", "state");
+                "look Glasses", "press INTERACT CONTINUE", "wait 1", "press INTERACT CONTINUE", "wait 3", "state");
             Assert.Contains("text newGameButtonText: Neues Spiel", output);
             Assert.Contains("text memorySection1: Wo habe ich sie hingelegt?", Host.After(output, "state"));
         }
