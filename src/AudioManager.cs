@@ -874,7 +874,7 @@ public class AudioManager : MonoBehaviour
     /// Gets the Event Instance, useful to check properties prior to branching
     /// </summary>
     /// <param name="eventName">A generic event type to reference</param>
-    /// <returns>Returns the eventInstance from a list of event instances</returns>
+    /// <returns>Returns the eventInstance from a list of event instances, or one with no handle when there is none</returns>
     public EventInstance GetEventInstance(Events eventName)
     {
         m_EventPathsDict.TryGetValue((int)eventName, out string eventPath);
@@ -882,7 +882,7 @@ public class AudioManager : MonoBehaviour
         EventInstance[] eventInstances;
         ErrorCheck(FMODUnity.RuntimeManager.StudioSystem.getEvent(eventPath, out eventDesc));
         ErrorCheck(eventDesc.getInstanceList(out eventInstances));
-        return eventInstances[0];
+        return eventInstances.Length > 0 ? eventInstances[0] : new EventInstance();
     }
 
     /// <summary>
@@ -897,6 +897,8 @@ public class AudioManager : MonoBehaviour
         PLAYBACK_STATE state;
         ErrorCheck(FMODUnity.RuntimeManager.StudioSystem.getEvent(eventPath, out eventDesc));
         ErrorCheck(eventDesc.getInstanceList(out eventInstances));
+        if (eventInstances.Length == 0)
+            return PLAYBACK_STATE.STOPPED;
         ErrorCheck(eventInstances[0].getPlaybackState(out state));
         return state;
     }
@@ -984,6 +986,8 @@ public class AudioManager : MonoBehaviour
 
         FMODUnity.RuntimeManager.StudioSystem.getEvent(eventPath, out eventDesc);
         ErrorCheck(eventDesc.getInstanceList(out eventInstances));
+        if (eventInstances.Length == 0)
+            return 0;
         return GetEventTimeLinePosition(eventInstances[0]);
     }
 
@@ -1008,7 +1012,8 @@ public class AudioManager : MonoBehaviour
         EventInstance[] eventInstances;
         FMODUnity.RuntimeManager.StudioSystem.getEvent(GetEventPath(eventName), out eventDesc);
         ErrorCheck(eventDesc.getInstanceList(out eventInstances));
-        SetEventTimeLinePosition(eventInstances[0], timelinePos);
+        if (eventInstances.Length > 0)
+            SetEventTimeLinePosition(eventInstances[0], timelinePos);
     }
 
     public uint GetEventInstanceLoopEndPoint(EventInstance eventInstance)
