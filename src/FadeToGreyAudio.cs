@@ -6,7 +6,8 @@ public class FadeToGreyAudio : MonoBehaviour
     public FirstPersonController fpc;
 
     public AnimationCurve animCurve;
-    public int detail = 500;
+    // The spectrum's length: a power of two from 64 to 8192, as GetSpectrumData needs.
+    public int detail = 512;
     public float amplitude = 0.1f;
     public float maxCutoff = 0.97f;
     private float previousCutoff = 0.5f;
