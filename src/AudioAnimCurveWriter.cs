@@ -62,8 +62,8 @@ public class AudioAnimCurveWriter : MonoBehaviour
 
                     }
                 }
-                // A frequency of exactly 1500 is replaced with the previous frame's frequency.
-                if(latchPoint.Frequency == 1500f)
+                // A frequency of exactly 1500 is replaced with the previous frame's frequency, if any.
+                if(latchPoint.Frequency == 1500f && freqArray.Count > 0)
                 {
                     latchPoint.Frequency = freqArray[freqArray.Count - 1].Frequency;
                 }
@@ -98,9 +98,8 @@ public class AudioAnimCurveWriter : MonoBehaviour
     
        else
         {
-            // AnimationCurve is a reference type, so both fields now share one curve, and the
-            // removals below change FFTCurve too.
-            AudioAnimation.frequenciesCurve = AudioAnimation.FFTCurve;
+            // A copy of the raw curve is thinned; FFTCurve keeps every recorded key.
+            AudioAnimation.frequenciesCurve = new AnimationCurve(AudioAnimation.FFTCurve.keys);
             for (int k = 1; k < AudioAnimation.frequenciesCurve.length - 2; k++)
             {
 

@@ -132,6 +132,7 @@ public class AudioSubManager : MonoBehaviour
                 break;
             }
         }
+        sr.Close();
         return texttoshow;
     }
 }

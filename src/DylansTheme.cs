@@ -25,11 +25,16 @@ public class DylansTheme : MonoBehaviour {
 	
     public void TurnOnMusic()
     {
-        if(!inSilencer) StartCoroutine(lerpAudio(0.0f, volume));
+        if(!inSilencer)
+        {
+            StopAllCoroutines();
+            StartCoroutine(lerpAudio(audioSource.volume, volume));
+        }
     }
     public void TurnOffMusic()
     {
-        StartCoroutine(lerpAudio(volume, 0.0f));
+        StopAllCoroutines();
+        StartCoroutine(lerpAudio(audioSource.volume, 0.0f));
     }
     public IEnumerator lerpAudio(float startVol, float endVol)
     {

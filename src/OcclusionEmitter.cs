@@ -104,7 +104,7 @@ public class OcclusionEmitter : StudioEventEmitter
         {
             UpdateTotalDensityOnRays();
 
-            if (totalDensityOnRays.Length > 0)
+            if (totalDensityOnRays.Length > 3)
             {
                 StopAllCoroutines();
                 float OcclusionLeftTarget = Mathf.Clamp((float)((totalDensityOnRays[0] + totalDensityOnRays[2]) * 10), 0f, 100f);
@@ -307,7 +307,7 @@ public class OcclusionEmitter : StudioEventEmitter
             OcclusionRight.start();
 
             UpdateTotalDensityOnRays();
-            if (totalDensityOnRays.Length > 0)
+            if (totalDensityOnRays.Length > 3)
             {
                 OcclusionLeft.setParameterValue("Intensity", (float)(totalDensityOnRays[0] + totalDensityOnRays[2]) * 10);
                 OcclusionRight.setParameterValue("Intensity", (float)(totalDensityOnRays[1] + totalDensityOnRays[3]) * 10);
