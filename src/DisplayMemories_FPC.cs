@@ -50,7 +50,6 @@ public class DisplayMemories_FPC : MonoBehaviour
     }
     private float x;
     private float y;
-    private int mIndex;
     public bool inRainScene;
     public RainScene rainScene;
     public float totalMemoryCharacters, durationMultiplier = 16f;
@@ -91,8 +90,7 @@ public class DisplayMemories_FPC : MonoBehaviour
 
         if(isRunning){
             if(currentMemoryIndex != memoryIndex){
-                mIndex = memoryIndex;
-                StartCoroutine(waitForPrevious());
+                StartCoroutine(waitForPrevious(memoryIndex));
             }
         }else if(!isRunning){
             currentMemoryIndex = memoryIndex;
@@ -139,7 +137,7 @@ public class DisplayMemories_FPC : MonoBehaviour
 
                     string trimmed = data_values[i].TrimStart('"').TrimEnd('"');
                     if(data_values[i].Contains("*")){
-                        trimmed = data_values[i].TrimStart('"').TrimStart('*');
+                        trimmed = trimmed.TrimStart('*');
                         sectionsA[(i - 1)].GetComponent<TextMeshProUGUI>().fontStyle = FontStyles.Italic;
                         sectionsHighlight[(i - 1)].GetComponent<TextMeshProUGUI>().fontStyle = FontStyles.Italic;
                     }
@@ -183,6 +181,7 @@ public class DisplayMemories_FPC : MonoBehaviour
                 break;
             }
         }
+        str.Close();
 
         StartCoroutine(masterText());     
         if (changeFPCSpeed){
@@ -197,12 +196,12 @@ public class DisplayMemories_FPC : MonoBehaviour
         }
     }
 
-    private IEnumerator waitForPrevious(){
+    private IEnumerator waitForPrevious(int memoryIndex){
         while(isRunning){
             yield return new WaitForEndOfFrame();
         }
-        Continue(mIndex);
-        currentMemoryIndex = mIndex;
+        Continue(memoryIndex);
+        currentMemoryIndex = memoryIndex;
     }
 
     // fade cloud vignette in/out

@@ -71,6 +71,19 @@ public class MemoryTests
     }
 
     [Fact]
+    public void MemoryTriggersReachedDuringAMemoryShowTheirMemoriesInTurn()
+    {
+        using (Host host = new Host())
+        {
+            string output = host.Run(NewGame("goto WhereAmITrigger", "goto DylanAreYouHereTrigger", "goto WhatWasIDoingTrigger",
+                "wait 7", "state", "wait 6", "state"));
+
+            Assert.Contains("text memorySection1: Dylan? Are you here?", Nth(output, "state", 1));
+            Assert.Contains("text memorySection1: What was I doing in here?", Nth(output, "state", 2));
+        }
+    }
+
+    [Fact]
     public void SavingThePositionShowsTheAutosaveIconForAMoment()
     {
         using (Host host = new Host())
