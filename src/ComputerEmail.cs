@@ -98,6 +98,7 @@ public class ComputerEmail : InteractableObject
                 }
             }
         }
+        reader.Close();
     }
 
     public void CheckForFadeOnStart()

@@ -32,6 +32,7 @@ public class ComputerTextLocalisation : MonoBehaviour {
 				break;
 			}
 		}
+		reader.Close();
 		return currentSubLocalised;
 	}
 

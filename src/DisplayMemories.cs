@@ -129,8 +129,7 @@ public class DisplayMemories : MonoBehaviour
         {
             if (currentMemoryIndex != memoryIndex)
             {
-                mIndex = memoryIndex;
-                StartCoroutine(waitForPrevious());
+                StartCoroutine(waitForPrevious(memoryIndex));
             }
         }
         else if (!isRunning)
@@ -141,7 +140,6 @@ public class DisplayMemories : MonoBehaviour
         }
     }
 
-    private int mIndex;
     void Continue(int memoryIndex)
     {
         numberOfSections = 0;
@@ -292,6 +290,7 @@ public class DisplayMemories : MonoBehaviour
                 break;
             }
         }
+        strReader.Close();
 
         if ((cloudVignettePre) && (sectionsA[0].name.Contains("Pre")))
         {
@@ -305,7 +304,7 @@ public class DisplayMemories : MonoBehaviour
         StartCoroutine(masterText());
     }
 
-    IEnumerator waitForPrevious()
+    IEnumerator waitForPrevious(int memoryIndex)
     {
         while (isRunning)
         {
@@ -313,8 +312,8 @@ public class DisplayMemories : MonoBehaviour
         }
 
         endIndex = 99;
-        Continue(mIndex);
-        currentMemoryIndex = mIndex;
+        Continue(memoryIndex);
+        currentMemoryIndex = memoryIndex;
     }
 
     IEnumerator masterText()

@@ -65,15 +65,13 @@ public class DisplayMemoriesOld : MonoBehaviour {
 
         if (isRunning)
         {
-            mIndex = memoryIndex;
-            StartCoroutine(waitForPrevious());
+            StartCoroutine(waitForPrevious(memoryIndex));
         }
         else
         {
             Continue(memoryIndex);
         }
     }
-    private int mIndex;
 
     void Continue(int memoryIndex)
     {
@@ -106,13 +104,13 @@ public class DisplayMemoriesOld : MonoBehaviour {
         return sum;
     }
 
-    IEnumerator waitForPrevious()
+    IEnumerator waitForPrevious(int memoryIndex)
     {
         while (isRunning)
         {
             yield return new WaitForEndOfFrame();
         }
-        Continue(mIndex);
+        Continue(memoryIndex);
     }
 
 	IEnumerator masterText ()
@@ -219,7 +217,8 @@ public class DisplayMemoriesOld : MonoBehaviour {
             yield return new WaitForEndOfFrame();
         }
 
-        if (currentList.Count - 1 == Index)
+        //masterText starts at most eight sections
+        if (Mathf.Min(currentList.Count, 8) - 1 == Index)
         {
             isRunning = false;
         }

@@ -67,8 +67,7 @@ public class DisplayMemories_Old2019 : MonoBehaviour {
         if (isRunning) {
 
             if (currentMemoryIndex != memoryIndex) {
-                mIndex = memoryIndex;
-                StartCoroutine(waitForPrevious());
+                StartCoroutine(waitForPrevious(memoryIndex));
             }
         }
         else if (!isRunning) {
@@ -87,7 +86,6 @@ public class DisplayMemories_Old2019 : MonoBehaviour {
             Continue(memoryIndex);
         }
     }
-    private int mIndex;
     [HideInInspector]
     public int currentMemoryIndex;
     string[] mlines;
@@ -96,7 +94,7 @@ public class DisplayMemories_Old2019 : MonoBehaviour {
     {
         if (!line.Contains("\""))
         {
-            line = line.Replace(',', ';');
+            line = line.Replace(',', '\t');
         }
         else
         {
@@ -112,7 +110,7 @@ public class DisplayMemories_Old2019 : MonoBehaviour {
             {
                 start_Idx = line.IndexOf('"', start);
                 stop_Idx = line.IndexOf('"', start_Idx + 1);
-                lineBuffer += line.Substring(start, start_Idx - start).Replace(',', ';');
+                lineBuffer += line.Substring(start, start_Idx - start).Replace(',', '\t');
                 lineBuffer += line.Substring(start_Idx, stop_Idx - start_Idx);
                 if (line.LastIndexOf('"', line.Length - 1) != line.IndexOf('"', start_Idx + 1))
                 {
@@ -125,7 +123,7 @@ public class DisplayMemories_Old2019 : MonoBehaviour {
             }
             if (stop_Idx < line.Length - 1)
             {
-                lineBuffer += line.Substring(stop_Idx + 1, line.Length - stop_Idx - 1).Replace(',', ';');
+                lineBuffer += line.Substring(stop_Idx + 1, line.Length - stop_Idx - 1).Replace(',', '\t');
             }
 
             line = lineBuffer;
@@ -144,7 +142,7 @@ public class DisplayMemories_Old2019 : MonoBehaviour {
 
         while ((line = reader.ReadLine()) != null)
         {
-            newSet = FormatCSV(line).Split(';');
+            newSet = FormatCSV(line).Split('\t');
 
             if (newSet[0].ToString() == memoryIndex.ToString())
             {
@@ -155,6 +153,11 @@ public class DisplayMemories_Old2019 : MonoBehaviour {
 
                     if (newSet[i].Length > 0)
                     {
+                        //an empty section before this one keeps its place with no hold
+                        while (duration.Count < i - 2)
+                        {
+                            duration.Add(0);
+                        }
                         duration.Add((newSet[i].TrimStart('"').TrimEnd('"')).Length / durationMultiplier);
                     }
                 }
@@ -164,7 +167,10 @@ public class DisplayMemories_Old2019 : MonoBehaviour {
         reader.Close();
 
 
-        StartCoroutine(masterText());
+        if (duration.Count > 0)
+        {
+            StartCoroutine(masterText());
+        }
 
 
 
@@ -183,12 +189,12 @@ public class DisplayMemories_Old2019 : MonoBehaviour {
         return sum;
     }
 
-    IEnumerator waitForPrevious() {
+    IEnumerator waitForPrevious(int memoryIndex) {
         while (isRunning) {
             yield return new WaitForEndOfFrame();
         }
-        Continue(mIndex);
-        currentMemoryIndex = mIndex;
+        Continue(memoryIndex);
+        currentMemoryIndex = memoryIndex;
     }
 
     IEnumerator cloudVignetteFade() {

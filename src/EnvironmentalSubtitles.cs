@@ -21,6 +21,7 @@ public static class EnvironmentalSubtitles
 				break;
 			}
 		}
+		reader.Close();
 		return currentSubLocalised;
 	}
 }

@@ -11,6 +11,7 @@ public class GlobalReferencesSceneSetup : MonoBehaviour {
         while((line = sr.ReadLine()) != null) {
             count++;
         }
+        sr.Close();
 
         GlobalReferences.numberOfLanguages = count;
     }

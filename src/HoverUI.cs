@@ -21,6 +21,7 @@ public static class HoverUI {
                 break;
             }
         }
+        reader.Close();
         return currentSubLocalised;
     }
 }
