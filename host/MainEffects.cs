@@ -74,7 +74,7 @@ static partial class Scenes
         Effect<SkyboxEffect>("SkyDome", mainScene, Vector3.zero);
         Effect<RecordSpin>("SpinningRecord", mainScene, RoomCentre(Rooms.Lounge) + new Vector3(-2, 0, 3)).axis = "y";
         Text note = Effect<Text>("JumbledNote", mainScene, RoomCentre(Rooms.Study) + new Vector3(3, 0, 3));
-        note.gameObject.Add<JumbleText>().mainContent = note.text = "The words will not stay where I left them";
+        note.gameObject.Add<JumbleText>().mainContent = note.text = "The words will not stay where I left them, there on the page";
         FadeToGreyAudio speaker = Effect<MeshRenderer>("Speaker", mainScene, RoomCentre(Rooms.Lounge) + new Vector3(3, 0, 3)).gameObject.Add<FadeToGreyAudio>();
         speaker.fpc = fpc;
         GameObject blocker = Effect<CheckIfPlayerInCollider>("DoorBlocker", mainScene, RoomCentre(Rooms.Bathroom) + new Vector3(0, 0, -4.5f)).gameObject;

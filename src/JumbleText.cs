@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -96,9 +97,13 @@ public class JumbleText : MonoBehaviour
 
         for (int i = 0; i < oldWords.Count; i++)
         {
-            stringBuilder = stringBuilder.Replace(oldWords[i], editedWords[i]);
+            //Put the edited word where the word stands whole in the main content, not inside a longer word or in another word's letters
+            foreach (Match match in Regex.Matches(mainContent, "(?<!\\w)" + Regex.Escape(selectedWords[i]) + "(?!\\w)"))
+            {
+                stringBuilder.Remove(match.Index, match.Length).Insert(match.Index, editedWords[i]);
+            }
 
-            //We also need to update old word with current scrambled word,so that it will scrambled further.
+            //Keep the current scrambled word.
             oldWords[i] = editedWords[i];
         }
 

@@ -38,7 +38,7 @@ public class EffectsTests
             host.Saved("saveExists=1");
             string output = host.Run("click continueButton", "wait 1", "inspect FlickeringLamp", "inspect SpinningRecord", "inspect Bauble",
                 "key Space", "wait 2", "state", "goto PorchTrigger", "inspect MirrorCamera", "goto DoorBlocker", "inspect DoorBlocker",
-                "inspect TranslatedSign", "inspect MirrorCamera");
+                "inspect TranslatedSign", "inspect MirrorCamera", "wait 40", "state");
             string later = host.Run("click continueButton", "wait 3", "inspect FlickeringLamp", "inspect SpinningRecord", "inspect Bauble");
             host.Saved("climaxHallway=2");
             string lounge = host.Run("click continueButton", "wait 1", "goto LoungeBegin", "wait 5", "look RecordPlayer", "press INTERACT CONTINUE",
@@ -47,8 +47,11 @@ public class EffectsTests
 
             foreach (string effect in new[] { "FlickeringLamp", "SpinningRecord", "Bauble" })
                 Assert.NotEqual(Host.After(output, "inspect " + effect), Host.After(later, "inspect " + effect));
-            Assert.Contains("text JumbledNote:", Host.After(output, "state"));
-            Assert.DoesNotContain("The words will not stay where I left them", Host.After(output, "state"));
+            string jumbled = output.Split("> state\n")[1];
+            Assert.Contains("text JumbledNote:", jumbled);
+            Assert.DoesNotContain("The words will not stay where I left them", jumbled);
+            // once unjumbled the note reads as written, though "the" stands inside "them" and "there", and "on" turned about is the "no" of "not"
+            Assert.Contains("text JumbledNote: The words will not stay where I left them, there on the page", Host.After(output, "state"));
             Assert.Contains("collider BoxCollider enabled False", Host.After(output, "inspect DoorBlocker"));
             Assert.Contains("active False", Host.After(output, "inspect TranslatedSign"));
             // the mirror's camera turns as the player moves along its wall
