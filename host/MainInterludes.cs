@@ -208,7 +208,6 @@ static partial class Scenes
         Light light = Build.Obj<Light>(name, parent);
         light.range = 12;
         lightingCycles.houseLights.Add(light);
-        lightingCycles.houseLightIntensities.Add(light.intensity);
         return light;
     }
 

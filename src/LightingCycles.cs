@@ -59,7 +59,7 @@ public class LightingCycles : MonoBehaviour
 	public List<CalenderDate> calenderDates = new List<CalenderDate>();
 
 	// Use this for initialization
-	void Start ()
+	void Awake ()
     {
 		if (timeOfDay == 0.0f)
         {
@@ -128,7 +128,7 @@ public class LightingCycles : MonoBehaviour
 		{
 			foreach (Light l in spotlights)
 			{
-				if(l.gameObject)
+				if(l)
 					l.intensity = spotlightIntensityCurve.Evaluate(timeOfDay / 24.0f);
 			}
 		}
@@ -136,7 +136,7 @@ public class LightingCycles : MonoBehaviour
 		//house lights
 		for (int i = 0; i < houseLights.Count; i++)
 		{
-            if(houseLights[i].gameObject)
+            if(houseLights[i])
 			    houseLights[i].intensity = houseLightIntensities[i] * houseLightIntensityCurve.Evaluate(timeOfDay / 24.0f);
 		}
 		
@@ -146,7 +146,7 @@ public class LightingCycles : MonoBehaviour
             sun.GetComponent<Light>().color = nightLight;
 			foreach (Light l in spotlights)
 			{
-				if (l.gameObject)
+				if (l)
 					l.color = nightLight;
 			}
 		}
@@ -156,7 +156,7 @@ public class LightingCycles : MonoBehaviour
 
 			foreach (Light l in spotlights)
 			{
-				if (l.gameObject)
+				if (l)
 					l.color = Color.Lerp(nightLight, morningLight, timeOfDay / 6.0f);
 			}
 
@@ -168,7 +168,7 @@ public class LightingCycles : MonoBehaviour
 
 			foreach (Light l in spotlights)
 			{
-				if (l.gameObject)
+				if (l)
 					l.color = morningLight;
 			}
 			skyboxCloudMaterial.SetColor("_Color", morningClouds);
@@ -179,7 +179,7 @@ public class LightingCycles : MonoBehaviour
 
 			foreach (Light l in spotlights)
 			{
-				if (l.gameObject)
+				if (l)
 					l.color = Color.Lerp(morningLight, middayLight, (timeOfDay - 6.0f) / 6.0f);
 			}
 
@@ -191,7 +191,7 @@ public class LightingCycles : MonoBehaviour
 
 			foreach (Light l in spotlights)
 			{
-				if (l.gameObject)
+				if (l)
 					l.color = middayLight;
 			}
 			skyboxCloudMaterial.SetColor("_Color", middayClouds);
@@ -203,7 +203,7 @@ public class LightingCycles : MonoBehaviour
 
 			foreach (Light l in spotlights)
 			{
-				if (l.gameObject)
+				if (l)
 					l.color = Color.Lerp(middayLight, eveningLight, (timeOfDay - 12.0f) / 6.0f);
 			}
 
@@ -215,7 +215,7 @@ public class LightingCycles : MonoBehaviour
 
 			foreach (Light l in spotlights)
 			{
-				if (l.gameObject)
+				if (l)
 					l.color = eveningLight;
 			}
 			skyboxCloudMaterial.SetColor("_Color", eveningClouds);
@@ -226,7 +226,7 @@ public class LightingCycles : MonoBehaviour
 
 			foreach (Light l in spotlights)
 			{
-				if (l.gameObject)
+				if (l)
 					l.color = Color.Lerp(eveningLight, nightLight, (timeOfDay - 18.0f) / 6.0f);
 			}
 			skyboxCloudMaterial.SetColor("_Color", Color.Lerp(eveningClouds, nightClouds, (timeOfDay - 18.0f) / 6.0f));
@@ -235,11 +235,14 @@ public class LightingCycles : MonoBehaviour
 
     public IEnumerator lerpLighting(int hourStart, int minuteStart, int hourEnd, int minuteEnd, float rate, int day, int month, int year, bool setTimeAtEnd)
     {
-        if (hourEnd > hourStart)
+        if (hourEnd != hourStart || minuteEnd != minuteStart)
         {
             float i = 0.0f;
             float TODStart = hourStart + (minuteStart / 60.0f);
             float TODEnd = hourEnd + (minuteEnd / 60.0f);
+            // a time-lapse runs forwards: one that ends at an earlier time of day runs through midnight
+            if (TODEnd < TODStart)
+                TODEnd += 24.0f;
 
             while (i < 1.0f)
             {
@@ -251,6 +254,8 @@ public class LightingCycles : MonoBehaviour
                 }
 
                 timeOfDay = Mathf.Lerp(TODStart, TODEnd, i);
+                if (timeOfDay > 24.0f)
+                    timeOfDay -= 24.0f;
                 ChangeLighting();
                 yield return new WaitForEndOfFrame();
             }

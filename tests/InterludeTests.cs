@@ -29,7 +29,8 @@ public class InterludeTests
             Assert.Contains("paused True", sitting);
             // the blink on sitting down has opened again
             Assert.Contains("_DissolveAmount 0.000", Host.After(output, "inspect Blink"));
-            Assert.Contains("timeHour = 17", output);
+            // the chessboard's time-lapse runs on to its end time, through midnight from after the flashback
+            Assert.Contains("timeHour = 17\ntimeMinute = 40", output);
             Assert.Contains("text memorySection1: One more game, I said.", states[2]);
             Assert.Contains("text memorySection1: I folded the letters away again.", states[3]);
             string dinner = states[4];
@@ -87,6 +88,7 @@ public class InterludeTests
                 "goto ChairLookAt", "look Chair", "press INTERACT CONTINUE", "wait 18", "press INTERACT CONTINUE", "wait 1",
                 "look Computer", "press INTERACT CONTINUE", "wait 1", "state"));
             Assert.Contains("text computerTime: 6:24 12/07/2001", Host.After(output, "state"));
+            Assert.DoesNotContain("Exception", output);
         }
         using (Host host = new Host())
         {
