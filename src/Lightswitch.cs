@@ -20,6 +20,7 @@ public class Lightswitch : InteractableObject
         {
 			hoverDisplayName = HoverUI.GetText (SwitchOffStringIndex);
 			lightOn = true;
+            lamp.SetActive(true);
             if (lightBulb)
                 lightBulb.GetComponent<Renderer>().material.SetFloat("_EmitStrength", EmissionStrength);
             if (lightswitch)
