@@ -53,8 +53,8 @@ public class MeshWarp : InteractableObject
 
         if (warpedBool == true)
         {
-            vertices = oldVertices;
-            uv = oldUV;
+            vertices = oldVertices.Clone() as Vector3[];
+            uv = oldUV.Clone() as Vector2[];
 
             while (i < 1.0f)
             {
@@ -78,8 +78,8 @@ public class MeshWarp : InteractableObject
         }
         else
         {
-            vertices = newVertices;
-            uv = newUV;
+            vertices = newVertices.Clone() as Vector3[];
+            uv = newUV.Clone() as Vector2[];
 
             while (i < 1.0f)
             {
