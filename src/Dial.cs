@@ -54,13 +54,15 @@ public class Dial : MonoBehaviour
 
     public void TurnDialClockwise()
     {
-        dial.transform.Rotate(new Vector3(0, 0, -3));
+        if (slider.value < slider.maxValue)
+            dial.transform.Rotate(new Vector3(0, 0, -3));
         slider.value += 1;
     }
 
     public void TurnDialAnticlockwise()
     {
-        dial.transform.Rotate(new Vector3(0, 0, 3));
+        if (slider.value > slider.minValue)
+            dial.transform.Rotate(new Vector3(0, 0, 3));
         slider.value -= 1;
     }
 

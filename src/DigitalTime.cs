@@ -20,11 +20,11 @@ public class DigitalTime : MonoBehaviour
         // Twelve-hour display with no AM or PM marker: hour 20 shows as 8.
         if(hour < 12)
         {
-            trueHour = hour.ToString();
+            trueHour = (hour == 0 ? 12 : hour).ToString();
         }
         else
         {
-            trueHour = (hour - 12).ToString();
+            trueHour = (hour == 12 ? 12 : hour - 12).ToString();
         }
 
         string trueDay = string.Empty;

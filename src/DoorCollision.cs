@@ -3,12 +3,14 @@ using UnityEngine;
 public class DoorCollision : MonoBehaviour
 {
     public bool collision;
+    int inside;
 
     // if an object collides with the trigger
     private void OnTriggerEnter(Collider col)
     {
         if (col != null)
         {
+            inside++;
             collision = true;
         }
     }
@@ -17,7 +19,8 @@ public class DoorCollision : MonoBehaviour
     {
         if (col != null)
         {
-            collision = false;
+            inside--;
+            collision = inside > 0;
         }
     }
 

@@ -35,10 +35,10 @@ public class LightFlickerEffect : MonoBehaviour
     /// </summary>
     public void Reset()
     {
-        smoothQueue.Clear();
+        smoothQueue?.Clear();
         lastSum = 0;
 
-		smoothQueueRange.Clear();
+		smoothQueueRange?.Clear();
 		lastSumRange = 0;
 
 	}
