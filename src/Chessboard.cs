@@ -172,6 +172,9 @@ public class Chessboard : InteractableObject
         {
             uiHints.FadeInHints(false, false, false, true, false);
         }
-        audioSubtitle.showAudioSub(subBox, audioSubIndex, audioSubWaitForSeconds);
+        if (audioSubtitle != null)
+        {
+            audioSubtitle.showAudioSub(subBox, audioSubIndex, audioSubWaitForSeconds);
+        }
     }
 }

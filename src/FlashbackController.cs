@@ -171,7 +171,7 @@ public class FlashbackController : InteractableObject
                 seventiesMeshRenderers.Add(rend);
 
                 //Swaps text for blend texture
-                if (rend.gameObject.GetComponent<FadeToGrey>() && rend.gameObject.GetComponent<FadeToGrey>().FTGNormalMaterial)
+                if (rend.gameObject.GetComponent<FadeToGrey>() && rend.gameObject.GetComponent<FadeToGrey>().FTGTransparentMaterial)
                 {
                     rend.material = rend.gameObject.GetComponent<FadeToGrey>().FTGTransparentMaterial;
                 }
@@ -260,7 +260,7 @@ public class FlashbackController : InteractableObject
     {
         if (saveFTG && PlayerPrefs.HasKey(FTGobject.ToString()))
         {
-            fadeMaterials = GameObject.FindGameObjectsWithTag(this.gameObject.tag);
+            fadeMaterials = GameObject.FindGameObjectsWithTag(tagName);
 
             foreach (GameObject obj in fadeMaterials)
             {
@@ -779,7 +779,10 @@ public class FlashbackController : InteractableObject
 
         foreach (MeshRenderer rend1 in rend)
         {
-            rend1.material.SetTexture("_SecondTex", rend1.gameObject.GetComponent<FadeToGrey>().seventiesTexture);
+            if (rend1.gameObject.GetComponent<FadeToGrey>())
+            {
+                rend1.material.SetTexture("_SecondTex", rend1.gameObject.GetComponent<FadeToGrey>().seventiesTexture);
+            }
         }
 
         i = 0;

@@ -72,7 +72,7 @@ public class Lounge : MonoBehaviour
         foreach (MeshRenderer mR in transparentMeshes)
         {
             mR.shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
-            if (mR.gameObject.GetComponent<FadeToGrey>().FTGTransparentMaterial)
+            if (mR.gameObject.GetComponent<FadeToGrey>() && mR.gameObject.GetComponent<FadeToGrey>().FTGTransparentMaterial)
             {
                 mR.material = mR.gameObject.GetComponent<FadeToGrey>().FTGTransparentMaterial;
                 if (mR.gameObject.GetComponent<FadeToGrey>())
@@ -110,7 +110,7 @@ public class Lounge : MonoBehaviour
             }
             foreach (MeshRenderer mR in transparentMeshes)
             {
-                if (mR.gameObject.GetComponent<FadeToGrey>().FTGNormalMaterial)
+                if (mR.gameObject.GetComponent<FadeToGrey>() && mR.gameObject.GetComponent<FadeToGrey>().FTGNormalMaterial)
                 {
                     mR.material = mR.gameObject.GetComponent<FadeToGrey>().FTGNormalMaterial;
                     if (mR.gameObject.GetComponent<FadeToGrey>())

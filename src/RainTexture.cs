@@ -39,17 +39,13 @@ public class RainTexture : MonoBehaviour {
     public Color nxny = new Color(1f,1f,1f);
 
 
-    /// <summary>
-    /// Current radius, shared by every DrawCircles coroutine that is running.
-    /// </summary>
-    private int r = 1;
     private bool complete = true;
 
     void Start ()
     {   
         colours = new Color32[(width * height)];
 
-        texture = new Texture2D(1024, 1024);
+        texture = new Texture2D(width, height);
 
         GameObject[] rainEffects = GameObject.FindGameObjectsWithTag("Rain");
 
@@ -181,7 +177,7 @@ public class RainTexture : MonoBehaviour {
 
     public IEnumerator DrawCircles(Texture2D tex, int x, int y, int radius)
     {
-        r = 1;
+        int r = 1;
         while (r < radius)
         {
             // The radius grows before each draw, so a target of 34 is drawn at 11, 21, 31 and 41.

@@ -26,12 +26,12 @@ public class SceneTransitions : MonoBehaviour
     [Header("Main Scene")]
     public List<GameObject> mainSceneObjects = new List<GameObject>();
     /// <summary>
-    /// Extra house objects hidden by startStarGazing1Scene and switched back on by each endSG
-    /// method.
+    /// Extra house objects hidden by startStarGazing1Scene and switched back on by endSG1.
     /// </summary>
     public List<GameObject> mainSceneS1ExtraObjects = new List<GameObject>();
     /// <summary>
-    /// Extra house objects hidden when the second or third stargazing scene starts.
+    /// Extra house objects hidden when the second or third stargazing scene starts, and switched
+    /// back on by endSG2 and endSG3Normal.
     /// </summary>
     public List<GameObject> mainSceneStargazing2_3ExtraObjects = new List<GameObject>();
     /// <summary>
@@ -291,9 +291,9 @@ public class SceneTransitions : MonoBehaviour
             mainSceneObjects[i].SetActive(true);
         }
 
-        for (int i = 0; i < mainSceneS1ExtraObjects.Count; i++)
+        for (int i = 0; i < mainSceneStargazing2_3ExtraObjects.Count; i++)
         {
-            mainSceneS1ExtraObjects[i].SetActive(true);
+            mainSceneStargazing2_3ExtraObjects[i].SetActive(true);
         }
 
         for (int i = 0; i < starScene2Objects.Count; i++)
@@ -311,9 +311,9 @@ public class SceneTransitions : MonoBehaviour
             mainSceneObjects[i].SetActive(true);
         }
 
-        for (int i = 0; i < mainSceneS1ExtraObjects.Count; i++)
+        for (int i = 0; i < mainSceneStargazing2_3ExtraObjects.Count; i++)
         {
-            mainSceneS1ExtraObjects[i].SetActive(true);
+            mainSceneStargazing2_3ExtraObjects[i].SetActive(true);
         }
 
         for (int i = 0; i < starScene3Objects.Count; i++)

@@ -38,7 +38,7 @@ public class StandCushion : InteractableObject {
         letter4.canInteractWith = false;
         newHeight = new Vector3 (0f, 0f, 0f);
         StartCoroutine (lerpLookAtY ());
-        if (letter1.interacted || letter2.interacted || letter3.interacted) {
+        if (letter1.interacted || letter2.interacted || letter3.interacted || letter4.interacted) {
             displayMemories.memoryDisplay (memory, false, 0.2f);
         }
         pauseMenu.canPause = false;

@@ -79,6 +79,12 @@ public class TelescopeMove : MonoBehaviour {
         currentDistance = ((Vector2)(currentConstellationPos.position - transform.position)).magnitude;
     }
 
+    private void OnDestroy() {
+        tempStarFoundInstance.release();
+        currentStarFoundSound.release();
+        previousStarFoundSound.release();
+    }
+
 
     public void AttachSoundToCurrentStar()
     {
@@ -203,7 +209,7 @@ public class TelescopeMove : MonoBehaviour {
 
             AudioManager.instance.StopEventInstance(AudioManager.instance.Searching, FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             if (constNo < constallations.Count) {
-                currentConstellationPos = constallations[constNo].GetComponentInChildren<StarPulse>().transform;
+                currentConstellationPos = constallations[constNo].GetComponentInChildren<StarPulse>(true).transform;
                 AttachSoundToCurrentStar();
                 constallations[constNo].gameObject.SetActive(true);
                 currentConstellation++;

@@ -1,3 +1,6 @@
+using System.Globalization;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class LoungeGardenTests
@@ -11,7 +14,9 @@ public class LoungeGardenTests
             string output = host.Run("click continueButton", "wait 1", "goto LoungeBegin", "wait 1", "state", "wait 4",
                 "look RecordPlayer", "press INTERACT CONTINUE", "wait 12", "look RemembranceCard", "press INTERACT CONTINUE", "wait 2",
                 "press INTERACT CONTINUE", "wait 1", "state", "names", "wait 12", "look Newspaper", "press INTERACT CONTINUE", "wait 2",
-                "press INTERACT CONTINUE", "wait 19", "state", "wait 6", "state", "wait 10", "audio", "inspect GardenLight");
+                "press INTERACT CONTINUE", "wait 19", "state", "wait 6", "state", "wait 10", "audio", "inspect GardenLight",
+                "look ArgumentPhoto", "press INTERACT CONTINUE", "wait 2", "press INTERACT CONTINUE", "wait 20", "inspect RainWindow", "wait 5", "inspect RainWindow");
+            float[] wipe = Regex.Matches(output, "_CutTex mean ([0-9.]+)").Select(m => float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToArray();
 
             Assert.Contains("text subTextBottom: Dylan: You never listen to me.", output);
             Assert.Contains("text memorySection1: So many people came to say goodbye.", output);
@@ -21,6 +26,8 @@ public class LoungeGardenTests
             // then the garden doors swing open and the garden's light comes up
             Assert.Contains("event:/SFX/Non-Player/House Interaction/Doors/DoorSwingOpen PLAYING", Host.After(output, "audio"));
             Assert.DoesNotContain("range 0.000", Host.After(output, "inspect GardenLight"));
+            // after the argument's photo the window's rain wipe spreads, each drop growing to its own size
+            Assert.True(wipe[0] - wipe[1] > 0.01f, string.Join(" ", wipe));
             Assert.DoesNotContain("Exception", output);
         }
     }
