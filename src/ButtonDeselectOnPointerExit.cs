@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 /// Based on : forum.unity3d.com/threads/clear-selected-ui-button-with-mouse-after-click.455145/
 /// </summary>
 [RequireComponent(typeof(Selectable))]
-public class ButtonDeselectOnPointerExit : MonoBehaviour, IPointerEnterHandler, IDeselectHandler
+public class ButtonDeselectOnPointerExit : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IDeselectHandler
 {
     public void OnPointerEnter(PointerEventData eventData)
     {
@@ -21,7 +21,7 @@ public class ButtonDeselectOnPointerExit : MonoBehaviour, IPointerEnterHandler, 
     public void OnPointerExit(PointerEventData eventData)
     {
         // Deselect button that the mouse is no longer over, if no other input has selected it already
-        if (EventSystem.current.alreadySelecting && EventSystem.current.currentSelectedGameObject == this.gameObject)
+        if (!EventSystem.current.alreadySelecting && EventSystem.current.currentSelectedGameObject == this.gameObject)
         {
             EventSystem.current.SetSelectedGameObject(null);
         }
