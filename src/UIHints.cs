@@ -20,6 +20,10 @@ public class UIHints : MonoBehaviour
     //to quit instantly
     private bool forceQuit;
 
+    //running fade ins, stopped when the hints are hidden
+    private Coroutine hintsFadeIn;
+    private Coroutine controlsFadeIn;
+
     //delay in case a scene happens to close too quickly
     public bool hintsFullyFadedIn;
     public bool controlsHintsFullyFadedIn;
@@ -82,7 +86,7 @@ public class UIHints : MonoBehaviour
             imagesToFade.Add(controlsImage);
         }
 
-        StartCoroutine(fadeIn(imagesToFade, textsToFade));
+        hintsFadeIn = StartCoroutine(fadeIn(imagesToFade, textsToFade));
     }
     
     /// <summary>
@@ -154,7 +158,12 @@ public class UIHints : MonoBehaviour
             {
                 imagesToFade.Add(controlsImage);
             }
-            
+
+            //a fade in still running would bring back the hints faded out here
+            if (hintsFadeIn != null)
+            {
+                StopCoroutine(hintsFadeIn);
+            }
             StartCoroutine(fadeOut(imagesToFade, textsToFade));
         }
     }
@@ -283,7 +292,7 @@ public class UIHints : MonoBehaviour
         controlsHintsFullyFadedIn = false;
 
         //fade in the control hints
-        StartCoroutine(fadeInControls());
+        controlsFadeIn = StartCoroutine(fadeInControls());
     }
 
     //fade out controls
@@ -296,8 +305,13 @@ public class UIHints : MonoBehaviour
         //if we don't wanna fade them after
         if (!fade)
         {
-            //set to fully invisible
+            //stop a running fade in and set to fully invisible
+            if (controlsFadeIn != null)
+            {
+                StopCoroutine(controlsFadeIn);
+            }
             controlsImage.color = new Color(1, 1, 1, 0);
+            controlsHintsFullyFadedOut = true;
         }
         //fade out controls
         else
