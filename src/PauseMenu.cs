@@ -91,7 +91,10 @@ public class PauseMenu : MonoBehaviour
             }
         }
 
-        if (mainMenu.gameObject.activeSelf)
+        // The demo build shows its own menu and Resume button.
+        GameObject shownMenu = GlobalReferences.demo ? mainMenuDemo : mainMenu;
+        Button shownResumeButton = GlobalReferences.demo ? resumeButtonDemo : resumeButton;
+        if (shownMenu.gameObject.activeSelf)
         {
             if (InputReference.GetActiveController() == ControllerType.Joystick)
             {
@@ -99,8 +102,8 @@ public class PauseMenu : MonoBehaviour
                 // OnSelect(null) shows the button's selected look at once.
                 if (EventSystem.current.currentSelectedGameObject == null)
                 {
-                    resumeButton.Select();
-                    resumeButton.OnSelect(null);
+                    shownResumeButton.Select();
+                    shownResumeButton.OnSelect(null);
                 }
             }
         }
@@ -118,9 +121,10 @@ public class PauseMenu : MonoBehaviour
             AudioManager.instance.SetPauseSnapshot(true);
         }
 
-        AudioManager.instance.SetPauseBus(AudioManager.instance.GetBusPath(AudioManager.Busses.Dialogue), true);
+        if (AudioManager.instance)
+            AudioManager.instance.SetPauseBus(AudioManager.instance.GetBusPath(AudioManager.Busses.Dialogue), true);
 
-        if (AudioManager.instance.MenuMusic.hasHandle())
+        if (AudioManager.instance && AudioManager.instance.MenuMusic.hasHandle())
         {
             AudioManager.instance.PlayEvent(AudioManager.instance.MenuMusic);
             AudioManager.instance.MenuMusic.setParameterValue("Pause", 10f);
@@ -152,9 +156,10 @@ public class PauseMenu : MonoBehaviour
             AudioManager.instance.SetPauseSnapshot(true);
         }
 
-        AudioManager.instance.SetPauseBus(AudioManager.instance.GetBusPath(AudioManager.Busses.Dialogue), true);
+        if (AudioManager.instance)
+            AudioManager.instance.SetPauseBus(AudioManager.instance.GetBusPath(AudioManager.Busses.Dialogue), true);
 
-        if (AudioManager.instance.MenuMusic.hasHandle())
+        if (AudioManager.instance && AudioManager.instance.MenuMusic.hasHandle())
         {
             AudioManager.instance.PlayEvent(AudioManager.instance.MenuMusic);
             AudioManager.instance.MenuMusic.setParameterValue("Pause", 10f);
@@ -170,8 +175,8 @@ public class PauseMenu : MonoBehaviour
 
         if (InputReference.GetActiveController() == ControllerType.Joystick)
         {
-            resumeButton.Select();
-            resumeButton.OnSelect(null);
+            resumeButtonDemo.Select();
+            resumeButtonDemo.OnSelect(null);
         }
     }
 }
