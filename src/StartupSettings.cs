@@ -113,10 +113,10 @@ public class StartupSettings : MonoBehaviour
 
             //Returns blur to normal if "Go Straight To Game" selected.
             blurScript = fpc.GetComponentInChildren<BlurOptimized>();
-            // A save counts the same as turnOff: no blur, full walk speed, and hints that look
-            // input can dismiss. Only a fresh game without turnOff gets blur, startWalkSpeed (2.25
-            // against 4.5 by default) and firstTime true.
-            if (turnOff || PlayerPrefs.HasKey("saveExists"))
+            // A loaded save counts the same as turnOff: no blur, full walk speed, and hints that
+            // look input can dismiss. Only a fresh game (a demo build always starts one) without
+            // turnOff gets blur, startWalkSpeed (2.25 against 4.5 by default) and firstTime true.
+            if (turnOff || (!GlobalReferences.demo && PlayerPrefs.HasKey("saveExists")))
             {
                 blurScript.enabled = false;
 
