@@ -68,7 +68,7 @@ public class MenuLanguageSelection : MonoBehaviour
         GlobalReferences.languageNames.Clear();
         string line = string.Empty;
         string[] strArray = new string[2];
-        StreamReader sr = new StreamReader(Path.Combine(Application.streamingAssetsPath, "BIF-Menu - Language.csv"));
+        using StreamReader sr = new StreamReader(Path.Combine(Application.streamingAssetsPath, "BIF-Menu - Language.csv"));
         while ((line = sr.ReadLine()) != null)
         {
             strArray = CSVParser.FormatCSV(line).Split((char)';');

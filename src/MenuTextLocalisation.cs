@@ -18,7 +18,7 @@ public class MenuTextLocalisation : MonoBehaviour
     {
         string line = string.Empty;
         string[] strArray = new string[GlobalReferences.numberOfLanguages + 1];
-        StreamReader sr = new StreamReader(Path.Combine(Application.streamingAssetsPath, "BIF-Menu - Data.csv"));
+        using StreamReader sr = new StreamReader(Path.Combine(Application.streamingAssetsPath, "BIF-Menu - Data.csv"));
         while ((line = sr.ReadLine()) != null)
         {
             strArray = CSVParser.FormatCSV(line).Split((char)';');
