@@ -71,7 +71,7 @@ public class MenuLanguageSelection : MonoBehaviour
         using StreamReader sr = new StreamReader(Path.Combine(Application.streamingAssetsPath, "BIF-Menu - Language.csv"));
         while ((line = sr.ReadLine()) != null)
         {
-            strArray = CSVParser.FormatCSV(line).Split((char)';');
+            strArray = CSVParser.FormatCSV(line).Split(';');
             GlobalReferences.languageNames.Add(strArray[1].TrimStart('"').TrimEnd('"'));
         }
         GlobalReferences.numberOfLanguages = GlobalReferences.languageNames.Count;

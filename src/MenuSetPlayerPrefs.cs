@@ -56,7 +56,7 @@ public class MenuSetPlayerPrefs : MonoBehaviour
 
         if (PlayerPrefs.HasKey("graphicsQuality"))
         {
-            graphicsQuality.value = (float)PlayerPrefs.GetInt("graphicsQuality");
+            graphicsQuality.value = PlayerPrefs.GetInt("graphicsQuality");
         }
         else
         {

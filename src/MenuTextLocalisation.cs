@@ -21,7 +21,7 @@ public class MenuTextLocalisation : MonoBehaviour
         using StreamReader sr = new StreamReader(Path.Combine(Application.streamingAssetsPath, "BIF-Menu - Data.csv"));
         while ((line = sr.ReadLine()) != null)
         {
-            strArray = CSVParser.FormatCSV(line).Split((char)';');
+            strArray = CSVParser.FormatCSV(line).Split(';');
             if (strArray[0] == subIndex.ToString())
             {
                 line = strArray[GlobalReferences.language].TrimStart('"').TrimEnd('"');
