@@ -87,40 +87,24 @@ public static class InputReference {
     #region Horizontal and vertical look inputs
     public static float GetHorizontalLookInput()
     {
-        float leftAndRight = 0;
-
-        leftAndRight = player.GetAxis(LookHorizontal);
-
-        return leftAndRight;
+        return player.GetAxis(LookHorizontal);
     }
 
     public static float GetVerticalLookInput()
     {
-        float upAndDown = 0;
-
-        upAndDown = player.GetAxis(LookVertical);
-
-        return upAndDown;
+        return player.GetAxis(LookVertical);
     }
     #endregion
 
     #region Movement inputs
     public static float GetHorizontalMovementInput()
     {
-        float leftAndRight = 0;
-
-        leftAndRight = player.GetAxis(HorizontalMovement);
-
-        return leftAndRight;
+        return player.GetAxis(HorizontalMovement);
     }
 
     public static float GetVerticalMovementInput()
     {
-        float upAndDown = 0;
-
-        upAndDown = player.GetAxis(VerticalMovement);
-
-        return upAndDown;
+        return player.GetAxis(VerticalMovement);
     }
 
     #endregion

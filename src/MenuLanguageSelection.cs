@@ -57,9 +57,7 @@ public class MenuLanguageSelection : MonoBehaviour
     //placeholder, could in future check whether chosen language pack actually exists etc
     private bool CheckLanguageIsUsable(int language)
     {
-        bool usable = true;
-
-        return usable;
+        return true;
     }
 
     //reads language names from the top row of the translations csv file to populate the language options
