@@ -193,16 +193,16 @@ public class UIHints : MonoBehaviour
             t += Time.deltaTime * fadeInRate;
             if (images != null)
             {
-                foreach(Image i in images)
+                foreach(Image image in images)
                 {
-                    i.color = Color.Lerp(new Color(1, 1, 1, 0), new Color(1, 1, 1, 1), t);
+                    image.color = Color.Lerp(new Color(1, 1, 1, 0), new Color(1, 1, 1, 1), t);
                 }
             }
             if (texts != null)
             {
-                foreach(TextMeshProUGUI t2 in texts)
+                foreach(TextMeshProUGUI text in texts)
                 {
-                    t2.color = Color.Lerp(new Color(1, 1, 1, 0), new Color(1, 1, 1, 1), t);
+                    text.color = Color.Lerp(new Color(1, 1, 1, 0), new Color(1, 1, 1, 1), t);
                 }
             }
                 
@@ -249,16 +249,16 @@ public class UIHints : MonoBehaviour
             t += Time.deltaTime * fadeInRate;
             if (images != null)
             {
-                foreach (Image i in images)
+                foreach (Image image in images)
                 {
-                    i.color = Color.Lerp(new Color(1, 1, 1, 1), new Color(1, 1, 1, 0), t);
+                    image.color = Color.Lerp(new Color(1, 1, 1, 1), new Color(1, 1, 1, 0), t);
                 }
             }
             if (texts != null)
             {
-                foreach (TextMeshProUGUI t2 in texts)
+                foreach (TextMeshProUGUI text in texts)
                 {
-                    t2.color = Color.Lerp(new Color(1, 1, 1, 1), new Color(1, 1, 1, 0), t);
+                    text.color = Color.Lerp(new Color(1, 1, 1, 1), new Color(1, 1, 1, 0), t);
                 }
             }
 
