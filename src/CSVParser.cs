@@ -18,7 +18,7 @@ public static class CSVParser  {
             int openQuoteIndex = 0;     // Starting quote index.
             int closingQuoteIndex = 0;  // Ending quote index.
 
-            string noChange = String.Empty;
+            string formattedLine = String.Empty;
             while(!done) {
 
                 openQuoteIndex = line.IndexOf('"', startIndex);
@@ -27,11 +27,11 @@ public static class CSVParser  {
 
                 // Using the opening quote index, create a substring leading upto, BUT NOT
                 // INCLUDING that index.
-                noChange += line.Substring(startIndex, openQuoteIndex - startIndex).Replace(',', ';'); 
+                formattedLine += line.Substring(startIndex, openQuoteIndex - startIndex).Replace(',', ';'); 
 
                 // Using the opening quote index, create a substring leading to AND
                 // INCLUDING that index.
-                noChange += line.Substring(openQuoteIndex, closingQuoteIndex - openQuoteIndex);
+                formattedLine += line.Substring(openQuoteIndex, closingQuoteIndex - openQuoteIndex);
 
                 // Check to see if the current quoted string has another quoted string next to it.
                 // If yes, then we reset the starting quote index to the start of the next string (after a comma).
@@ -48,10 +48,10 @@ public static class CSVParser  {
             // Get last index before end for ending sentence
             if (closingQuoteIndex < line.Length - 1)
             {
-                noChange += line.Substring(closingQuoteIndex + 1, line.Length - closingQuoteIndex - 1).Replace(',', ';');
+                formattedLine += line.Substring(closingQuoteIndex + 1, line.Length - closingQuoteIndex - 1).Replace(',', ';');
             }
 
-            line = noChange;
+            line = formattedLine;
         }
         
 
