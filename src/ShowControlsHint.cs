@@ -26,7 +26,7 @@ public class ShowControlsHint : MonoBehaviour
         // Input that arrives before showControls sets waitingToMove is ignored.
         if (waitingToMove)
         {
-            if (isMouseKeyboard(e, firstTimePlayingGame) || isControlerInput(firstTimePlayingGame))
+            if (isMouseKeyboard(e, firstTimePlayingGame) || isControllerInput(firstTimePlayingGame))
             {
                 waitingToMove = false;
                 complete = true;
@@ -82,7 +82,7 @@ public class ShowControlsHint : MonoBehaviour
         return false;
     }
 
-    public bool isControlerInput (bool firstTime)
+    public bool isControllerInput (bool firstTime)
     {
         // Legacy Input buttons 0 to 19 of the first joystick; the movement and look axes below
         // come from the Rewired player.
