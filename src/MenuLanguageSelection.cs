@@ -39,18 +39,18 @@ public class MenuLanguageSelection : MonoBehaviour
     }
 
     //checks validity of a language option then changes the language for the entire game (stored in the "language" playerpref)
-    public void LanguageSelect(int l)
+    public void LanguageSelect(int languageIndex)
     {
-        if (CheckLanguageIsUsable(l))
+        if (CheckLanguageIsUsable(languageIndex))
         {
-            Debug.Log(GlobalReferences.languageNames[l] + " is usable");
-            SaveManager.SaveLanguagePreference(l + 1);
+            Debug.Log(GlobalReferences.languageNames[languageIndex] + " is usable");
+            SaveManager.SaveLanguagePreference(languageIndex + 1);
             GameObject backButton = GetComponentInChildren<MenuBack>().gameObject;
             backButton.GetComponentInChildren<TextMeshProUGUI>().text = backButton.GetComponentInChildren<MenuTextLocalisation>().GetText(backButton.GetComponentInChildren<MenuTextLocalisation>().menuTextIndex);
         }
         else
         {
-            Debug.Log(GlobalReferences.languageNames[l] + " is not usable");
+            Debug.Log(GlobalReferences.languageNames[languageIndex] + " is not usable");
         }
     }
 
