@@ -39,27 +39,25 @@ public class MenuLanguageSelection : MonoBehaviour
     }
 
     //checks validity of a language option then changes the language for the entire game (stored in the "language" playerpref)
-    public void LanguageSelect(int l)
+    public void LanguageSelect(int languageIndex)
     {
-        if (CheckLanguageIsUsable(l))
+        if (CheckLanguageIsUsable(languageIndex))
         {
-            Debug.Log(GlobalReferences.languageNames[l] + " is usable");
-            SaveManager.SaveLanguagePreference(l + 1);
+            Debug.Log(GlobalReferences.languageNames[languageIndex] + " is usable");
+            SaveManager.SaveLanguagePreference(languageIndex + 1);
             GameObject backButton = GetComponentInChildren<MenuBack>().gameObject;
             backButton.GetComponentInChildren<TextMeshProUGUI>().text = backButton.GetComponentInChildren<MenuTextLocalisation>().GetText(backButton.GetComponentInChildren<MenuTextLocalisation>().menuTextIndex);
         }
         else
         {
-            Debug.Log(GlobalReferences.languageNames[l] + " is not usable");
+            Debug.Log(GlobalReferences.languageNames[languageIndex] + " is not usable");
         }
     }
 
     //placeholder, could in future check whether chosen language pack actually exists etc
     private bool CheckLanguageIsUsable(int language)
     {
-        bool usable = true;
-
-        return usable;
+        return true;
     }
 
     //reads language names from the top row of the translations csv file to populate the language options
@@ -71,7 +69,7 @@ public class MenuLanguageSelection : MonoBehaviour
         using StreamReader sr = new StreamReader(Path.Combine(Application.streamingAssetsPath, "BIF-Menu - Language.csv"));
         while ((line = sr.ReadLine()) != null)
         {
-            strArray = CSVParser.FormatCSV(line).Split((char)';');
+            strArray = CSVParser.FormatCSV(line).Split(';');
             GlobalReferences.languageNames.Add(strArray[1].TrimStart('"').TrimEnd('"'));
         }
         GlobalReferences.numberOfLanguages = GlobalReferences.languageNames.Count;
