@@ -122,7 +122,7 @@ public class BlackHoleRug : MonoBehaviour {
 
             lerpRotation = Quaternion.Lerp(startLerpRotation, lookAt.transform.rotation, i);
 
-            fpc.m_MouseLook.ManualRotationUpdate(fpc.transform, fpc.GetComponentInChildren<Camera>().transform, (float)lerpRotation.eulerAngles.x, (float)lerpRotation.eulerAngles.y);
+            fpc.m_MouseLook.ManualRotationUpdate(fpc.transform, fpc.GetComponentInChildren<Camera>().transform, lerpRotation.eulerAngles.x, lerpRotation.eulerAngles.y);
 
 
             yield return new WaitForEndOfFrame();

@@ -173,7 +173,7 @@ public class DisplayMemories_FPC : MonoBehaviour
                         sectionsHighlight[(i-1)].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", -1 );
                     }
                     if(data_values[i].Length > 0){
-                        totalMemoryCharacters += ((float) trimmed.Length/ (float)durationMultiplier);
+                        totalMemoryCharacters += (trimmed.Length/ durationMultiplier);
                     }
                     sectionsA[(i - 1)].GetComponent<TextMeshProUGUI>().text = trimmed;
                     sectionsHighlight[(i - 1)].GetComponent<TextMeshProUGUI>().text = "<mark=#000000>" + trimmed;
@@ -307,7 +307,7 @@ public class DisplayMemories_FPC : MonoBehaviour
 
             if(t > .5f && !VOClipStarted && !forceQuit){
                 VOClipStarted = true;
-                VOLength = (float)voiceOver.PlayVOClip(currentMemoryIndex, Index) / 1000f;
+                VOLength = voiceOver.PlayVOClip(currentMemoryIndex, Index) / 1000f;
                 if(GlobalReferences.developerCommentaryEnabled){
                     foreach(CommentaryBubble bubble in FindObjectsOfType<CommentaryBubble>()){
                         if(bubble.isPlaying){
