@@ -57,7 +57,7 @@ public class ComputerEmail : InteractableObject
     void Start()
     {
         fpc = GameObject.FindGameObjectWithTag("Player").GetComponent<FirstPersonController>();
-        tagName = gameObject.tag.ToString();
+        tagName = gameObject.tag;
         CheckForFadeOnStart();
         ReadEmailsCSV();
     }

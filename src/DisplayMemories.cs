@@ -155,7 +155,7 @@ public class DisplayMemories : MonoBehaviour
         {
             string[] array = CSVParser.FormatCSV(line).Split(';');
 
-            if (array[0].ToString() == memoryIndex.ToString())
+            if (array[0] == memoryIndex.ToString())
             {
                 for (int i = 1; i < 9; i++)
                 {

@@ -144,7 +144,7 @@ public class DisplayMemories_Old2019 : MonoBehaviour {
         {
             newSet = FormatCSV(line).Split('\t');
 
-            if (newSet[0].ToString() == memoryIndex.ToString())
+            if (newSet[0] == memoryIndex.ToString())
             {
                 for (int i = 2; i < 9; i++)
                 {

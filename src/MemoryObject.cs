@@ -90,7 +90,7 @@ public class MemoryObject : InteractableObject
         }
         pauseMenu = fpc.pauseMenu;
 
-        tagName = tag.ToString();
+        tagName = tag;
         startupSettings = FindObjectOfType<StartupSettings>();
         displayMemories = startupSettings.displayMemories;
         vignetteScript = startupSettings.vignetteScript;
