@@ -121,8 +121,7 @@ public class DisplayMemories_FPC : MonoBehaviour
         string[] data_values = new string[8];
         while ((line = str.ReadLine()) != null)
         {
-            string l = CSVParser.FormatCSV(line);
-            data_values = l.Split(';');
+            data_values = CSVParser.FormatCSV(line).Split(';');
             if (data_values[0] == memoryIndex.ToString())
             {
                 for (int i = 1; i < 8; i++)
