@@ -67,9 +67,9 @@ public class ComputerEmail : InteractableObject
         string path = Path.Combine(Application.streamingAssetsPath, "BIF-Emails - Data.csv");
         StreamReader reader = new StreamReader(path);
 
-        string version = string.Empty;
+        string line = string.Empty;
         string[] rowSplit = new string[GlobalReferences.numberOfLanguages + 1];
-        version = reader.ReadLine();
+        line = reader.ReadLine();
 
         //For each email
         for (int i = 0; i < 4; i++)
@@ -77,8 +77,8 @@ public class ComputerEmail : InteractableObject
             //for each email parameter
             for (int j = 0; j < 4; j++)
             {
-                version = reader.ReadLine();
-                rowSplit = CSVParser.FormatCSV(version).Split(';');
+                line = reader.ReadLine();
+                rowSplit = CSVParser.FormatCSV(line).Split(';');
 
                 if (j == 0)
                 {
