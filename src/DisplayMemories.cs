@@ -153,19 +153,19 @@ public class DisplayMemories : MonoBehaviour
         string line = string.Empty;
         while ((line = strReader.ReadLine()) != null)
         {
-            string[] array = CSVParser.FormatCSV(line).Split(';');
+            string[] data = CSVParser.FormatCSV(line).Split(';');
 
-            if (array[0] == memoryIndex.ToString())
+            if (data[0] == memoryIndex.ToString())
             {
                 for (int i = 1; i < 9; i++)
                 {
-                    if (array[i] != string.Empty && array[i] != null)
+                    if (data[i] != string.Empty && data[i] != null)
                     {
                         numberOfSections++;
                     }
 
-                    sectionsA[i - 1].GetComponent<TextMeshProUGUI>().text = array[i].TrimStart('"').TrimEnd('"');
-                    sectionsHighlight[i - 1].GetComponent<TextMeshProUGUI>().text = array[i].TrimStart('"').TrimEnd('"');
+                    sectionsA[i - 1].GetComponent<TextMeshProUGUI>().text = data[i].TrimStart('"').TrimEnd('"');
+                    sectionsHighlight[i - 1].GetComponent<TextMeshProUGUI>().text = data[i].TrimStart('"').TrimEnd('"');
                     if (sectionsA[i - 1].GetComponent<TextMeshProUGUI>().text.Contains("Leela Auntie:"))
                     {
                         sectionsA[i - 1].GetComponent<TextMeshProUGUI>().text = sectionsA[i - 1].GetComponent<TextMeshProUGUI>().text.Replace("Leela Auntie: ", string.Empty);
@@ -256,7 +256,7 @@ public class DisplayMemories : MonoBehaviour
                     sectionsHighlight[i - 1].GetComponent<TextMeshProUGUI>().text = "<mark=#000000>" + sectionsA[i - 1].GetComponent<TextMeshProUGUI>().text;
 
 
-                    if ((array[i] == null) || (array[i].Length == 0))
+                    if ((data[i] == null) || (data[i].Length == 0))
                     {
                         sDone[i - 1] = true;
                         if (endIndex == 99)

@@ -138,27 +138,27 @@ public class DisplayMemories_Old2019 : MonoBehaviour {
 
         StreamReader reader = new StreamReader((Path.Combine(Application.streamingAssetsPath, "BIF-MemoryText.csv")));
         string line = string.Empty;
-        string[] newSet = new string[8];
+        string[] data = new string[8];
 
         while ((line = reader.ReadLine()) != null)
         {
-            newSet = FormatCSV(line).Split('\t');
+            data = FormatCSV(line).Split('\t');
 
-            if (newSet[0] == memoryIndex.ToString())
+            if (data[0] == memoryIndex.ToString())
             {
                 for (int i = 2; i < 9; i++)
                 {
 
-                    sectionsA[i-2].GetComponent<Text>().text = newSet[i].TrimStart('"').TrimEnd('"');
+                    sectionsA[i-2].GetComponent<Text>().text = data[i].TrimStart('"').TrimEnd('"');
 
-                    if (newSet[i].Length > 0)
+                    if (data[i].Length > 0)
                     {
                         //an empty section before this one keeps its place with no hold
                         while (duration.Count < i - 2)
                         {
                             duration.Add(0);
                         }
-                        duration.Add((newSet[i].TrimStart('"').TrimEnd('"')).Length / durationMultiplier);
+                        duration.Add((data[i].TrimStart('"').TrimEnd('"')).Length / durationMultiplier);
                     }
                 }
                 break;
