@@ -276,7 +276,7 @@ public class DisplayMemories_FPC : MonoBehaviour
     private IEnumerator animateText(int Index){
 
         float t = 0;
-        float lt = 0, llt = 0;
+        float fadeInValue = 0, fadeOutValue = 0;
 
         bool VOClipStarted = false;
         float VOLength = 0f;
@@ -316,36 +316,36 @@ public class DisplayMemories_FPC : MonoBehaviour
                 }
             }
 
-            lt = fadeIn.Evaluate(t);
+            fadeInValue = fadeIn.Evaluate(t);
 
             startColor = sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.GetColor("_FaceColor");
             startColor.a = 0f;
             endColor = sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.GetColor("_FaceColor");
             endColor.a = 1f;
 
-            sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetColor("_FaceColor", Color.Lerp(startColor,endColor, lt));
-            sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetColor("_FaceColor", Color.Lerp(startColor,endColor, lt));
+            sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetColor("_FaceColor", Color.Lerp(startColor,endColor, fadeInValue));
+            sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetColor("_FaceColor", Color.Lerp(startColor,endColor, fadeInValue));
             if(inRainScene){
-                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( -1, rainDilations[Index] ,lt ));
-                sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( -1, rainDilations[Index] ,lt ));
-                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0f,0.16f,lt));
+                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( -1, rainDilations[Index] ,fadeInValue ));
+                sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( -1, rainDilations[Index] ,fadeInValue ));
+                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0f,0.16f,fadeInValue));
             }else{
-                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( -1, 0 ,lt ));
-                sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( -1, 0 ,lt ));
-                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0f,0.16f,lt));
+                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( -1, 0 ,fadeInValue ));
+                sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( -1, 0 ,fadeInValue ));
+                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0f,0.16f,fadeInValue));
                 if(!highContrast){
                     sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_UnderlayDilate", -1 );
-                    sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineSoftness",Mathf.Lerp(0.35f,0f,lt));
+                    sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineSoftness",Mathf.Lerp(0.35f,0f,fadeInValue));
                 }
             }
 
             if(sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>()){
-                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetColor("_FaceColor",Color.Lerp(startColor,endColor, lt));
-                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_FaceDilate", Mathf.Lerp( -1, 0 ,lt ));
-                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0f,0.1f,lt));
+                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetColor("_FaceColor",Color.Lerp(startColor,endColor, fadeInValue));
+                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_FaceDilate", Mathf.Lerp( -1, 0 ,fadeInValue ));
+                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0f,0.1f,fadeInValue));
                 if(!inRainScene && !highContrast){
-                    sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_UnderlayDilate", Mathf.Lerp( 0, -1 ,lt ));
-                    sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_OutlineSoftness",Mathf.Lerp(0.35f,0f,lt));
+                    sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_UnderlayDilate", Mathf.Lerp( 0, -1 ,fadeInValue ));
+                    sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_OutlineSoftness",Mathf.Lerp(0.35f,0f,fadeInValue));
                 }
             }
             yield return new WaitForEndOfFrame();
@@ -366,36 +366,36 @@ public class DisplayMemories_FPC : MonoBehaviour
                 }
             }
 
-            llt = fadeOut.Evaluate(t);
+            fadeOutValue = fadeOut.Evaluate(t);
 
             startColor = sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.GetColor("_FaceColor");
             startColor.a = 1f;
             endColor = sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.GetColor("_FaceColor");
             endColor.a = 0f;
 
-            sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetColor("_FaceColor", Color.Lerp(startColor,endColor, llt));
-            sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetColor("_FaceColor", Color.Lerp(startColor,endColor, llt));
+            sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetColor("_FaceColor", Color.Lerp(startColor,endColor, fadeOutValue));
+            sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetColor("_FaceColor", Color.Lerp(startColor,endColor, fadeOutValue));
             if(inRainScene){
-                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( rainDilations[Index], -1 ,llt ));
-                sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( rainDilations[Index], -1 ,llt ));
-                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0.16f,0f,llt));
+                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( rainDilations[Index], -1 ,fadeOutValue ));
+                sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( rainDilations[Index], -1 ,fadeOutValue ));
+                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0.16f,0f,fadeOutValue));
             }else{
-                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( 0, -1 ,llt ));
-                sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( 0, -1 ,llt ));
-                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0.16f,0f,llt));
+                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( 0, -1 ,fadeOutValue ));
+                sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( 0, -1 ,fadeOutValue ));
+                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0.16f,0f,fadeOutValue));
                 if(!highContrast){
-                    sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_UnderlayDilate", Mathf.Lerp( 0, -1 ,llt ));
-                    sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineSoftness",Mathf.Lerp(0f,0.35f,llt));
+                    sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_UnderlayDilate", Mathf.Lerp( 0, -1 ,fadeOutValue ));
+                    sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineSoftness",Mathf.Lerp(0f,0.35f,fadeOutValue));
                 }
             }
 
             if(sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>()){
-                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetColor("_FaceColor",Color.Lerp(startColor,endColor, llt));
-                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_FaceDilate", Mathf.Lerp( 0, -1 ,llt ));
-                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0.1f,0f,llt));
+                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetColor("_FaceColor",Color.Lerp(startColor,endColor, fadeOutValue));
+                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_FaceDilate", Mathf.Lerp( 0, -1 ,fadeOutValue ));
+                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0.1f,0f,fadeOutValue));
                 if(!inRainScene && !highContrast){
-                    sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_UnderlayDilate", Mathf.Lerp( 0, -1 ,llt ));
-                    sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_OutlineSoftness",Mathf.Lerp(0f,0.35f,llt));
+                    sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_UnderlayDilate", Mathf.Lerp( 0, -1 ,fadeOutValue ));
+                    sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_OutlineSoftness",Mathf.Lerp(0f,0.35f,fadeOutValue));
                 }
             }
 
