@@ -321,11 +321,11 @@ public class MemoryObject : InteractableObject
 
                 if (IsAudioTrigger == true)
                 {
-                    FMOD.Studio.EventInstance thisCurrent = AudioManager.instance.SendPlayTrigger(triggerTarget);
+                    FMOD.Studio.EventInstance triggeredEvent = AudioManager.instance.SendPlayTrigger(triggerTarget);
 
                     if (gameObject.CompareTag("Trophy"))
                     {
-                        AudioManager.instance.Programme3d = thisCurrent;
+                        AudioManager.instance.Programme3d = triggeredEvent;
                     }
                 }
             }
