@@ -22,9 +22,9 @@ public class MemoryRain : MonoBehaviour
     public AnimationCurve animCurve;
     bool startMemoryFade;
     float fadeT;
-    float i;
+    float alpha;
     public ParticleSystemRenderer rend;
-    Color c;
+    Color tint;
 
     [Header("JumpCut Rain")]
     public FirstPersonController fpc;
@@ -38,7 +38,7 @@ public class MemoryRain : MonoBehaviour
     {
         // Grey tint with zero alpha, so the rain starts invisible; StartRain rebuilds this colour
         // for each new fade.
-        c = new Color(0.75f, 0.75f, 0.75f, 0.0f);
+        tint = new Color(0.75f, 0.75f, 0.75f, 0.0f);
 
         if (rainType == RainType.HALLWAY)
         {
@@ -55,14 +55,14 @@ public class MemoryRain : MonoBehaviour
         {
             // With rate 1 the curve is sampled in seconds; rate 2 walks it twice as fast.
             fadeT += Time.deltaTime * rate;
-            i = Mathf.Lerp(0f, 1f, animCurve.Evaluate(fadeT));
+            alpha = Mathf.Lerp(0f, 1f, animCurve.Evaluate(fadeT));
             
-            c.a = i;
-            rend.material.SetColor("_TintColor", c);
+            tint.a = alpha;
+            rend.material.SetColor("_TintColor", tint);
 
-            // Lerp clamps its weight to 0..1, so i is the curve value capped at 1, and the fade
+            // Lerp clamps its weight to 0..1, so alpha is the curve value capped at 1, and the fade
             // ends only once the curve reaches 1.
-            if (i >= 1f)
+            if (alpha >= 1f)
             {
                 startMemoryFade = false;
                 GetComponent<ParticleSystem>().Stop();
@@ -72,11 +72,11 @@ public class MemoryRain : MonoBehaviour
         if (startJumpCutFade)
         {
             fadeT += Time.deltaTime * rate;
-            i = Mathf.Lerp(0f, 1f, animCurve.Evaluate(fadeT));
-            c.a = i;
-            rend.material.SetColor("_TintColor", c);
+            alpha = Mathf.Lerp(0f, 1f, animCurve.Evaluate(fadeT));
+            tint.a = alpha;
+            rend.material.SetColor("_TintColor", tint);
 
-            if (i >= 1f)
+            if (alpha >= 1f)
             {
                 // Unlike memory rain, the particles keep playing after the fade reaches full
                 // opacity.
@@ -96,7 +96,7 @@ public class MemoryRain : MonoBehaviour
         {
             case RainType.MEMORY:
                 fadeT = 0.0f;
-                c = new Color(0.75f, 0.75f, 0.75f, 0.0f);
+                tint = new Color(0.75f, 0.75f, 0.75f, 0.0f);
                 startMemoryFade = true;
                 GetComponent<ParticleSystem>().Play();
                 break;
@@ -107,7 +107,7 @@ public class MemoryRain : MonoBehaviour
                 fpcPos.y = transform.position.y;
                 transform.position = fpcPos;
                 fadeT = 0.0f;
-                c = new Color(0.75f, 0.75f, 0.75f, 0.0f);
+                tint = new Color(0.75f, 0.75f, 0.75f, 0.0f);
                 startJumpCutFade = true;
                 GetComponent<ParticleSystem>().Play();
                 break;
