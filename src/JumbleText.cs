@@ -64,14 +64,14 @@ public class JumbleText : MonoBehaviour
         StartCoroutine(wordScramble());
     }
 
-    void ShuffleLetters(float percent)
+    void ShuffleLetters(float revealedLength)
     {
         editedWords.Clear();
 
         foreach (string word in selectedWords)
         {
             //words the reveal has already reached are kept as they are
-            if (mainContent.IndexOf(word) < percent)
+            if (mainContent.IndexOf(word) < revealedLength)
             {
                 editedWords.Add(word);
                 continue;
@@ -108,7 +108,7 @@ public class JumbleText : MonoBehaviour
         }
 
         //Restore the original characters over the last stretch of the revealed text
-        for (int j = Mathf.Max(0, (Mathf.FloorToInt(percent - 20))); j < percent; j++)
+        for (int j = Mathf.Max(0, (Mathf.FloorToInt(revealedLength - 20))); j < revealedLength; j++)
         {
             stringBuilder[j] = mainContent[j];
         }
