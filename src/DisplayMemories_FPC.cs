@@ -121,8 +121,7 @@ public class DisplayMemories_FPC : MonoBehaviour
         string[] data_values = new string[8];
         while ((line = str.ReadLine()) != null)
         {
-            string l = CSVParser.FormatCSV(line);
-            data_values = l.Split(';');
+            data_values = CSVParser.FormatCSV(line).Split(';');
             if (data_values[0] == memoryIndex.ToString())
             {
                 for (int i = 1; i < 8; i++)
@@ -173,7 +172,7 @@ public class DisplayMemories_FPC : MonoBehaviour
                         sectionsHighlight[(i-1)].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", -1 );
                     }
                     if(data_values[i].Length > 0){
-                        totalMemoryCharacters += ((float) trimmed.Length/ (float)durationMultiplier);
+                        totalMemoryCharacters += (trimmed.Length/ durationMultiplier);
                     }
                     sectionsA[(i - 1)].GetComponent<TextMeshProUGUI>().text = trimmed;
                     sectionsHighlight[(i - 1)].GetComponent<TextMeshProUGUI>().text = "<mark=#000000>" + trimmed;
@@ -277,7 +276,7 @@ public class DisplayMemories_FPC : MonoBehaviour
     private IEnumerator animateText(int Index){
 
         float t = 0;
-        float lt = 0, llt = 0;
+        float fadeInValue = 0, fadeOutValue = 0;
 
         bool VOClipStarted = false;
         float VOLength = 0f;
@@ -307,7 +306,7 @@ public class DisplayMemories_FPC : MonoBehaviour
 
             if(t > .5f && !VOClipStarted && !forceQuit){
                 VOClipStarted = true;
-                VOLength = (float)voiceOver.PlayVOClip(currentMemoryIndex, Index) / 1000f;
+                VOLength = voiceOver.PlayVOClip(currentMemoryIndex, Index) / 1000f;
                 if(GlobalReferences.developerCommentaryEnabled){
                     foreach(CommentaryBubble bubble in FindObjectsOfType<CommentaryBubble>()){
                         if(bubble.isPlaying){
@@ -317,36 +316,36 @@ public class DisplayMemories_FPC : MonoBehaviour
                 }
             }
 
-            lt = fadeIn.Evaluate(t);
+            fadeInValue = fadeIn.Evaluate(t);
 
             startColor = sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.GetColor("_FaceColor");
             startColor.a = 0f;
             endColor = sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.GetColor("_FaceColor");
             endColor.a = 1f;
 
-            sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetColor("_FaceColor", Color.Lerp(startColor,endColor, lt));
-            sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetColor("_FaceColor", Color.Lerp(startColor,endColor, lt));
+            sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetColor("_FaceColor", Color.Lerp(startColor,endColor, fadeInValue));
+            sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetColor("_FaceColor", Color.Lerp(startColor,endColor, fadeInValue));
             if(inRainScene){
-                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( -1, rainDilations[Index] ,lt ));
-                sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( -1, rainDilations[Index] ,lt ));
-                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0f,0.16f,lt));
+                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( -1, rainDilations[Index] ,fadeInValue ));
+                sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( -1, rainDilations[Index] ,fadeInValue ));
+                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0f,0.16f,fadeInValue));
             }else{
-                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( -1, 0 ,lt ));
-                sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( -1, 0 ,lt ));
-                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0f,0.16f,lt));
+                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( -1, 0 ,fadeInValue ));
+                sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( -1, 0 ,fadeInValue ));
+                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0f,0.16f,fadeInValue));
                 if(!highContrast){
                     sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_UnderlayDilate", -1 );
-                    sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineSoftness",Mathf.Lerp(0.35f,0f,lt));
+                    sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineSoftness",Mathf.Lerp(0.35f,0f,fadeInValue));
                 }
             }
 
             if(sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>()){
-                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetColor("_FaceColor",Color.Lerp(startColor,endColor, lt));
-                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_FaceDilate", Mathf.Lerp( -1, 0 ,lt ));
-                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0f,0.1f,lt));
+                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetColor("_FaceColor",Color.Lerp(startColor,endColor, fadeInValue));
+                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_FaceDilate", Mathf.Lerp( -1, 0 ,fadeInValue ));
+                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0f,0.1f,fadeInValue));
                 if(!inRainScene && !highContrast){
-                    sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_UnderlayDilate", Mathf.Lerp( 0, -1 ,lt ));
-                    sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_OutlineSoftness",Mathf.Lerp(0.35f,0f,lt));
+                    sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_UnderlayDilate", Mathf.Lerp( 0, -1 ,fadeInValue ));
+                    sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_OutlineSoftness",Mathf.Lerp(0.35f,0f,fadeInValue));
                 }
             }
             yield return new WaitForEndOfFrame();
@@ -367,36 +366,36 @@ public class DisplayMemories_FPC : MonoBehaviour
                 }
             }
 
-            llt = fadeOut.Evaluate(t);
+            fadeOutValue = fadeOut.Evaluate(t);
 
             startColor = sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.GetColor("_FaceColor");
             startColor.a = 1f;
             endColor = sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.GetColor("_FaceColor");
             endColor.a = 0f;
 
-            sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetColor("_FaceColor", Color.Lerp(startColor,endColor, llt));
-            sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetColor("_FaceColor", Color.Lerp(startColor,endColor, llt));
+            sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetColor("_FaceColor", Color.Lerp(startColor,endColor, fadeOutValue));
+            sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetColor("_FaceColor", Color.Lerp(startColor,endColor, fadeOutValue));
             if(inRainScene){
-                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( rainDilations[Index], -1 ,llt ));
-                sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( rainDilations[Index], -1 ,llt ));
-                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0.16f,0f,llt));
+                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( rainDilations[Index], -1 ,fadeOutValue ));
+                sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( rainDilations[Index], -1 ,fadeOutValue ));
+                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0.16f,0f,fadeOutValue));
             }else{
-                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( 0, -1 ,llt ));
-                sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( 0, -1 ,llt ));
-                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0.16f,0f,llt));
+                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( 0, -1 ,fadeOutValue ));
+                sectionsHighlight[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_FaceDilate", Mathf.Lerp( 0, -1 ,fadeOutValue ));
+                sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0.16f,0f,fadeOutValue));
                 if(!highContrast){
-                    sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_UnderlayDilate", Mathf.Lerp( 0, -1 ,llt ));
-                    sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineSoftness",Mathf.Lerp(0f,0.35f,llt));
+                    sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_UnderlayDilate", Mathf.Lerp( 0, -1 ,fadeOutValue ));
+                    sectionsA[Index].GetComponent<TextMeshProUGUI>().fontMaterial.SetFloat("_OutlineSoftness",Mathf.Lerp(0f,0.35f,fadeOutValue));
                 }
             }
 
             if(sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>()){
-                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetColor("_FaceColor",Color.Lerp(startColor,endColor, llt));
-                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_FaceDilate", Mathf.Lerp( 0, -1 ,llt ));
-                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0.1f,0f,llt));
+                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetColor("_FaceColor",Color.Lerp(startColor,endColor, fadeOutValue));
+                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_FaceDilate", Mathf.Lerp( 0, -1 ,fadeOutValue ));
+                sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_OutlineWidth",Mathf.Lerp(0.1f,0f,fadeOutValue));
                 if(!inRainScene && !highContrast){
-                    sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_UnderlayDilate", Mathf.Lerp( 0, -1 ,llt ));
-                    sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_OutlineSoftness",Mathf.Lerp(0f,0.35f,llt));
+                    sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_UnderlayDilate", Mathf.Lerp( 0, -1 ,fadeOutValue ));
+                    sectionsA[Index].GetComponentInChildren<TMP_SubMeshUI>().gameObject.GetComponent<TMP_SubMeshUI>().sharedMaterial.SetFloat("_OutlineSoftness",Mathf.Lerp(0f,0.35f,fadeOutValue));
                 }
             }
 

@@ -90,7 +90,7 @@ public class MemoryObject : InteractableObject
         }
         pauseMenu = fpc.pauseMenu;
 
-        tagName = tag.ToString();
+        tagName = tag;
         startupSettings = FindObjectOfType<StartupSettings>();
         displayMemories = startupSettings.displayMemories;
         vignetteScript = startupSettings.vignetteScript;
@@ -321,11 +321,11 @@ public class MemoryObject : InteractableObject
 
                 if (IsAudioTrigger == true)
                 {
-                    FMOD.Studio.EventInstance thisCurrent = AudioManager.instance.SendPlayTrigger(triggerTarget);
+                    FMOD.Studio.EventInstance triggeredEvent = AudioManager.instance.SendPlayTrigger(triggerTarget);
 
                     if (gameObject.CompareTag("Trophy"))
                     {
-                        AudioManager.instance.Programme3d = thisCurrent;
+                        AudioManager.instance.Programme3d = triggeredEvent;
                     }
                 }
             }
