@@ -107,8 +107,8 @@ public class OcclusionEmitter : StudioEventEmitter
             if (totalDensityOnRays.Length > 3)
             {
                 StopAllCoroutines();
-                float OcclusionLeftTarget = Mathf.Clamp((float)((totalDensityOnRays[0] + totalDensityOnRays[2]) * 10), 0f, 100f);
-                float OcclusionRightTarget = Mathf.Clamp((float)((totalDensityOnRays[1] + totalDensityOnRays[3]) * 10), 0f, 100f);
+                float OcclusionLeftTarget = Mathf.Clamp((totalDensityOnRays[0] + totalDensityOnRays[2]) * 10, 0f, 100f);
+                float OcclusionRightTarget = Mathf.Clamp((totalDensityOnRays[1] + totalDensityOnRays[3]) * 10, 0f, 100f);
                 float diff = Mathf.Abs(OcclusionLeftTarget - OcclusionRightTarget);
                 if(diff > 15f)
                 {
@@ -190,8 +190,7 @@ public class OcclusionEmitter : StudioEventEmitter
             
             distanceAlongTheEntirePath += (EmitterPath[i].position - EmitterPath[i + 1].position).magnitude;
         }
-        float total = ListenerToNextWaypoint + distanceAlongTheEntirePath;
-        return total;
+        return ListenerToNextWaypoint + distanceAlongTheEntirePath;
     }
 
     void MoveAudioEmitterAlongPath()
@@ -309,8 +308,8 @@ public class OcclusionEmitter : StudioEventEmitter
             UpdateTotalDensityOnRays();
             if (totalDensityOnRays.Length > 3)
             {
-                OcclusionLeft.setParameterValue("Intensity", (float)(totalDensityOnRays[0] + totalDensityOnRays[2]) * 10);
-                OcclusionRight.setParameterValue("Intensity", (float)(totalDensityOnRays[1] + totalDensityOnRays[3]) * 10);
+                OcclusionLeft.setParameterValue("Intensity", (totalDensityOnRays[0] + totalDensityOnRays[2]) * 10);
+                OcclusionRight.setParameterValue("Intensity", (totalDensityOnRays[1] + totalDensityOnRays[3]) * 10);
             }
             else
             {
