@@ -704,12 +704,12 @@ public class AudioManager : MonoBehaviour
     /// <returns>A boolean of true if paths match</returns>
     public bool IsMatchingEvent(EventInstance instance, Events eventName)
     {
-        string prefix;
-        m_EventPathsDict.TryGetValue((int)eventName, out prefix);
+        string expectedPath;
+        m_EventPathsDict.TryGetValue((int)eventName, out expectedPath);
         instance.getDescription(out EventDescription desc);
         string path;
         desc.getPath(out path);
-        return prefix == path;
+        return expectedPath == path;
     }
 
     /// <summary>
@@ -1123,12 +1123,12 @@ public class AudioManager : MonoBehaviour
     /// <summary>
     /// returns the larger of the current and final value of a parameter on an event instance
     /// </summary>
-    public float GetParameterValue(EventInstance eventName, string paramName)
+    public float GetParameterValue(EventInstance eventInstance, string paramName)
     {
         float initialValue;
         float finalValue;
 
-        eventName.getParameterValue(paramName, out initialValue, out finalValue);
+        eventInstance.getParameterValue(paramName, out initialValue, out finalValue);
         return initialValue > finalValue ? initialValue : finalValue;
     }
 
@@ -1143,17 +1143,17 @@ public class AudioManager : MonoBehaviour
     /// <summary>
     /// Set the paramateter per event instance (generic type)
     /// </summary>
-    public void SetParameterValue(EventInstance eventName, string paramName, float paramValue)
+    public void SetParameterValue(EventInstance eventInstance, string paramName, float paramValue)
     {
-        eventName.setParameterValue(paramName, paramValue);
+        eventInstance.setParameterValue(paramName, paramValue);
     }
 
     /// <summary>
     /// Needed to increment the speed of the curve over timeline for parameter speedMultiplier in the argument
     /// </summary>
-    public void IncreaseParameterValue(EventInstance eventName, string paramName, float amountToAdd)
+    public void IncreaseParameterValue(EventInstance eventInstance, string paramName, float amountToAdd)
     {
-        eventName.setParameterValue(paramName, GetParameterValue(eventName, paramName) + amountToAdd);
+        eventInstance.setParameterValue(paramName, GetParameterValue(eventInstance, paramName) + amountToAdd);
     }
     #endregion
 
