@@ -1385,8 +1385,7 @@ public class AudioManager : MonoBehaviour
 
     public float[][] GetSpectrumData(Events eventName, ref FMOD.DSP dsp, int bufferSize = 2048, FMOD.DSP_FFT_WINDOW windowType = FMOD.DSP_FFT_WINDOW.HANNING)
     {
-        float[][] spectralData;
-        IntPtr temp = new IntPtr();
+        IntPtr data = new IntPtr();
         uint userLength = 0;
 
         try
@@ -1401,12 +1400,10 @@ public class AudioManager : MonoBehaviour
             throw;
         }
 
-        ErrorCheck(dsp.getParameterData((int)FMOD.DSP_FFT.SPECTRUMDATA, out temp, out userLength));
+        ErrorCheck(dsp.getParameterData((int)FMOD.DSP_FFT.SPECTRUMDATA, out data, out userLength));
 
-        FMOD.DSP_PARAMETER_FFT fft = (FMOD.DSP_PARAMETER_FFT)Marshal.PtrToStructure(temp, typeof(FMOD.DSP_PARAMETER_FFT));
-        spectralData = fft.spectrum;
-
-        return spectralData;
+        FMOD.DSP_PARAMETER_FFT fft = (FMOD.DSP_PARAMETER_FFT)Marshal.PtrToStructure(data, typeof(FMOD.DSP_PARAMETER_FFT));
+        return fft.spectrum;
     }
 
     void FindOrCreateFFT(Events eventName, ref FMOD.DSP dsp, int bufferSize, FMOD.DSP_FFT_WINDOW windowType)
