@@ -1661,16 +1661,16 @@ public class AudioManager : MonoBehaviour
     int GetTotalEventInstancePlayingCountInBank(Banks bank)
     {
         int total = 0;
-        FMOD.Studio.Bank b;
-        FMODUnity.RuntimeManager.StudioSystem.getBank(GetBankPath(bank), out b);
+        FMOD.Studio.Bank studioBank;
+        FMODUnity.RuntimeManager.StudioSystem.getBank(GetBankPath(bank), out studioBank);
         FMOD.Studio.LOADING_STATE state;
-        b.getLoadingState(out state);
+        studioBank.getLoadingState(out state);
         if (state == FMOD.Studio.LOADING_STATE.LOADED)
         {
             int eventCount;
-            b.getEventCount(out eventCount);
+            studioBank.getEventCount(out eventCount);
             EventDescription[] eventDescriptions;
-            b.getEventList(out eventDescriptions);
+            studioBank.getEventList(out eventDescriptions);
             for (int i = 0; i < eventCount; i++)
             {
                 int instanceCount;
