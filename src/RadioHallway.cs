@@ -18,7 +18,7 @@ public class RadioHallway : InteractableObject
     public Material fadeToGreyLitTransparentWALL;
     public Material fadeToGreyLitTransparentSKIRTING;
 
-    float i = 1.0f;
+    float dissolveAmount = 1.0f;
     public float fadeRate = 1.0f;
     bool startFade = false;
 
@@ -53,18 +53,18 @@ public class RadioHallway : InteractableObject
     // Update is called once per frame
     void Update()
     {
-        if(startFade && i > 0.0f)
+        if(startFade && dissolveAmount > 0.0f)
         {    
-			i -= Time.deltaTime * fadeRate;
+			dissolveAmount -= Time.deltaTime * fadeRate;
 
-			if (i < 0.0f)
+			if (dissolveAmount < 0.0f)
 			{
-				i = 0.0f;
+				dissolveAmount = 0.0f;
 				startFade = false;
 			}
 
-			wallRenderer.material.SetFloat("_DissolveAmount", i);
-			skirtingRenderer.material.SetFloat("_DissolveAmount", i);
+			wallRenderer.material.SetFloat("_DissolveAmount", dissolveAmount);
+			skirtingRenderer.material.SetFloat("_DissolveAmount", dissolveAmount);
 		}
     }
 
