@@ -27,26 +27,26 @@ public class Subtitles : MonoBehaviour
 
     private string GetText(int subIndex)
     {
-        string temp = string.Empty;
+        string subtitle = string.Empty;
         string[] data = new string[GlobalReferences.numberOfLanguages + 1];
 
-        using (StreamReader inp_stm = new StreamReader(Path.Combine(Application.streamingAssetsPath, "BIF-ObjectSubtitles - Data.csv")))
+        using (StreamReader reader = new StreamReader(Path.Combine(Application.streamingAssetsPath, "BIF-ObjectSubtitles - Data.csv")))
         {
             //Moves to next line if not equal to null
-            while ((temp = inp_stm.ReadLine()) != null)
+            while ((subtitle = reader.ReadLine()) != null)
             {
                 //Splits file into a string array
-                data = CSVParser.FormatCSV(temp).Split(';');
+                data = CSVParser.FormatCSV(subtitle).Split(';');
 
                 //Loops through each line of data while comparing it to the int subIndex
                 if (data[0] == subIndex.ToString())
                 {
                     //Gets selected language subtitle (or order number)
-                    temp = data[GlobalReferences.language].TrimStart('"').TrimEnd('"');
+                    subtitle = data[GlobalReferences.language].TrimStart('"').TrimEnd('"');
                     break;
                 }
             }
         }
-        return temp;
+        return subtitle;
     }
 }
