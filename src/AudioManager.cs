@@ -704,12 +704,12 @@ public class AudioManager : MonoBehaviour
     /// <returns>A boolean of true if paths match</returns>
     public bool IsMatchingEvent(EventInstance instance, Events eventName)
     {
-        string prefix;
-        m_EventPathsDict.TryGetValue((int)eventName, out prefix);
+        string expectedPath;
+        m_EventPathsDict.TryGetValue((int)eventName, out expectedPath);
         instance.getDescription(out EventDescription desc);
         string path;
         desc.getPath(out path);
-        return prefix == path;
+        return expectedPath == path;
     }
 
     /// <summary>
@@ -1123,12 +1123,12 @@ public class AudioManager : MonoBehaviour
     /// <summary>
     /// returns the larger of the current and final value of a parameter on an event instance
     /// </summary>
-    public float GetParameterValue(EventInstance eventName, string paramName)
+    public float GetParameterValue(EventInstance eventInstance, string paramName)
     {
         float initialValue;
         float finalValue;
 
-        eventName.getParameterValue(paramName, out initialValue, out finalValue);
+        eventInstance.getParameterValue(paramName, out initialValue, out finalValue);
         return initialValue > finalValue ? initialValue : finalValue;
     }
 
@@ -1143,17 +1143,17 @@ public class AudioManager : MonoBehaviour
     /// <summary>
     /// Set the paramateter per event instance (generic type)
     /// </summary>
-    public void SetParameterValue(EventInstance eventName, string paramName, float paramValue)
+    public void SetParameterValue(EventInstance eventInstance, string paramName, float paramValue)
     {
-        eventName.setParameterValue(paramName, paramValue);
+        eventInstance.setParameterValue(paramName, paramValue);
     }
 
     /// <summary>
     /// Needed to increment the speed of the curve over timeline for parameter speedMultiplier in the argument
     /// </summary>
-    public void IncreaseParameterValue(EventInstance eventName, string paramName, float amountToAdd)
+    public void IncreaseParameterValue(EventInstance eventInstance, string paramName, float amountToAdd)
     {
-        eventName.setParameterValue(paramName, GetParameterValue(eventName, paramName) + amountToAdd);
+        eventInstance.setParameterValue(paramName, GetParameterValue(eventInstance, paramName) + amountToAdd);
     }
     #endregion
 
@@ -1385,8 +1385,7 @@ public class AudioManager : MonoBehaviour
 
     public float[][] GetSpectrumData(Events eventName, ref FMOD.DSP dsp, int bufferSize = 2048, FMOD.DSP_FFT_WINDOW windowType = FMOD.DSP_FFT_WINDOW.HANNING)
     {
-        float[][] spectralData;
-        IntPtr temp = new IntPtr();
+        IntPtr data = new IntPtr();
         uint userLength = 0;
 
         try
@@ -1401,12 +1400,10 @@ public class AudioManager : MonoBehaviour
             throw;
         }
 
-        ErrorCheck(dsp.getParameterData((int)FMOD.DSP_FFT.SPECTRUMDATA, out temp, out userLength));
+        ErrorCheck(dsp.getParameterData((int)FMOD.DSP_FFT.SPECTRUMDATA, out data, out userLength));
 
-        FMOD.DSP_PARAMETER_FFT fft = (FMOD.DSP_PARAMETER_FFT)Marshal.PtrToStructure(temp, typeof(FMOD.DSP_PARAMETER_FFT));
-        spectralData = fft.spectrum;
-
-        return spectralData;
+        FMOD.DSP_PARAMETER_FFT fft = (FMOD.DSP_PARAMETER_FFT)Marshal.PtrToStructure(data, typeof(FMOD.DSP_PARAMETER_FFT));
+        return fft.spectrum;
     }
 
     void FindOrCreateFFT(Events eventName, ref FMOD.DSP dsp, int bufferSize, FMOD.DSP_FFT_WINDOW windowType)
@@ -1664,16 +1661,16 @@ public class AudioManager : MonoBehaviour
     int GetTotalEventInstancePlayingCountInBank(Banks bank)
     {
         int total = 0;
-        FMOD.Studio.Bank b;
-        FMODUnity.RuntimeManager.StudioSystem.getBank(GetBankPath(bank), out b);
+        FMOD.Studio.Bank studioBank;
+        FMODUnity.RuntimeManager.StudioSystem.getBank(GetBankPath(bank), out studioBank);
         FMOD.Studio.LOADING_STATE state;
-        b.getLoadingState(out state);
+        studioBank.getLoadingState(out state);
         if (state == FMOD.Studio.LOADING_STATE.LOADED)
         {
             int eventCount;
-            b.getEventCount(out eventCount);
+            studioBank.getEventCount(out eventCount);
             EventDescription[] eventDescriptions;
-            b.getEventList(out eventDescriptions);
+            studioBank.getEventList(out eventDescriptions);
             for (int i = 0; i < eventCount; i++)
             {
                 int instanceCount;
