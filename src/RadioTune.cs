@@ -101,7 +101,7 @@ public class RadioTune : MonoBehaviour {
         }
     }
             
-    #region Manal Radio Control
+    #region Manual Radio Control
 
     void UpdateAudioSub(RadioStation station)
     {
