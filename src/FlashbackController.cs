@@ -578,7 +578,7 @@ public class FlashbackController : InteractableObject
         }
     }
 
-    public void FlasbackReturnToPresent()
+    public void FlashbackReturnToPresent()
     {
         lc.convertAndSetTime(TimeDate.postSeventiesHour, TimeDate.postSeventiesMinute, TimeDate.dayFour_15, TimeDate.startMonth, TimeDate.startYear);
         lc.ChangeLighting();

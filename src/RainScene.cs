@@ -211,8 +211,8 @@ public class RainScene : MonoBehaviour
         else if (rainScene == RainSceneSnippet.THREE)
         {
             currentRainScene = 3;
-            // Scene three also calls FlasbackReturnToPresent before its memory text appears.
-            flashbackController.FlasbackReturnToPresent();
+            // Scene three also calls FlashbackReturnToPresent before its memory text appears.
+            flashbackController.FlashbackReturnToPresent();
             displayMemories.memoryDisplay(memoryInt[2], false, 0.1f);
             audioSubtitle.showAudioSub(subBox, audioSubIndexCafe, audioSubWaitForSeconds, false, string.Empty);
         }
