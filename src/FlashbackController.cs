@@ -189,9 +189,9 @@ public class FlashbackController : InteractableObject
         //All disabled 70s objects
         for (int i = 0; i < seventiesObjDisable.Count; i++)
         {
-            foreach (MeshRenderer rend1 in seventiesObjDisable[i].GetComponentsInChildren<MeshRenderer>())
+            foreach (MeshRenderer rend in seventiesObjDisable[i].GetComponentsInChildren<MeshRenderer>())
             {
-                seventiesDisableMeshRenderers.Add(rend1);
+                seventiesDisableMeshRenderers.Add(rend);
             }
         }
 
@@ -235,9 +235,9 @@ public class FlashbackController : InteractableObject
         //All disabled day objects
         for (int i = 0; i < presentDayObjDisable.Count; i++)
         {
-            foreach (MeshRenderer rend2 in presentDayObjDisable[i].GetComponentsInChildren<MeshRenderer>())
+            foreach (MeshRenderer rend in presentDayObjDisable[i].GetComponentsInChildren<MeshRenderer>())
             {
-                presentDisableMeshRenderers.Add(rend2);
+                presentDisableMeshRenderers.Add(rend);
             }
         }
 
@@ -748,12 +748,12 @@ public class FlashbackController : InteractableObject
         pauseMenu.focusPaused = false;
     }
 
-    IEnumerator ColourSpreadFlashback(float r, List<MeshRenderer> rend)
+    IEnumerator ColourSpreadFlashback(float r, List<MeshRenderer> renderers)
     {
         float i = 0.0f;
         float fadeAmount = 0.0f;
 
-        foreach (MeshRenderer item in rend)
+        foreach (MeshRenderer item in renderers)
         {
             if (item.material.HasProperty("_Cutoff"))
             {
@@ -777,11 +777,11 @@ public class FlashbackController : InteractableObject
             }
         }
 
-        foreach (MeshRenderer rend1 in rend)
+        foreach (MeshRenderer rend in renderers)
         {
-            if (rend1.gameObject.GetComponent<FadeToGrey>())
+            if (rend.gameObject.GetComponent<FadeToGrey>())
             {
-                rend1.material.SetTexture("_SecondTex", rend1.gameObject.GetComponent<FadeToGrey>().seventiesTexture);
+                rend.material.SetTexture("_SecondTex", rend.gameObject.GetComponent<FadeToGrey>().seventiesTexture);
             }
         }
 
@@ -799,11 +799,11 @@ public class FlashbackController : InteractableObject
                 fadeAmount = 0.0f;
             }
 
-            foreach (MeshRenderer rend1 in rend)
+            foreach (MeshRenderer rend in renderers)
             {
-                if (rend1.material.HasProperty("_Cutoff"))
+                if (rend.material.HasProperty("_Cutoff"))
                 {
-                    rend1.material.SetFloat("_Cutoff", fadeAmount);
+                    rend.material.SetFloat("_Cutoff", fadeAmount);
                 }
             }
             yield return new WaitForEndOfFrame();
