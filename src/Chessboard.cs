@@ -37,7 +37,7 @@ public class Chessboard : InteractableObject
     public List<int> audioSubIndex = new List<int>();
     public List<int> audioSubWaitForSeconds = new List<int>();
     public int subBox = 1;
-    float i;
+    float lightProgress;
     void Start()
     {
         ambience = GetComponent<StudioEventEmitter>();
@@ -122,7 +122,7 @@ public class Chessboard : InteractableObject
     public void endSit()
     {
         sunSpin.StopSpinning();
-        i = 1;
+        lightProgress = 1;
         fpcAnimator.runtimeAnimatorController = Resources.Load("Player") as RuntimeAnimatorController;
         fpc.m_MouseLook.ManualRotationUpdate(fpc.transform, fpc.GetComponentInChildren<Camera>().transform, 0, -192.403f);
         pauseMenu.paused = false;
@@ -143,28 +143,28 @@ public class Chessboard : InteractableObject
 
     IEnumerator increaseLight()
     {
-        i = 0;
+        lightProgress = 0;
         Vector3 startVector = new Vector3(studyLight.gameObject.transform.localPosition.x, studyLight.gameObject.transform.localPosition.y, studyLight.gameObject.transform.localPosition.z);
         bool done = false;
         bool clockDone = false;
 
-        while (i < 1)
+        while (lightProgress < 1)
         {
-            if (i > 0.1f && done == false)
+            if (lightProgress > 0.1f && done == false)
             {
                 done = true;
                 sitting = true;
                 displayMemories.memoryDisplay(memoryToDisplay, true, 0.2f);
             }
-            if (i > 0.5f && clockDone == false)
+            if (lightProgress > 0.5f && clockDone == false)
             {
                 clockDone = true;
                 hourHand.run = true;
                 minuteHand.run = true;
             }
-            i += Time.deltaTime * 0.1f;
-            studyLight.range = Mathf.Lerp(0, 25, i);
-            startVector.x = Mathf.Lerp(5, -5, i);
+            lightProgress += Time.deltaTime * 0.1f;
+            studyLight.range = Mathf.Lerp(0, 25, lightProgress);
+            startVector.x = Mathf.Lerp(5, -5, lightProgress);
             studyLight.gameObject.transform.localPosition = startVector;
             yield return new WaitForEndOfFrame();
         }

@@ -32,18 +32,18 @@ public class VHSCamera : MonoBehaviour {
 
     public bool forceQuit;
 
-    float i;
+    float elapsedTime;
 
     void OnRenderImage(RenderTexture source, RenderTexture destination)
     {
-        i += Time.deltaTime;
+        elapsedTime += Time.deltaTime;
         
         material.SetFloat("_bwBlend", greyScaleStrength);
         material.SetFloat("_Strength", currentXStrength);
         material.SetFloat("_CutoutStrength", currentCutoutStrenth);
         material.SetFloat("_flickerSpeed", currentFlickerSpeed);
 
-        material.SetTextureOffset("_DisplacementTex", new Vector2(0, currentYOffsetSpeed * i));
+        material.SetTextureOffset("_DisplacementTex", new Vector2(0, currentYOffsetSpeed * elapsedTime));
 
         Graphics.Blit(source, destination, material);
     }
