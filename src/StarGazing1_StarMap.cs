@@ -98,17 +98,17 @@ public class StarGazing1_StarMap : MemoryObject
         cursor.enabled = false;
 
         {
-            float lerpTime1 = 0;
+            float zoomTime = 0;
 
             int startFov = 65;
             int endFov = 24;
-            while (lerpTime1 < 1)
+            while (zoomTime < 1)
             {
                 // At 0.4 per second the zoom from 65 to 24 degrees takes about 2.5 seconds, about
                 // 16.4 degrees a second. The curve maps the same 0 to 1 onto _DissolveAmount.
-                lerpTime1 += Time.deltaTime * 0.4f;
-                fpcCamera.GetComponent<Camera>().fieldOfView = Mathf.Lerp(startFov, endFov, lerpTime1);
-                cloudVignette.SetFloat("_DissolveAmount", cloudVignetteCurveIn.Evaluate(lerpTime1));
+                zoomTime += Time.deltaTime * 0.4f;
+                fpcCamera.GetComponent<Camera>().fieldOfView = Mathf.Lerp(startFov, endFov, zoomTime);
+                cloudVignette.SetFloat("_DissolveAmount", cloudVignetteCurveIn.Evaluate(zoomTime));
                 yield return new WaitForEndOfFrame();
             }
             SaveManager.Save_StarmapScene(fpc.transform.position, 1);
