@@ -518,17 +518,17 @@ public class StarGazingScene : MonoBehaviour
     }
 
     //OUTLINE - just simply fades the dang constellation in or out
-    public IEnumerator fadeInOutline(int x)
+    public IEnumerator fadeInOutline(int outlineIndex)
     {
         float i = 0;
-        constellationOutlines[x].gameObject.SetActive(true);
+        constellationOutlines[outlineIndex].gameObject.SetActive(true);
         while (i < 1f)
         {
             i += Time.deltaTime * 1f;
 
-            Color c = constellationOutlines[x].color;
+            Color c = constellationOutlines[outlineIndex].color;
             c.a = Mathf.Lerp(0, 1, i);
-            constellationOutlines[x].color = c;
+            constellationOutlines[outlineIndex].color = c;
             yield return new WaitForEndOfFrame();
         }
     }
