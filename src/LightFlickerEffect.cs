@@ -77,18 +77,15 @@ public class LightFlickerEffect : MonoBehaviour
 		// Calculate new smoothed average
 		if (lightSource)
         {
-            float value = lightSource.intensity;
-			value = lastSum / (float)smoothQueue.Count;
+            float value = lastSum / smoothQueue.Count;
             lightSource.intensity = Mathf.Lerp(lightSource.intensity, value, Time.deltaTime * rate);
 
-			float valueRange = lightSource.range;
-			valueRange = lastSumRange / (float)smoothQueueRange.Count;
+			float valueRange = lastSumRange / smoothQueueRange.Count;
 			lightSource.range = Mathf.Lerp(lightSource.range, valueRange, Time.deltaTime * rate);
 		}
         else if(spriteRenderer)
         {
-            float value = spriteRenderer.color.a;
-			value = lastSum / (float)smoothQueue.Count;
+            float value = lastSum / smoothQueue.Count;
             spriteRenderer.color = new Color(1, 1, 1, value);
         }
         
