@@ -190,7 +190,7 @@ public class TelescopeMove : MonoBehaviour {
             }
             else
             {
-                currentStarFoundSound.setParameterValue("StarCount", (float)(maxCount - (maxCount - currentCount) - 1));
+                currentStarFoundSound.setParameterValue("StarCount", maxCount - (maxCount - currentCount) - 1);
             }
             currentStarFoundSound.start();
             previousStarFoundSound.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
