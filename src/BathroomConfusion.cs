@@ -164,7 +164,7 @@ public class BathroomConfusion : MonoBehaviour
         }
 
         // Updates the lighting time
-        if (TimeDate.currentDay == 12)
+        if (TimeDate.currentDay == TimeDate.dayOne_12)
         {
             lc.convertAndSetTime(TimeDate.bathroomLoopHour, TimeDate.bathroomLoopMinute, TimeDate.dayTwo_13, TimeDate.startMonth, TimeDate.startYear);
         }
@@ -445,7 +445,7 @@ public class BathroomConfusion : MonoBehaviour
 
         audioSubtitle.showAudioSub(subBox, audioSubIndexAlarm, audioSubWaitForSeconds, true, "alarmClockPressed");
 
-        if (TimeDate.currentDay == 12) // Updates the lighting time
+        if (TimeDate.currentDay == TimeDate.dayOne_12) // Updates the lighting time
         {
             lc.convertAndSetTime(TimeDate.alarmClockHour, TimeDate.alarmClockMinute, TimeDate.dayTwo_13, TimeDate.startMonth, TimeDate.startYear);
         }

@@ -17,12 +17,12 @@ public class CalenderDate : MonoBehaviour
     public void UpdateDate(int date)
     {
         //use the given date to decide which texture to use
-        GetComponent<Renderer>().material.SetTexture("_MainTex", calenderDates[date-12]);
+        GetComponent<Renderer>().material.SetTexture("_MainTex", calenderDates[date - TimeDate.dayOne_12]);
 
         // The colour texture set is optional and skipped when empty.
         if(calenderDatesColour.Count > 0)
         {
-            GetComponent<Renderer>().material.SetTexture("_SecondTex", calenderDatesColour[date-12]);
+            GetComponent<Renderer>().material.SetTexture("_SecondTex", calenderDatesColour[date - TimeDate.dayOne_12]);
         }
 
         //environmentalText_LookAtCalendarTrigger

@@ -65,7 +65,7 @@ public class EndStarGazingScene : MonoBehaviour
             StartCoroutine(FadeOutCloudVignette());
             StartCoroutine(focusScreen());
             starMap.EndInteraction();
-            if (TimeDate.currentDay == 12)
+            if (TimeDate.currentDay == TimeDate.dayOne_12)
                 lc.convertAndSetTime(TimeDate.currentHour, TimeDate.currentMinute, TimeDate.dayTwo_13, TimeDate.startMonth, TimeDate.startYear);
             else
                 lc.convertAndSetTime(TimeDate.currentHour, TimeDate.currentMinute, TimeDate.dayThree_14, TimeDate.startMonth, TimeDate.startYear);
